@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Defines no members, so attaching it adds no behaviour.
+/// </summary>
+public class PlayerHP : MonoBehaviour {
+}
