@@ -1,5 +1,6 @@
 [global::System.Serializable]
 public partial class RBPush : global::UnityEngine.MonoBehaviour {
+	public float pushPower;
 	
 	public RBPush() => pushPower=2; 
 	public void OnControllerColliderHit(global::UnityEngine.ControllerColliderHit hit) {

@@ -1,5 +1,10 @@
 [global::System.Serializable]
 public partial class animationyay : global::UnityEngine.MonoBehaviour {
+    public int uvAnimationTileX;
+    public int uvAnimationTileY;
+    public float speed;
+    private float t;
+    private int index;
     public animationyay() {
         uvAnimationTileX = 4;
         uvAnimationTileY = 4;

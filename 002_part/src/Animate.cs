@@ -80,10 +80,8 @@ public class Animate : MonoBehaviour {
 			if(name == "ghost")
 			{
 				ghost = true;
-				// Set on the returned struct copy, so the material's scale and offset are not
-				// changed here.
-				renderer.material.mainTextureScale.Set(1,1);
-				renderer.material.mainTextureOffset.Set(0,0);
+				renderer.material.mainTextureScale = new Vector2(1,1);
+				renderer.material.mainTextureOffset = new Vector2(0,0);
 			}else{
 				renderer.material.mainTextureScale = size;
 				ghost = false;
@@ -137,8 +135,8 @@ public class Animate : MonoBehaviour {
 			if(name == "ghost")
 			{
 				ghost = true;
-				renderer.material.mainTextureScale.Set(1,1);
-				renderer.material.mainTextureOffset.Set(0,0);
+				renderer.material.mainTextureScale = new Vector2(1,1);
+				renderer.material.mainTextureOffset = new Vector2(0,0);
 			}else{
 				ghost = false;
 				renderer.material.mainTextureScale = size;

@@ -527,9 +527,7 @@ public class Kami : MonoBehaviour {
 			if(lightswitch){
 				l = Random.Range(1,lightintensitymax);
 				lightloc.y = Random.Range (2f,4f) + offset.y;
-				// The index is taken from the length of underlightcolors but used on lightcolors,
-				// so lightcolors needs at least as many entries.
-				c = lightcolors[Random.Range(0,underlightcolors.Length)];
+				c = lightcolors[Random.Range(0,lightcolors.Length)];
 			}else{
 				l = Random.Range(1,lightintensitymax);
 				lightloc.y = Random.Range (-3f,-5f) + offset.y;

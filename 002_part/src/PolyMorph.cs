@@ -25,7 +25,7 @@ public class PolyMorph : MonoBehaviour
 				hit = true;
 				if(c.CompareTag("Player"))
 				{
-					c.SendMessage("SwtichGender");
+					c.SendMessage("SwitchGender");
 				}
 				else if(c.name != "Attached")
 				{

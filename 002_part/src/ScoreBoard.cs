@@ -15,6 +15,7 @@ public class ScoreBoard : MonoBehaviour {
 	public UILabel title,rank,names,backdrop,whathappen,level,gold;
 	public UISprite background;
 	public GameObject Panel;
+	public string ScoreServerUrl="http://scores.example/LoD/score/";
 	/// <summary>
 	/// Keyed by rank 1, 2, 3 in download order, so keys never repeat and iterate in ascending rank.
 	/// </summary>
@@ -110,13 +111,13 @@ public class ScoreBoard : MonoBehaviour {
 					string OutPut = "id=" + pm.uid + "&name=" + name + "&whathappen=" + kb + "&level=" + lev + treasure + "&gold=" + gold;
 					Debug.Log(OutPut);
 					OutPut = OutPut.Replace(" ", "%20");
-					WWW subscore = new WWW ("http://scores.example/LoD/score/alphascore.php?" + OutPut); //send the score to the server
+					WWW subscore = new WWW (ScoreServerUrl + "alphascore.php?" + OutPut); //send the score to the server
 					yield return subscore;          // you have to wait for the callback from the server having received your score
 				}
 		}
 
 			print("Score Get START");
-			WWW www = new WWW("http://scores.example/LoD/score/alphagetscore.php"); //get scores from server
+			WWW www = new WWW(ScoreServerUrl + "alphagetscore.php"); //get scores from server
 			yield return www;  //again, wait for callback
 			print("Passed Yield");
 			// On error superscores stays empty, and every player is shown alone with "????".

@@ -1,0 +1,37 @@
+// Replacement for the NGUI user-interface plug-in's widgets (UIWidget, UILabel, UISprite, UIPanel, UIInput): plain data components, nothing is drawn.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour {
+	public Color color = new Color(1, 1, 1, 1);
+
+	public float alpha {
+		get { return color.a; }
+		set { color = new Color(color.r, color.g, color.b, value); }
+	}
+}
+
+public class UILabel : UIWidget {
+	public string text = "";
+}
+
+public class UISprite : UIWidget {
+	public string spriteName = "";
+}
+
+public class UIPanel : MonoBehaviour { }
+
+/// Text box; pressing Return while selected hands its text to onSubmit.
+public class UIInput : MonoBehaviour {
+	public string mText = "";
+	public bool selected;
+	public System.Action<string> onSubmit;
+
+	public string text {
+		get { return mText; }
+		set { mText = value ?? ""; }
+	}
+
+	void Update() {
+		if (selected && Input.GetKeyDown(Keys.Return) && onSubmit != null) onSubmit(text);
+	}
+}
