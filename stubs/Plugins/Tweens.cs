@@ -1,4 +1,4 @@
-// Replacement for the NGUI user-interface plug-in's tweens (TweenColor, TweenAlpha): Toggle plays toward the other end over duration seconds.
+// Replacement for the user-interface widget plug-in's tweens (TweenColor, TweenAlpha): Toggle plays toward the other end over duration seconds.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {

@@ -1,4 +1,4 @@
-// Replacement for the NGUI user-interface plug-in's widgets (UIWidget, UILabel, UISprite, UIPanel, UIInput): plain data components, nothing is drawn.
+// Replacement for the user-interface widget plug-in's widgets (UIWidget, UILabel, UISprite, UIPanel, UIInput): plain data components, nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
