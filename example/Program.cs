@@ -1,0 +1,89 @@
+// The example's start: builds the Dungeon scene and runs frames as the engine would, driven by lines on standard input.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program {
+	const float FrameTime = 0.02f;
+
+	public static void Main() {
+		using (ScoreServer server = new ScoreServer(ScoreServer.FreePort())) {
+			DungeonScene.Build(server.BaseUrl);
+			string line;
+			bool shownFloors = false;
+			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null) {
+				string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				int frames;
+				if (words.Length != 2 || !int.TryParse(words[1], out frames)) {
+					if (words.Length > 0) Console.WriteLine("? expected \"KeyName N\" or \"wait N\": " + line);
+					continue;
+				}
+				string key = words[0] == "wait" ? null : words[0];
+				if (key != null) EngineHost.Press(key);
+				for (int i = 0; i < frames && !EngineHost.QuitRequested; i++) EngineHost.Frame(FrameTime);
+				if (key != null) EngineHost.Release(key);
+				if (!shownFloors && Kami.Inst != null) {
+					shownFloors = true;
+					Console.WriteLine(Floors());
+				}
+				Console.WriteLine(Status());
+			}
+		}
+	}
+
+	// floor, paused or playing, the camera's view and position, then each player's position, HP, gold and held item.
+	static string Status() {
+		Kami k = Kami.Inst;
+		if (k == null) return "> (no Kami yet)";
+		CamOTron cam = k.thecamotron;
+		string s = "> floor " + k.Floor + " | " + (k.Paused ? "paused" : "playing")
+			+ " | camera " + View(cam) + " at " + Vec(cam.transform.position);
+		foreach (string name in new[] { "Player1", "Player2" }) {
+			GameObject p = GameObject.Find(name);
+			if (p == null) { s += " | " + name + " gone"; continue; }
+			PlayerMovement2 pm = p.GetComponent<PlayerMovement2>();
+			DropWhat held = pm.HeldItem == null ? null : pm.HeldItem.GetComponent<DropWhat>();
+			s += " | " + name + (pm.ghost ? " (ghost)" : "") + " at " + Vec(p.transform.position)
+				+ " HP " + pm.HP + " gold " + pm.Gold + " item " + (held != null ? held.Name() : pm.HeldItem == null ? "none" : pm.HeldItem.name);
+		}
+		return s;
+	}
+
+	// The floors Kami built, followed down the stairs from the tavern: each floor's rooms, and the treasure.
+	static string Floors() {
+		string s = "> floors built:";
+		GameObject up = Kami.Inst.TavernDoor.GetComponent<Stairs>().OtherDoor;
+		while (up != null && up.transform.parent != null && up.transform.parent.parent != null) {
+			Transform floor = up.transform.parent.parent.parent;
+			if (floor == null) break;
+			s += " " + floor.name + "(" + floor.childCount + " rooms" + (Descendant(floor, "Treasure") != null ? ", treasure" : "") + ")";
+			Transform down = Descendant(floor, "StairsDown");
+			up = down == null ? null : down.GetComponent<Stairs>().OtherDoor;
+		}
+		return s;
+	}
+
+	static Transform Descendant(Transform t, string name) {
+		foreach (Transform c in t) {
+			if (c.name == name) return c;
+			Transform d = Descendant(c, name);
+			if (d != null) return d;
+		}
+		return null;
+	}
+
+	static string View(CamOTron c) {
+		if (c.Players.Length > 0) return "following";
+		if (c.Target == c.vMenu) return "menu";
+		if (c.Target == c.vTavern) return "tavern";
+		if (c.Target == c.vSettings) return "settings";
+		if (c.Target == c.vControlers) return "controls";
+		if (c.Target == c.vRes) return "resolution";
+		if (c.Target == c.vNames) return "names";
+		return "at " + Vec(c.Target);
+	}
+
+	static string Vec(Vector3 v) {
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", v.x, v.y, v.z);
+	}
+}
