@@ -171,7 +171,7 @@ public static class DungeonScene {
 		}
 		mus.Song = song;
 		GameObject source = new GameObject("MusicSource");
-		source.AddComponent<AudioSource>();
+		source.AddComponent<AudioSource>().volume = 0; // a new layer fades in from silence
 		mus.source = Prefab(source);
 
 		// The scoreboards, inactive until every player is gone: the local one, then the online one.
@@ -215,6 +215,7 @@ public static class DungeonScene {
 		p.layer = 8;
 		p.AddComponent<CharacterController>();
 		p.AddComponent<CapsuleCollider>();
+		p.AddComponent<Rigidbody>().isKinematic = true; // a monster's AttackIt needs the player's rigidbody
 		Look(p);
 		Animate anim = p.AddComponent<Animate>();
 		PlayerMovement2 pm = p.AddComponent<PlayerMovement2>();
@@ -263,7 +264,9 @@ public static class DungeonScene {
 		pm.hpl = Label(hud, "HP");
 		pm.hpl.gameObject.AddComponent<TweenColor>();
 		pm.defl = Label(hud, "Def");
+		pm.defl.gameObject.AddComponent<TweenColor>();
 		pm.strl = Label(hud, "Str");
+		pm.strl.gameObject.AddComponent<TweenColor>();
 		pm.xpl = Label(hud, "XP");
 		pm.xpl.gameObject.AddComponent<TweenColor>();
 		pm.goldl = Label(hud, "Gold");

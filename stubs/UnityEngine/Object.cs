@@ -23,6 +23,9 @@ namespace UnityEngine {
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) {
+			// As the engine does, a prefab asset (or a part of one) is not destroyed.
+			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
+			if (go != null && go.prefab) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
 			if (!ReferenceEquals(obj, null)) EngineHost.QueueDestroy(obj, Time.time + t);
 		}
 
