@@ -186,7 +186,7 @@ public class Kami : MonoBehaviour {
 			Floors[Floor - StartingFloor].SetActive(false);
 		}
 		Floor = F;
-		if(Floor-StartingFloor > 0){
+		if(Floor-StartingFloor >= 0){
 			Floors[Floor - StartingFloor].SetActive(true);
 		}
 	}
