@@ -1,0 +1,423 @@
+// Jobs 16 (shops) and 17 (hazards and world objects), and the rules of Kami's distinct draws behind the door layout.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WorldTests {
+	static GameObject P1 { get { return MonsterTests.P1; } }
+	static PlayerMovement2 Pm { get { return P1.GetComponent<PlayerMovement2>(); } }
+	static Collider Col(GameObject g) { return g.GetComponent<Collider>(); }
+
+	// An object at local x of parent with a trigger box, an audio source and T.
+	static T Thing<T>(GameObject parent, string name, float x) where T : Component {
+		GameObject g = DungeonScene.Obj(name, parent, x, 0.5f, 0);
+		DungeonScene.Box(g, Vector3.zero, new Vector3(1, 1, 1), true);
+		g.AddComponent<AudioSource>();
+		return g.AddComponent<T>();
+	}
+
+	// A shop with one selection box selling a sword of floors min..27; Start prices it.
+	static shopitem ItemShop(int min) {
+		GameObject room = MonsterTests.Room();
+		Kami.Inst.weapons = new[] { DungeonScene.Sword(min, 27) };
+		ItemShop shop = Thing<ItemShop>(room, "Shop", -1);
+		shopitem box = Thing<shopitem>(shop.gameObject, "Box", 0);
+		box.shoptxt = DungeonScene.Obj("Price", shop.gameObject, 0, 1, 0).AddComponent<TextMesh>();
+		shop.SelectionBoxes = new[] { box.gameObject };
+		Game.Frames(1);
+		return box;
+	}
+
+	[Fact]
+	public void Job16_ItemShopSellsASwordAtItsLevelsPrice() {
+		shopitem box = ItemShop(6);
+		Assert.Equal("280g", box.shoptxt.text);
+		Assert.False(Col(box.MyThing).enabled);
+		Pm.Gold = 300;
+		Game.Touch(box.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.Equal(20, Pm.Gold);
+		Assert.False(box.gameObject.activeSelf);
+		Assert.True(Col(box.MyThing).enabled);
+		Game.NoExceptions();
+	}
+
+	// A player short of gold: nothing is bought and the gold stays; the price grows with the level, clamped at 100..1000.
+	[Theory]
+	[InlineData(0, 99, "100g")]
+	[InlineData(26, 999, "1000g")]
+	[InlineData(30, 0, "1000g")]
+	public void ShopRefusesAPlayerShortOfGold(int min, int gold, string price) {
+		shopitem box = ItemShop(min);
+		Pm.Gold = gold;
+		Game.Touch(box.gameObject, "OnTriggerEnter", Col(P1));
+		Game.Frames(1);
+		Assert.Equal(price, box.shoptxt.text);
+		Assert.Equal(gold, Pm.Gold);
+		Assert.True(box.gameObject.activeSelf);
+		Assert.False(Col(box.MyThing).enabled);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job16_GambleSellsThreeCratesOfWhichOneOpensToACoin() {
+		GameObject room = MonsterTests.Room();
+		GameObject crate = new GameObject("Crate");
+		crate.tag = "Stuff";
+		crate.AddComponent<Crates>().party = Pm.party;
+		DungeonScene.Prefab(crate);
+		Gamble g = Thing<Gamble>(room, "Gamble", -1);
+		g.crate = crate;
+		g.text = DungeonScene.Obj("Sign", room, -1, 2, 0);
+		g.spawnpoints = new[] { -2, 0, 2 }.Select(x => DungeonScene.Obj("Spot", room, x, 0.5f, 1).transform).ToArray();
+		g.insides = new[] { Kami.Inst.coin, Kami.Inst.coin, Kami.Inst.coin };
+		Game.Frames(1);
+		Pm.Gold = 40;
+		Game.Touch(g.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.Equal(40, Pm.Gold);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Stuff"));
+		Game.Frames(60);
+		Pm.Gold = 60;
+		Game.Touch(g.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.Equal(10, Pm.Gold);
+		Assert.False(g.text.activeSelf);
+		GameObject[] crates = GameObject.FindGameObjectsWithTag("Stuff");
+		Assert.Equal(3, crates.Length);
+		crates[1].SendMessage("Hurt", 3);
+		Game.Frames(10);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Stuff"));
+		Assert.True(g.text.activeSelf);
+		GameObject coin = GameObject.Find("Tiny Coin(Clone)");
+		Game.Touch(coin, "OnTriggerEnter", Col(P1));
+		Game.Frames(1);
+		Assert.Equal(20, Pm.Gold);
+		Assert.True(coin == null);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job16_BlacksmithUpgradesTheHeldItemOrRefunds() {
+		GameObject room = MonsterTests.Room();
+		BadGuyMovement smith = MonsterTests.Monster(room, "Smith", -3);
+		smith.gameObject.AddComponent<AudioSource>();
+		Blacksmith bs = smith.gameObject.AddComponent<Blacksmith>();
+		bs.Anvil = DungeonScene.Obj("Anvil", room, -4, 0.5f, 0);
+		bs.UpgradeEffect = Pm.party;
+		BuyanUpgrade counter = Thing<BuyanUpgrade>(room, "Counter", -1);
+		counter.theBlacksmith = smith.gameObject;
+		Game.Frames(110);
+		Assert.Same(bs.Anvil, smith.Target);
+		ItemStat held = Pm.HeldItem.GetComponent<ItemStat>();
+		int str = held.Str;
+		Pm.Gold = 350;
+		Game.Touch(counter.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.Equal(50, Pm.Gold);
+		Assert.True(bs.Upgradin);
+		Assert.Same(P1, smith.Target);
+		smith.SendMessage("DoUpgrade");
+		Assert.Equal(str + 1, held.Str);
+		Assert.Equal(50, Pm.Gold);
+		Assert.Same(bs.Anvil, smith.Target);
+		Game.Touch(counter.gameObject, "OnTriggerExit", Col(P1));
+		Object.Destroy(Pm.HeldItem.GetComponent<ItemStat>()); // a held thing that cannot be upgraded
+		Game.Frames(110);
+		Pm.Gold = 300;
+		Game.Touch(counter.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.Equal(0, Pm.Gold);
+		smith.SendMessage("DoUpgrade");
+		Assert.Equal(300, Pm.Gold);
+		Game.NoExceptions();
+	}
+
+	static void Stay(Component trigger, Collider c, int frames) {
+		for (int i = 0; i < frames; i++) {
+			Game.Touch(trigger.gameObject, "OnTriggerStay", c);
+			Game.Frames(1);
+		}
+	}
+
+	[Fact]
+	public void Job17_FireLavaHurtsOncePerTickSetsAlightAndWaterKillsTheFlame() {
+		GameObject room = MonsterTests.Room();
+		HurtOnStay lava = Thing<HurtOnStay>(room, "Lava", 0);
+		lava.dmg = 2;
+		lava.lavatime = 0.5f;
+		lava.Fire = true;
+		lava.Burning = new GameObject("Flame");
+		lava.Burning.tag = "fire";
+		DungeonScene.Sphere(DungeonScene.Prefab(lava.Burning), true);
+		wash water = Thing<wash>(room, "Water", 3);
+		Game.Frames(1);
+		Game.Touch(lava.gameObject, "OnTriggerEnter", Col(P1));
+		Game.Frames(1);
+		Assert.Equal(0.5f, P1.GetComponent<lavatick>().lavatime);
+		Stay(lava, Col(P1), 2);
+		int hp = Pm.HP;
+		Assert.True(hp < 15);
+		Assert.Equal(lava.name, Pm.LastHitBy);
+		Stay(lava, Col(P1), 20);
+		Assert.Equal(hp, Pm.HP);
+		Stay(lava, Col(P1), 10);
+		Assert.Equal(hp - 2, Pm.HP);
+		Burnin burn = P1.GetComponent<Burnin>();
+		Assert.True(burn.onfire);
+		GameObject flame = P1.transform.Find("Flame(Clone)").gameObject;
+		Game.Touch(water.gameObject, "OnTriggerStay", Col(flame));
+		Game.Frames(1);
+		Assert.True(flame == null);
+		burn.t = 7.99f;
+		Game.Frames(1);
+		Assert.False(burn.onfire);
+		Stay(lava, Col(P1), 1);
+		Assert.True(burn.onfire);
+		Assert.NotNull(P1.transform.Find("Flame(Clone)"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_FieldsLiftPushAndCarryBodies() {
+		Game.Fresh();
+		GameObject barrel = DungeonScene.Obj("Barrel", null, 0, 0, 0);
+		barrel.tag = "Stuff";
+		barrel.layer = 3;
+		DungeonScene.Box(barrel, Vector3.zero, new Vector3(1, 1, 1), false);
+		Rigidbody body = barrel.AddComponent<Rigidbody>();
+		body.mass = 2;
+		GlowLift lift = Thing<GlowLift>(null, "Lift", 0);
+		lift.lift = 4;
+		pushout push = Thing<pushout>(null, "Vent", 0);
+		ForceField field = Thing<ForceField>(null, "Field", 0);
+		field.v = new Vector3(0, 0.1f, 0);
+		Game.Frames(1);
+		Assert.Equal(16, field.gameObject.layer);
+		Game.Touch(lift.gameObject, "OnTriggerStay", Col(barrel));
+		Game.Touch(push.gameObject, "OnTriggerStay", Col(barrel));
+		Assert.Equal(new Vector3(0, 2, -1), body.velocity);
+		Game.Touch(field.gameObject, "OnTriggerEnter", Col(barrel));
+		Assert.Equal(15, barrel.layer);
+		Assert.False(body.useGravity);
+		Assert.Equal(Vector3.zero, body.velocity);
+		float y = barrel.transform.position.y;
+		Game.Touch(field.gameObject, "OnTriggerStay", Col(barrel));
+		Game.Touch(field.gameObject, "OnTriggerEnter", Col(barrel));
+		Assert.Equal(y + 0.1f, barrel.transform.position.y, 4);
+		Game.Touch(field.gameObject, "OnTriggerExit", Col(barrel));
+		Assert.Equal(3, barrel.layer);
+		Assert.True(body.useGravity);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_APushedBoxKnocksWithASoundOnlyAfterSettling() {
+		Game.Fresh();
+		GameObject box = DungeonScene.Obj("Box", null, 0, 0, 0);
+		DungeonScene.Box(box, Vector3.zero, new Vector3(1, 1, 1), false);
+		Rigidbody body = box.AddComponent<Rigidbody>();
+		body.mass = 2;
+		box.AddComponent<BoxSound>();
+		GameObject mover = DungeonScene.Obj("Mover", null, -1, 0, 0);
+		mover.AddComponent<CharacterController>();
+		mover.AddComponent<RBPush>();
+		Game.Frames(1);
+		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Col(box), moveDirection = new Vector3(0.6f, -0.4f, 0) });
+		Assert.Equal(Vector3.zero, body.velocity);
+		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Col(box), moveDirection = new Vector3(1, 0.5f, 0) });
+		Assert.Equal(new Vector3(1, 0, 0), body.velocity);
+		Collision knock = new Collision { collider = Col(mover), impactForceSum = new Vector3(3, 0, 0) };
+		box.SendMessage("OnCollisionEnter", knock);
+		Assert.False(box.audio.isPlaying);
+		Game.Frames(751);
+		box.SendMessage("OnCollisionEnter", new Collision { collider = Col(mover), impactForceSum = new Vector3(1, 0, 0) });
+		Assert.False(box.audio.isPlaying);
+		box.SendMessage("OnCollisionEnter", knock);
+		Assert.True(box.audio.isPlaying);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_TouchedThingsVanishOrTurnIntoOthers() {
+		Game.Fresh();
+		GameObject hero = DungeonScene.Obj("Hero", null, 0, 0, 0);
+		hero.tag = "Player";
+		DungeonScene.Box(hero, Vector3.zero, new Vector3(1, 1, 1), false);
+		GameObject junk = DungeonScene.Obj("Junk", null, 0, 0, 0);
+		DungeonScene.Sphere(junk, false);
+		Eater eater = Thing<Eater>(null, "Pit", 0);
+		DeleteOnHit del = Thing<DeleteOnHit>(null, "Bubble", 0);
+		GameObject shelf = DungeonScene.Obj("Shelf", null, 5, 0, 0);
+		ActivateOnHit vase = Thing<ActivateOnHit>(shelf, "Vase", 1);
+		vase.Other = DungeonScene.Prefab(new GameObject("Shards"));
+		BomblingExploder bomb = Thing<BomblingExploder>(null, "Bombling", 0);
+		bomb.fiz = DungeonScene.Obj("Fuse", bomb.gameObject, 0, 0, 0);
+		bomb.fiz.SetActive(false);
+		bomb.explosion = DungeonScene.Prefab(new GameObject("Boom"));
+		bomb.tim = 0.5f;
+		Game.Frames(1);
+		Game.Touch(del.gameObject, "OnTriggerEnter", Col(junk));
+		Game.Touch(eater.gameObject, "OnTriggerEnter", Col(junk));
+		vase.SendMessage("Hit", 1);
+		bomb.SendMessage("Hit", 1);
+		Game.Frames(1);
+		Assert.True(junk == null);
+		Assert.False(del == null);
+		Game.Touch(del.gameObject, "OnTriggerEnter", Col(hero));
+		Game.Frames(1);
+		Assert.True(del == null);
+		Assert.True(vase == null);
+		GameObject shards = GameObject.Find("Shards(Clone)");
+		Assert.Same(shelf.transform, shards.transform.parent);
+		Assert.Equal(new Vector3(6, 0.5f, 0), shards.transform.position);
+		Assert.True(bomb.fiz.activeSelf);
+		Game.Frames(25);
+		Assert.True(bomb == null);
+		Assert.NotNull(GameObject.Find("Boom(Clone)"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_SwitchesRaiseTheFloorWithAShakeAndLightTheFire() {
+		Game.Fresh();
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		GameObject floor = DungeonScene.Obj("Floor", null, 0, 1, 0);
+		floor.AddComponent<AudioSource>();
+		moveFloorSwitch sw = floor.AddComponent<moveFloorSwitch>();
+		Fireswitch fire = Thing<Fireswitch>(null, "Brazier", 3);
+		fire.L = DungeonScene.Obj("Glow", fire.gameObject, 0, 1, 0).AddComponent<Light>();
+		fire.P = fire.gameObject.AddComponent<ParticleEmitter>();
+		Game.Frames(1);
+		Assert.False(fire.L.gameObject.activeSelf);
+		floor.SendMessage("Flick", true);
+		fire.SendMessage("Flick", true);
+		Game.Frames(25);
+		Assert.InRange(floor.transform.position.y, 1.01f, 1.12f);
+		Assert.Null(cam.GetComponent<iTweenShake>());
+		Game.Frames(26);
+		Assert.Equal(1.125f, floor.transform.position.y, 4);
+		Assert.NotNull(cam.GetComponent<iTweenShake>());
+		Assert.True(fire.P.emit);
+		Assert.True(fire.L.gameObject.activeSelf);
+		Assert.True(fire.audio.isPlaying);
+		floor.SendMessage("Flick", false);
+		Game.Frames(51);
+		Assert.Equal(1f, floor.transform.position.y, 4);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_StartupObjectsHideAndTheSessionOutlivesAReload() {
+		Game.Fresh();
+		EngineHost.RegisterScene("Next", () => new GameObject("NextThing"));
+		GameObject plate = DungeonScene.Obj("Plate", null, 0, 0, 0);
+		DungeonScene.Box(plate, Vector3.zero, new Vector3(1, 1, 1), false);
+		plate.AddComponent<test>();
+		GameObject hidden = DungeonScene.Obj("Hidden", null, 0, 0, 0);
+		hidden.AddComponent<Disableonstart>();
+		GameObject session = new GameObject("Session");
+		session.AddComponent<Session>();
+		Game.Frames(1);
+		Assert.False(Col(plate).enabled);
+		Assert.False(hidden.activeSelf);
+		Application.LoadLevel("Next");
+		Game.Frames(1);
+		Assert.True(plate == null);
+		Assert.False(session == null);
+		Assert.NotNull(GameObject.Find("NextThing"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_TimeMachineTakesAnEmptyHandedTravellerAndFades() {
+		GameObject room = MonsterTests.Room();
+		GameObject machine = DungeonScene.Obj("TimeMachine", room, 3, 0.5f, 0);
+		DungeonScene.Look(machine);
+		IAmATimeMachine door = Thing<IAmATimeMachine>(machine, "Door", 0);
+		BadGuyMovement t = MonsterTests.Monster(room, "Traveller", 1);
+		t.TimeTravel = machine;
+		t.ThingIDrop = Kami.Inst.coin;
+		Game.Frames(1);
+		t.SendMessage("SetGoodness", true);
+		Game.Touch(door.gameObject, "OnTriggerEnter", Col(t.gameObject));
+		t.SendMessage("ItemGet", DungeonScene.Obj("Watch", room, 1, 0.5f, 0));
+		Assert.Same(machine, t.Target);
+		Assert.NotNull(room.transform.Find("Coin(Clone)"));
+		Game.Frames(1);
+		Assert.False(t == null);
+		Game.Touch(door.gameObject, "OnTriggerEnter", Col(t.gameObject));
+		Game.Frames(75);
+		Assert.True(t == null);
+		Assert.InRange(machine.renderer.material.color.a, 0.4f, 0.6f);
+		Game.Frames(110);
+		Assert.True(machine == null);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void Job17_TakingTheTreasureMakesEachSpawnerSpawnOnceMore() {
+		MonsterTests.Room();
+		GameObject room = DungeonScene.Obj("Room", DungeonScene.Obj("FloorX", null, -50, 0, 10), 0, 0, 0);
+		Spawn[] spawners = Enumerable.Range(0, 30).Select(i => DungeonScene.Obj("Spawn", room, i, 1, 0).AddComponent<Spawn>()).ToArray();
+		respawntrig chest = Thing<respawntrig>(null, "Chest", 0);
+		Game.Frames(1);
+		Transform first = room.transform.Find("Slime(Clone)");
+		Assert.Equal(0.5f, first.position.y, 4);
+		Assert.Equal("Untagged", first.tag);
+		Assert.Equal(60, room.transform.childCount);
+		Game.Touch(chest.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.True(Kami.Inst.GotTheTreasure);
+		for (int i = 0; i < 2; i++) {
+			room.SetActive(false);
+			Game.Frames(1);
+			room.SetActive(true);
+			Game.Frames(1);
+		}
+		Assert.All(spawners, s => Assert.True(s.secondspawn));
+		Assert.InRange(room.transform.childCount, 61, 90);
+		Game.NoExceptions();
+	}
+
+	static System.Collections.Generic.IEnumerable<Transform> Under(Transform t) {
+		foreach (Transform c in t) {
+			yield return c;
+			foreach (Transform d in Under(c)) yield return d;
+		}
+	}
+
+	// Kami.RandomNR and RandomButNotThese: the doors of a room take distinct tiles, the stairs a tile
+	// no door took, and the up stairs, down stairs (or treasure) and orbital platform distinct rooms.
+	[Theory]
+	[InlineData(3, 4)]
+	[InlineData(4, 8)]
+	public void DoorsAndStairsTakeDistinctTilesAndRooms(int minSize, int maxSize) {
+		Game.Fresh();
+		DungeonScene.Build();
+		Kami k = GameObject.Find("Kami").GetComponent<Kami>();
+		k.minRoomSize = minSize;
+		k.maxRoomSize = maxSize;
+		Game.Frames(2);
+		GameObject up = k.TavernDoor.GetComponent<Stairs>().OtherDoor;
+		for (int f = 1; f <= 27; f++) {
+			Transform floor = up.transform.parent.parent.parent;
+			Assert.Equal("Floor" + f, floor.name);
+			int ups = 0, downs = 0;
+			foreach (Transform room in floor) {
+				Transform[] tiles = room.Cast<Transform>().ToArray();
+				int u = tiles.Count(t => t.Find("StairsUp") != null);
+				int d = tiles.Count(t => t.Find("StairsDown") != null || t.name == "Treasure");
+				int doors = tiles.Count(t => t.Find("Door") != null);
+				Assert.InRange(doors, 1, 2);
+				if (u + d > 0) {
+					Assert.Equal(1, u + d);
+					Assert.Equal(2, doors);
+				}
+				ups += u;
+				downs += d;
+			}
+			Assert.Equal(1, ups);
+			Assert.Equal(f == 26 ? 2 : 1, downs);
+			Transform down = Under(floor).FirstOrDefault(t => t.name == "StairsDown");
+			up = down == null ? null : down.GetComponent<Stairs>().OtherDoor;
+		}
+		Game.NoExceptions();
+	}
+}
