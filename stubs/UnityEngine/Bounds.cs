@@ -4,9 +4,7 @@ namespace UnityEngine {
 		public Vector3 center;
 		public Vector3 size;
 
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
+		public Vector3 extents { get { return size * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
@@ -15,8 +13,6 @@ namespace UnityEngine {
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y
 				&& point.z >= lo.z && point.z <= hi.z;
 		}
-
-		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}
 
 	public struct Rect {

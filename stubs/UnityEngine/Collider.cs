@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0 }
 
 	public class Collider : Component {
 		public bool enabled = true;
@@ -79,7 +79,6 @@ namespace UnityEngine {
 	}
 
 	public struct ContactPoint {
-		public Vector3 point;
 		public Vector3 normal;
 	}
 
@@ -89,7 +88,6 @@ namespace UnityEngine {
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Vector3 impactForceSum;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	// Built by the host when it delivers OnControllerColliderHit.
@@ -98,7 +96,6 @@ namespace UnityEngine {
 		public Vector3 point;
 		public Vector3 moveDirection;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit {
@@ -110,7 +107,6 @@ namespace UnityEngine {
 	public static class Physics {
 		const int DefaultRaycastLayers = ~(1 << 2);
 
-		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit hit; return Linecast(start, end, out hit, DefaultRaycastLayers); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) {
 			Vector3 d = end - start;

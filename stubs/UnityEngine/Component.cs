@@ -27,9 +27,6 @@ namespace UnityEngine {
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-
 		// Whether the frame's messages go to this component (Behaviour adds its enabled flag).
 		internal virtual bool IsEnabled { get { return true; } }
 	}
@@ -60,8 +57,6 @@ namespace UnityEngine {
 			}
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-
-		public void StopAllCoroutines() { Scheduler.StopAll(this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -16,7 +16,6 @@ namespace UnityEngine {
 
 		public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
 		public static bool QuitRequested { get; internal set; }
-		public static float TimeSinceStart { get { return Time.time; } }
 		public static int FrameCount { get; private set; }
 		// Exceptions thrown by scripts; logged and the frame goes on, as the engine does.
 		public static readonly List<Exception> Exceptions = new List<Exception>();

@@ -21,7 +21,6 @@ namespace UnityEngine {
 		public static bool GetKeyDown(string name) { return down.Contains(KeyName(name)); }
 		public static bool GetKeyUp(string name) { return up.Contains(KeyName(name)); }
 
-		public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse " + button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains("mouse " + button); }
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the engine (Unity 4 API), not the engine: a light's settings; nothing is lit.
 namespace UnityEngine {
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Hard }
 
 	public class Light : Behaviour {
 		public float intensity = 1f;

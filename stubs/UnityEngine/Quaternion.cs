@@ -1,6 +1,5 @@
 // Stand-in for the engine (Unity 4 API), not the engine: Quaternion value type (rotations).
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Quaternion {
@@ -52,40 +51,6 @@ namespace UnityEngine {
 			return (float)d;
 		}
 
-		public static Quaternion Inverse(Quaternion q) {
-			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-			if (n == 0f) return identity;
-			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
-			Vector3 f = forward.normalized;
-			if (f.sqrMagnitude == 0f) return identity;
-			Vector3 r = Vector3.Cross(upwards, f).normalized;
-			if (r.sqrMagnitude == 0f) r = Vector3.Cross(Vector3.right, f).normalized;
-			Vector3 u = Vector3.Cross(f, r);
-			double m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
-			double t = m00 + m11 + m22, s;
-			if (t > 0) {
-				s = Math.Sqrt(t + 1.0) * 2.0;
-				return Q(0.25 * s, (m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s);
-			}
-			if (m00 > m11 && m00 > m22) {
-				s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2.0;
-				return Q((m21 - m12) / s, 0.25 * s, (m01 + m10) / s, (m02 + m20) / s);
-			}
-			if (m11 > m22) {
-				s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2.0;
-				return Q((m02 - m20) / s, (m01 + m10) / s, 0.25 * s, (m12 + m21) / s);
-			}
-			s = Math.Sqrt(1.0 + m22 - m00 - m11) * 2.0;
-			return Q((m10 - m01) / s, (m02 + m20) / s, (m12 + m21) / s, 0.25 * s);
-		}
-		static Quaternion Q(double w, double x, double y, double z) {
-			return new Quaternion((float)x, (float)y, (float)z, (float)w);
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -98,10 +63,6 @@ namespace UnityEngine {
 			Vector3 u = new Vector3(q.x, q.y, q.z);
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

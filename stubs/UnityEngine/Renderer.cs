@@ -2,8 +2,8 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum RenderingPath { UsePlayerSettings, VertexLit, Forward, DeferredLighting }
+	public enum FilterMode { Point, Bilinear }
+	public enum RenderingPath { UsePlayerSettings, VertexLit, DeferredLighting }
 
 	public class Renderer : Component {
 		public bool enabled = true;
