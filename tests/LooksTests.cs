@@ -151,7 +151,7 @@ public class LooksTests {
 		MonsterMusic slime = mus.Song.transform.Find("Slime").GetComponent<MonsterMusic>();
 		Assert.InRange(slime.Clips.Length, 1, 5);
 		MusicControl.MData md = Assert.Single(mus.Sources).Value;
-		Assert.Equal(slime.Clips.Length * 50 / 200f, md.vol, 3);
+		Assert.Equal(System.Math.Min(1f, slime.Clips.Length * 50 / 200f), md.vol, 3); // 200 points or more give full volume
 		Assert.Equal("blank", md.source.audio.clip.name);
 		Assert.True(md.source.audio.isPlaying);
 		Assert.InRange(md.source.audio.volume, 0.01f, md.vol);
