@@ -146,10 +146,13 @@ public class EffectsTests {
 		Near(cam.ScreenToWorldPoint(new Vector3(w / 2, 20, 50)), credit.transform.position);
 		Assert.Equal(3 - Math.Cos(50) * 0.1, bob.transform.position.y, 3);
 
-		// Reset: the black drop is fully up when the scene is built anew.
+		// Reset: the black drop fades up over FadeWait (0.5 s), then the scene is built anew.
 		TweenAlpha drop = k.thecamotron.BlackDrop;
 		k.thecamotron.SendMessage("ResetGame");
-		Game.Frames(30);
+		Game.Frames(12);
+		Assert.InRange(drop.alpha, 0.4f, 0.6f);
+		Assert.False(k == null);
+		Game.Frames(18);
 		Assert.Equal(1, drop.alpha);
 		Assert.True(k == null);
 		Assert.True(Kami.Inst.Paused);

@@ -125,6 +125,7 @@ public class CamOTron : MonoBehaviour {
 	void ResetGame(){
 		reseting = true;
 		wait = true;
+		fadetime = 0;
 	}
 	
 	void Update () 

@@ -25,7 +25,7 @@ namespace UnityEngine {
 		public static void Destroy(Object obj, float t) {
 			// As the engine does, a prefab asset (or a part of one) is not destroyed.
 			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-			if (go != null && go.prefab) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+			if (go != null && go.prefab) { Debug.LogError("Destroy ignored: " + go.name + " is a prefab asset"); return; }
 			if (!ReferenceEquals(obj, null)) EngineHost.QueueDestroy(obj, Time.time + t);
 		}
 
