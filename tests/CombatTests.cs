@@ -120,6 +120,14 @@ public class CombatTests {
 		Assert.True(b.Confusion);
 		GameObject door = DungeonScene.Obj("Doorway", room.gameObject, 0, 0, 0);
 		door.AddComponent<nomagic>();
+		GameObject vine = DungeonScene.Obj("Vine", room.gameObject, 0, 0, 0);
+		vine.tag = "Magic";
+		DungeonScene.Sphere(vine, true);
+		VineMagic vm = vine.AddComponent<VineMagic>();
+		Game.Touch(door, "OnTriggerStay", vine.collider);
+		Assert.True(vm.indoor);
+		Game.Frames(1);
+		Assert.False(vm.indoor);
 		EngineHost.Contacts = () => Game.Touch(door, "OnTriggerStay", pm.HeldItem.GetComponent<Collider>());
 		Game.Frames(15);
 		Game.Hold("X");

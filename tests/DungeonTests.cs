@@ -151,6 +151,23 @@ public class DungeonTests {
 			new SortedSet<string>(seen));
 	}
 
+	// Ceiling lights (hard shadows) take their colour from lightcolors, in dead ends and NPC rooms
+	// (SpawnUnderLights) too, whatever the length of underlightcolors.
+	[Fact]
+	public void CeilingLightsTakeTheirColourFromLightColors() {
+		Kami k = Built(kami => {
+			kami.lightcolors = new[] { Color.red };
+			kami.underlightcolors = new[] { Color.blue, Color.green, Color.black, Color.white };
+		});
+		Game.NoExceptions();
+		List<Light> ceiling = new List<Light>();
+		foreach (Transform f in Floors(k))
+			foreach (Transform t in All(f))
+				if (t.light != null && t.light.shadows == LightShadows.Hard) ceiling.Add(t.light);
+		Assert.NotEmpty(ceiling);
+		Assert.All(ceiling, l => Assert.Equal(Color.red, l.color));
+	}
+
 	[Fact]
 	public void TooFewRoomsForTheStairsLogBadAmtAndStopTheBuild() {
 		StringWriter log = new StringWriter();

@@ -166,6 +166,7 @@ public class PlayerTests {
 		Assert.NotNull(pm.HeldItem.GetComponent<PotionItem>());
 		Assert.Equal("2", inv.nAppleCounter.text);
 		Assert.Equal(k.PotionColor["Heal"].name, inv.nItemName.text);
+		Assert.Equal(k.PotionColor["Heal"].color, pm.HeldItem.renderer.material.color);
 		Assert.Equal("stick", inv.nslot1.spriteName);
 		Assert.Equal("ring", inv.nslot3.spriteName);
 		p.SendMessage("Hit", 8);
