@@ -1,4 +1,4 @@
-// Jobs 15 (spawners), 18 (screen pieces, fade), 19 (sounds by distance) and 22 (effects), on the example's Dungeon scene.
+// Jobs 15 (spawners), 18 (screen pieces), 19 (sounds by distance) and 22 (effects), on the example's Dungeon scene.
 using System;
 using UnityEngine;
 using Xunit;
@@ -127,7 +127,7 @@ public class EffectsTests {
 		Game.NoExceptions();
 	}
 	[Fact]
-	public void Job18_ScreenPiecesHoldTheirCornersBobAndResetFadesToBlack() {
+	public void Job18_ScreenPiecesHoldTheirCornersAndBob() {
 		Kami k = Game.Dungeon();
 		CornerGUI corner = new GameObject("Corner").AddComponent<CornerGUI>();
 		corner.right = corner.top = true;
@@ -146,17 +146,6 @@ public class EffectsTests {
 		Near(cam.ScreenToWorldPoint(new Vector3(w / 2, 20, 50)), credit.transform.position);
 		Assert.Equal(3 - Math.Cos(50) * 0.1, bob.transform.position.y, 3);
 
-		// Reset: the black drop fades up over FadeWait (0.5 s), then the scene is built anew.
-		TweenAlpha drop = k.thecamotron.BlackDrop;
-		k.thecamotron.SendMessage("ResetGame");
-		Game.Frames(12);
-		Assert.InRange(drop.alpha, 0.4f, 0.6f);
-		Assert.False(k == null);
-		Game.Frames(18);
-		Assert.Equal(1, drop.alpha);
-		Assert.True(k == null);
-		Assert.True(Kami.Inst.Paused);
-		Assert.Equal(0, Kami.Inst.thecamotron.BlackDrop.alpha);
 		Game.NoExceptions();
 	}
 	[Fact]

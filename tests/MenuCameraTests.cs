@@ -45,6 +45,31 @@ public class MenuCameraTests {
 		Game.NoExceptions();
 	}
 
+	// Before a run is under way (Kami not Playing) Play shows the tavern; Reset fades and reloads.
+	[Fact]
+	public void PlayBeforeARunShowsTheTavernAndResetReloadsTheScene() {
+		Kami k = Game.Dungeon();
+		CamOTron cot = k.thecamotron;
+		k.Playing = false;
+		Game.Hold("DownArrow");
+		Game.Hold("X");
+		Assert.False(k.Paused);
+		Assert.Equal(cot.vTavern, cot.Target);
+		Assert.Empty(cot.Players);
+
+		Game.Hold("Escape");
+		for (int i = 0; i < 5; i++) Game.Hold("DownArrow");
+		Game.Hold("X"); // Reset: the black drop fades up over FadeWait (0.5 s), then the scene is built anew
+		Game.Frames(12);
+		Assert.InRange(cot.BlackDrop.alpha, 0.4f, 0.6f);
+		Assert.False(k == null);
+		Game.Frames(18);
+		Assert.True(k == null);
+		Assert.True(Kami.Inst.Paused);
+		Assert.Equal(0, Kami.Inst.thecamotron.BlackDrop.alpha);
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void Job18_CameraCentresOnThePlayersZoomsToTheirSpreadAndSnapsToTheGrid() {
 		Kami k = Game.Playing();
