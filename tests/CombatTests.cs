@@ -38,7 +38,7 @@ public class CombatTests {
 		PlayerMovement2 pm = Here.Pm;
 		GameObject sword = k.weapons[0].GetComponent<PickupItem>().RealItem;
 		attackbox ab = sword.transform.Find("AttackBox").GetComponent<attackbox>();
-		ab.callback = ab.spawn = true;
+		ab.callback = ab.spawn = ab.confuse = true;
 		ab.spawnthis = DungeonScene.Prefab(new GameObject("Spark"));
 		weaponlvl wl = sword.AddComponent<weaponlvl>();
 		wl.hitbox = ab.gameObject;
@@ -64,6 +64,7 @@ public class CombatTests {
 		Game.Touch(box, "OnTriggerEnter", b.collider);
 		Assert.Equal(100 - (14 + 1 + 1), b.HP);
 		Assert.True(b.rigidbody.velocity.x - vx > 9);
+		Assert.True(b.Confusion);
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
 		Game.Frames(10);
 		Assert.False(box.activeSelf);

@@ -207,7 +207,7 @@ public class MonsterTests {
 		boss.transform.Find("Ani/atk2").GetComponent<Ani>().once = true;
 		SpawnMinions sm = boss.gameObject.AddComponent<SpawnMinions>();
 		sm.Minion = new[] { DungeonScene.Prefab(Monster(null, "Minion", 0).gameObject) };
-		sm.MaxMinions = 1;
+		sm.MaxMinions = 3; // each minion counted once, as it reports through AddMinion
 		sm.timechecks = 0.1f;
 		sm.AutoAtk = true;
 		Child<SummonBox>(boss.gameObject, "Summon");
@@ -218,12 +218,12 @@ public class MonsterTests {
 			Game.Frames(1);
 			summoning |= boss.phase == 6;
 		}
-		Game.Frames(50);
+		Game.Frames(100);
 		BadGuyMovement[] minions = room.transform.Cast<Transform>().Where(t => t.name == "Minion(Clone)").Select(t => t.GetComponent<BadGuyMovement>()).ToArray();
 		Assert.True(summoning);
 		Assert.NotEqual(6, boss.phase);
-		Assert.Single(minions);
-		Assert.Same(P1, minions[0].Target);
+		Assert.Equal(3, minions.Length);
+		Assert.Same(P1, minions[2].Target);
 		Game.NoExceptions();
 	}
 

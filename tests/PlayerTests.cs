@@ -153,6 +153,7 @@ public class PlayerTests {
 		GameObject potion = k.potionz[0].GetComponent<PickupItem>().RealItem;
 		potion.AddComponent<Jump>();
 		potion.AddComponent<DefPotion>();
+		potion.AddComponent<Confuse>().amt = 1;
 		potion.AddComponent<Lighten>().amt = 0.05f;
 		PotionStatEffect fx = potion.AddComponent<PotionStatEffect>();
 		fx.Party = DungeonScene.Prefab(new GameObject("Sparkle"));
@@ -177,9 +178,10 @@ public class PlayerTests {
 		Assert.Equal(1, pm.def);
 		Assert.Equal(10, pm.jumppower);
 		Assert.Equal(0.15f, pm.bright, 3);
+		Assert.Equal(1f, pm.ConfusionTime);
 		Assert.NotNull(p.transform.Find("Sparkle(Clone)"));
 		Game.Hold("X");
-		Game.Frames(20);
+		Game.Frames(60);
 		Assert.Equal(15, pm.HP);
 		Assert.Equal(4, inv.Stuff.Count);
 		Assert.Equal("Cap of Protection", pm.HeldItem.GetComponent<DropWhat>().Name());

@@ -39,7 +39,8 @@ public class SettingsTests {
 		Kami k = Start();
 		Pick(2);
 		Pick(2); // Bloom
-		Pick(2); // VSync
+		Pick(1); // Full screen, saved under the name LoadConfig reads
+		Pick(1); // VSync
 		Pick(1); // Bump
 		Pick(1); // Music
 		Assert.False(k.audio.isPlaying);
@@ -52,6 +53,7 @@ public class SettingsTests {
 		Assert.False(Camera.main.GetComponent<BloomAndLensFlares>().enabled);
 		Assert.True(Camera.main.GetComponent<NoiseAndGrain>().enabled);
 		Assert.Equal(0, QualitySettings.vSyncCount);
+		Assert.True(Kami.Inst.fullscreen);
 		Assert.Equal(RenderingPath.VertexLit, Camera.main.renderingPath);
 		Assert.False(Kami.Inst.audio.isPlaying);
 		Assert.Equal("Music [OFF]", Text("Music"));

@@ -17,6 +17,6 @@ public class Confuse : MonoBehaviour {
 	
 	void Drink(){
 		Debug.Log ("Got Drink");
-		transform.parent.SendMessage("Confused", amt);
+		transform.parent.SendMessage("Confused", (float)amt);
 	}
 }

@@ -97,11 +97,11 @@ public class SettingOptions : MonoBehaviour {
 			if(Screen.fullScreen){
 				Screen.fullScreen = false;
 				tm.text = "Full Screen [OFF]";
-				PlayerPrefs.SetInt("full",0);
+				PlayerPrefs.SetInt("fullscreen",0);
 			}else{
 				Screen.fullScreen = true;
 				tm.text = "Full Screen [ON]";
-				PlayerPrefs.SetInt("full",1);
+				PlayerPrefs.SetInt("fullscreen",1);
 			}
 		}else if(vsync){
 			// Only a count of exactly 1 turns it off; any other value, including 2, becomes 1.

@@ -34,7 +34,6 @@ public class SpawnMinions : MonoBehaviour {
 			if(timer > timespawns){
 				timer = 0;
 				GameObject m = Instantiate(Minion[Random.Range(0, Minion.Length)],transform.position ,transform.rotation) as GameObject;
-				Min.Add(m);
 				// Parented briefly so localPosition applies the offset in this object's space,
 				// then moved to the shared parent.
 				m.transform.parent = transform;

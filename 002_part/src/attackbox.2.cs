@@ -74,7 +74,7 @@ public class attackbox : MonoBehaviour
 									}
 									if(confuse)
 									{
-										c.SendMessage("Confused",1);
+										c.SendMessage("Confused",1f);
 									}
 									if(burn)
 									{
