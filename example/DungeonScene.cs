@@ -4,6 +4,8 @@ using UnityEngine;
 
 public static class DungeonScene {
 	public const string Name = "Dungeon";
+	// The particle effects' prefab, shared by players and monsters.
+	public static GameObject Poof;
 
 	/// <summary>
 	/// Builds the scene and registers this builder for Application.LoadLevel("Dungeon"). The
@@ -45,7 +47,7 @@ public static class DungeonScene {
 		cot.BlackDrop = drop.AddComponent<TweenAlpha>();
 
 		// The tavern: a floor, and the stairs down a short walk right of Player1. Setup binds no
-		// keys for player 2, so Player2 waits on the stairs.
+		// keys for players 2 to 4, so they wait on the stairs.
 		GameObject tavern = Obj("Tavern", null, -50, 0, 0);
 		Box(tavern, new Vector3(0, -0.5f, 0), new Vector3(16, 1, 4), false);
 		GameObject tavernTile = Obj("TavernStairs", tavern, 3, 0, 0);
@@ -55,15 +57,24 @@ public static class DungeonScene {
 		kami.TavernDoor = tavernDoor;
 
 		// Kami's prefabs.
-		kami.Tiles = new[] { Tile("Tile") };
-		kami.TilesSpecial = new[] { Tile("TileSpecial") };
+		// Tiles with a monster's and an item's spawn point, a big monster's, and a lava pit.
+		GameObject poof = Prefab(new GameObject("Poof"));
+		Poof = poof;
+		GameObject spawnTile = TileShape("SpawnTile");
+		Obj("Spawn", spawnTile, 0.5f, 1, 0).AddComponent<Spawn>();
+		Obj("ItemSpawn", spawnTile, 1.5f, 1, 0).AddComponent<ItemSpawn>();
+		GameObject bigTile = TileShape("TileSpecial");
+		Obj("Spawn", bigTile, 1, 1, 0).AddComponent<Spawn>().Big = true;
+		GameObject lavaTile = TileShape("LavaTile");
+		Box(Obj("Lava", lavaTile, 1, 0.25f, 0), Vector3.zero, new Vector3(1.5f, 0.5f, 4), true).gameObject.AddComponent<HurtOnStay>();
+		kami.Tiles = new[] { Tile("Tile"), Prefab(spawnTile), Prefab(lavaTile) };
+		kami.TilesSpecial = new[] { Prefab(bigTile) };
 		kami.Doors = new[] { DoorTile("DoorTile", false) };
 		kami.SecretDoors = new[] { DoorTile("SecretDoorTile", true) };
 		kami.StairsUp = new[] { StairsTile("StairsUpTile", "StairsUp") };
 		kami.StairsDown = new[] { StairsTile("StairsDownTile", "StairsDown") };
 		kami.RoomCapsLeft = new[] { Prefab(Cap("CapLeft")) };
 		kami.RoomCapsRight = new[] { Prefab(Cap("CapRight")) };
-		kami.NPCRoom = new[] { Tile("NPCRoom") };
 		kami.TREASURE = Tile("Treasure");
 		kami.orbitalplatform = StairsTile("OrbitalPlatform", "StairsDown");
 		GameObject lightObj = new GameObject("Light");
@@ -83,7 +94,6 @@ public static class DungeonScene {
 		GameObject damage = new GameObject("Damage");
 		damage.AddComponent<TextMesh>();
 		kami.Damage = Prefab(damage);
-		GameObject poof = Prefab(new GameObject("Poof"));
 
 		// Spawnable things with the floors they belong to (level Min..Max, 27 is the last floor).
 		kami.items = new[] { Item("Ring", 0, 27, 0, 0, 1, 0), Item("Boots", 0, 27, 0, 1, 0, 0) };
@@ -92,7 +102,8 @@ public static class DungeonScene {
 		kami.rareitems = new[] { Item("Crown", 20, 27, 1, 1, 1, 1) };
 		kami.monsters = new[] { Monster("Slime", 0, 27), Monster("Bat", 5, 27) };
 		kami.smallmonsters = new[] { Monster("Rat", 0, 27) };
-		kami.nonmonsters = new[] { Monster("Crate", 0, 27) };
+		GameObject crate = Crate();
+		kami.nonmonsters = new[] { crate };
 		kami.bosses = new[] { Monster("Ogre", 0, 27) };
 		kami.bosses[0].GetComponent<level>().Lev = 10;
 		kami.Title = new[] { kami.monsters[0] };
@@ -108,6 +119,10 @@ public static class DungeonScene {
 		kami.atlas = Mat();
 		kami.RoomMin = 3;
 		kami.RoomMax = 6;
+		// Rooms of 6 to 9 tiles get 2 or 3 doors, so Kami adds dead ends and NPC rooms.
+		kami.minRoomSize = 6;
+		kami.maxRoomSize = 10;
+		kami.NPCRoom = new[] { ShopTile(), GambleTile(crate, new[] { kami.coin, kami.gem, kami.potionz[0] }), SmithTile() };
 
 		// The menu: MenuControl's lists 0 main, 1 settings, 2 player (controllers), 3 res.
 		GameObject menu = Obj("Menu", null, -100, 0, 0);
@@ -202,7 +217,7 @@ public static class DungeonScene {
 		// The players.
 		GameObject stick = Held("Stick", 0, 0, 0, 0);
 		Player(1, new Vector3(-50, 0.5f, 0), stick, poof);
-		Player(2, new Vector3(-47, 0.5f, 0), stick, poof);
+		for (int n = 2; n <= 4; n++) Player(n, new Vector3(-47.5f + 0.5f * (n - 2), 0.5f, 0), stick, poof);
 	}
 
 	/// <summary>
@@ -216,6 +231,7 @@ public static class DungeonScene {
 		p.AddComponent<CharacterController>();
 		p.AddComponent<CapsuleCollider>();
 		p.AddComponent<Rigidbody>().isKinematic = true; // a monster's AttackIt needs the player's rigidbody
+		p.AddComponent<RBPush>();
 		Look(p);
 		Animate anim = p.AddComponent<Animate>();
 		PlayerMovement2 pm = p.AddComponent<PlayerMovement2>();
@@ -354,14 +370,92 @@ public static class DungeonScene {
 		return Prefab(c);
 	}
 
+	// A monster prefab of floors min..max.
 	public static GameObject Monster(string name, int min, int max) {
-		GameObject m = new GameObject(name);
-		m.tag = "BadGuy";
+		GameObject m = Monster(null, name, 0).gameObject;
 		Level(m, min, max);
+		return Prefab(m);
+	}
+
+	/// <summary>
+	/// The game's monster at local x of parent: a body with its animations, an aggro box
+	/// ("Aggro": evilHitBox), an attack box ("AttackBox") and its effects.
+	/// </summary>
+	public static BadGuyMovement Monster(GameObject parent, string name, float x) {
+		GameObject m = Obj(name, parent, x, 0.5f, 0);
+		m.tag = "BadGuy";
 		m.AddComponent<Rigidbody>();
 		m.AddComponent<CapsuleCollider>().center = new Vector3(0, 0.5f, 0);
 		Look(m);
-		return Prefab(m);
+		Animate a = m.AddComponent<Animate>();
+		a.uvAnimationTileX = 4;
+		a.uvAnimationTileY = 2;
+		Anis(m, "idle", "walk", "atk1", "special", "atk2");
+		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
+		b.party = b.DeathParty = b.CritParty = Poof;
+		Box(Obj("Aggro", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<evilHitBox>();
+		Box(Obj("AttackBox", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<AttackBox>();
+		return b;
+	}
+
+	// A crate (Crates) that breaks into what it holds.
+	public static GameObject Crate() {
+		GameObject c = new GameObject("Crate");
+		c.tag = "Stuff";
+		c.AddComponent<Crates>().party = Poof;
+		Box(c, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), false);
+		c.AddComponent<Rigidbody>();
+		Look(c);
+		Level(c, 0, 27);
+		return Prefab(c);
+	}
+
+	// A thing at local x of parent with a trigger box, an audio source and T.
+	public static T Thing<T>(GameObject parent, string name, float x) where T : Component {
+		GameObject g = Obj(name, parent, x, 0.5f, 0);
+		Box(g, Vector3.zero, new Vector3(1, 1, 1), true);
+		g.AddComponent<AudioSource>();
+		return g.AddComponent<T>();
+	}
+
+	// NPC rooms: a shop whose box sells one of Kami's weapons at its level's price.
+	public static GameObject ShopTile() {
+		GameObject t = TileShape("Shop");
+		ItemShop shop = Thing<ItemShop>(t, "Shop", 1);
+		shopitem box = Thing<shopitem>(shop.gameObject, "Box", 0);
+		box.shoptxt = Obj("Price", shop.gameObject, 0, 1, 0).AddComponent<TextMesh>();
+		box.toomuch = new AudioClip { name = "toomuch" };
+		shop.SelectionBoxes = new[] { box.gameObject };
+		return Prefab(t);
+	}
+
+	// A gamble that sells three crates holding insides.
+	public static GameObject GambleTile(GameObject crate, GameObject[] insides) {
+		GameObject t = TileShape("Gamble");
+		Gamble g = Thing<Gamble>(t, "Gamble", 0.5f);
+		g.crate = crate;
+		g.insides = insides;
+		g.toomuch = new AudioClip { name = "toomuch" };
+		g.text = Obj("Sign", t, 0.5f, 2, 0);
+		g.spawnpoints = new[] { Obj("Left", t, 1, 1, -1).transform, Obj("Right", t, 1, 1, 1).transform, Obj("Mid", t, 1.5f, 1, 0).transform };
+		return Prefab(t);
+	}
+
+	// A smith who walks to his anvil, and the counter where his upgrade is bought.
+	public static GameObject SmithTile() {
+		GameObject t = TileShape("Smith");
+		BadGuyMovement smith = Monster(t, "Smith", 1.5f);
+		smith.tag = "GoodGuy";
+		smith.good = true;
+		smith.transform.Find("Aggro").GetComponent<evilHitBox>().good = true;
+		smith.gameObject.AddComponent<AudioSource>();
+		Blacksmith bs = smith.gameObject.AddComponent<Blacksmith>();
+		bs.Anvil = Obj("Anvil", t, 1.5f, 0.5f, 1);
+		bs.UpgradeEffect = Poof;
+		BuyanUpgrade counter = Thing<BuyanUpgrade>(t, "Counter", 0.5f);
+		counter.theBlacksmith = smith.gameObject;
+		counter.toomuch = new AudioClip { name = "toomuch" };
+		return Prefab(t);
 	}
 
 	// The held form of an item (DropWhat, ItemStat) and its pickup (PickupItem), each naming the other.
@@ -401,6 +495,7 @@ public static class DungeonScene {
 		a.uvAnimationTileX = 4;
 		a.uvAnimationTileY = 2;
 		Anis(held, "idle", "use");
+		held.transform.Find("Ani/use").GetComponent<Ani>().weaponsync = true; // the body's attack follows the swing
 		SwingItem si = held.AddComponent<SwingItem>();
 		si.SwingSound = new AudioClip { name = "swing" };
 		si.fullatk = true;

@@ -7,7 +7,7 @@ public class CombatTests {
 	static BadGuyMovement Monster(Kami k, float dx) {
 		GameObject m = Here.Spawn(k.monsters[0]);
 		m.transform.position = Here.P1.transform.position + new Vector3(dx, 0, 0);
-		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
+		BadGuyMovement b = m.GetComponent<BadGuyMovement>();
 		b.HP = 100;
 		b.Armor = 0;
 		b.Speed = 10;

@@ -183,7 +183,7 @@ public class DungeonTests {
 	[Fact]
 	public void Job14_DoorsAndStairsTakeTheWholePartyToTheLinkedRoomAndFloor() {
 		Kami k = Game.Playing();
-		GameObject[] party = { GameObject.Find("Player1"), GameObject.Find("Player2") };
+		GameObject[] party = GameObject.FindGameObjectsWithTag("Player");
 		GameObject down = k.TavernDoor, up = down.GetComponent<Stairs>().OtherDoor;
 		Game.Hold("RightArrow", 60);
 		Game.Frames(30);

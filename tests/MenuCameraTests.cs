@@ -20,7 +20,7 @@ public class MenuCameraTests {
 
 		Game.Hold("X"); // Play: the scene's Kami is Playing, so the camera follows the players
 		Assert.False(k.Paused);
-		Assert.Equal(2, cot.Players.Length);
+		Assert.Equal(4, cot.Players.Length);
 
 		Game.Hold("Escape");
 		Assert.True(k.Paused);

@@ -230,7 +230,7 @@ public class PlayerTests {
 		Here.PickUp(k.items[0]);
 		Here.PickUp(k.items[1]);
 		pm.GetGold(35);
-		if (last) GameObject.Find("Player2").SendMessage("Hit", 100);
+		if (last) foreach (string n in new[] { "Player2", "Player3", "Player4" }) GameObject.Find(n).SendMessage("Hit", 100);
 		p.SendMessage("Hit", 100);
 		Game.Frames(1);
 		Assert.Equal(2, inv.Stuff.Count);

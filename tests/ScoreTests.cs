@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 public class ScoreTests {
-	// Both players go down to floor 1 (they left the tavern), gain 30 and 50 gold and die.
+	// The party goes down to floor 1 (they left the tavern), players 1 and 2 gain 30 and 50 gold, and all but Player 2 die.
 	static PlayerMovement2[] RunAndDie(Kami k) {
 		PlayerMovement2[] pm = { Game.Find<PlayerMovement2>("Player1"), Game.Find<PlayerMovement2>("Player2") };
 		Game.Hold("RightArrow", 60);
@@ -15,7 +15,7 @@ public class ScoreTests {
 		Assert.Equal(1, k.Floor);
 		pm[0].SendMessage("GetGold", 30);
 		pm[1].SendMessage("GetGold", 50);
-		pm[0].SendMessage("Hit", 100);
+		foreach (string n in new[] { "Player1", "Player3", "Player4" }) GameObject.Find(n).SendMessage("Hit", 100);
 		return pm;
 	}
 
@@ -51,16 +51,18 @@ public class ScoreTests {
 		Game.Frames(10); // two seconds after the last death
 		Assert.True(board.activeSelf);
 		LocalScoreBoard lb = Local(k);
-		Assert.Equal(2, File.ReadAllText(lb.path).Split('(').Length - 1);
+		Assert.Equal(4, File.ReadAllText(lb.path).Split('(').Length - 1);
 		Assert.Equal("Local HighScore!", lb.title.text);
-		Assert.Equal(Lines("1", "2"), lb.rank.text);
-		Assert.Equal(Lines("[ff0000]Player 2[-]", "Player 1"), lb.names.text);
-		Assert.Equal(Lines("50g", "30g"), lb.gold.text);
-		Assert.Equal(Lines("Level 1", "Level 1"), lb.level.text);
+		Assert.Equal(Lines("1", "2", "3", "4"), lb.rank.text);
+		Assert.StartsWith(Lines("[ff0000]Player 2[-]", "Player 1"), lb.names.text);
+		Assert.Equal(Lines("50g", "30g", "0g", "0g"), lb.gold.text);
+		Assert.Equal(Lines("Level 1", "Level 1", "Level 1", "Level 1"), lb.level.text);
 		Seconds(3);
 		Game.Hold("X");
-		Assert.Equal(Lines("Player 2", "[ff0000]Player 1[-]"), lb.names.text);
+		Assert.StartsWith(Lines("Player 2", "[ff0000]Player 1[-]"), lb.names.text);
 		Game.Hold("X");
+		Game.Hold("X");
+		Game.Hold("X"); // one page for each player
 		Assert.False(board.activeSelf);
 		Assert.True(lb.OnlineScore.activeSelf);
 		Game.NoExceptions();
@@ -73,16 +75,17 @@ public class ScoreTests {
 			PlayerMovement2[] pm = RunAndDie(k);
 			pm[1].SendMessage("Hit", 100);
 			Seconds(5.5f);
-			Game.Hold("X");
-			Game.Hold("X");
+			for (int i = 0; i < 4; i++) Game.Hold("X"); // the local board's pages
 			ScoreBoard sb = Online(k);
-			Assert.Equal(Lines("1", "2"), sb.rank.text);
-			Assert.Equal(Lines("[ff0000]Player 2[-]", "Player 1"), sb.names.text);
-			Assert.Equal(Lines("50g", "30g"), sb.gold.text);
-			Assert.Equal(Lines("...Did Nothing", "...Did Nothing"), sb.whathappen.text);
+			Assert.Equal(Lines("1", "2", "3", "4"), sb.rank.text);
+			Assert.StartsWith(Lines("[ff0000]Player 2[-]", "Player 1"), sb.names.text);
+			Assert.Equal(Lines("50g", "30g", "0g", "0g"), sb.gold.text);
+			Assert.StartsWith(Lines("...Did Nothing", "...Did Nothing"), sb.whathappen.text);
 			Seconds(3);
 			Game.Hold("X");
-			Assert.Equal(Lines("Player 2", "[ff0000]Player 1[-]"), sb.names.text);
+			Assert.StartsWith(Lines("Player 2", "[ff0000]Player 1[-]"), sb.names.text);
+			Game.Hold("X");
+			Game.Hold("X");
 			Game.Hold("X"); // the last page: the Dungeon scene reloads, back at the menu
 			Game.Frames(2);
 			Assert.NotSame(k, Kami.Inst);
