@@ -40,6 +40,9 @@ public static class DungeonScene {
 		cot.vNames = new Vector3(-100, -40, 0);
 		cot.vTavern = new Vector3(-50, 0, 0);
 		cot.camerastart = cot.vMenu;
+		// Far back, as the narrow fields of view it zooms between (4 degrees and up) need.
+		cot.y = 0;
+		cot.z = -100;
 		GameObject drop = new GameObject("BlackDrop");
 		drop.AddComponent<UISprite>();
 		cot.BlackDrop = drop.AddComponent<TweenAlpha>();

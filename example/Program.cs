@@ -13,28 +13,44 @@ public static class Program {
 			bool shownFloors = false;
 			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null) {
 				string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length > 1 && Command(words[0], line.Trim().Substring(words[0].Length).Trim())) continue;
 				int frames;
 				if (words.Length != 2 || !int.TryParse(words[1], out frames)) {
-					if (words.Length > 0) Console.WriteLine("? expected \"KeyName N\" or \"wait N\": " + line);
+					if (words.Length > 0) Console.WriteLine("? expected \"KeyName N\", \"mouse0 N\", \"wait N\", \"point Name\", \"type text\", \"click label\" or \"focus n\": " + line);
 					continue;
 				}
 				string key = words[0] == "wait" ? null : words[0];
-				if (key != null) EngineHost.Press(key);
+				bool mouse = key == "mouse0";
+				if (mouse) EngineHost.PressMouse(0);
+				else if (key != null) EngineHost.Press(key);
 				for (int i = 0; i < frames && !EngineHost.QuitRequested; i++) EngineHost.Frame(FrameTime);
-				if (key != null) EngineHost.Release(key);
+				if (mouse) EngineHost.ReleaseMouse(0);
+				else if (key != null) EngineHost.Release(key);
 				if (!shownFloors && Kami.Inst != null) {
 					shownFloors = true;
 					Console.WriteLine(Floors());
 				}
 				Console.WriteLine(Status());
 			}
+			EngineHost.Close(); // the end of input closes the program
 		}
+	}
+
+	// Host lines that run no frame: the next frame sees them.
+	static bool Command(string verb, string arg) {
+		int n;
+		if (verb == "point") EngineHost.Point(arg == "none" ? null : GameObject.Find(arg));
+		else if (verb == "type") EngineHost.Type(arg.Replace("\\b", "\b")); // \b: a backspace
+		else if (verb == "click") EngineHost.Click(arg);
+		else if (verb == "focus" && int.TryParse(arg, out n)) EngineHost.Focus(n);
+		else return false;
+		return true;
 	}
 
 	// floor, paused or playing, the camera's view and position, then each player's position, HP, gold and held item.
 	static string Status() {
 		Kami k = Kami.Inst;
-		if (k == null) return "> (no Kami yet)";
+		if (k == null) return EngineHost.QuitRequested ? "> closed" : "> (no Kami yet)";
 		CamOTron cam = k.thecamotron;
 		string s = "> floor " + k.Floor + " | " + (k.Paused ? "paused" : "playing")
 			+ " | camera " + View(cam) + " at " + Vec(cam.transform.position);

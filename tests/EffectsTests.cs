@@ -164,7 +164,8 @@ public class EffectsTests {
 		ani.gameObject.AddComponent<AudioSource>();
 		ani.sound = ani.VolDist = true;
 		ani.distance = 10;
-		owner.transform.position = Kami.Inst.cam.transform.position + below + new Vector3(-5, 0, 0);
+		ani.yrange = 2; // a band narrower than the view: an animation steps only while in view
+		owner.transform.position = Kami.Inst.cam.transform.position + below + new Vector3(-3, 0, -cot.z);
 		SoundOnce inRoom = DungeonScene.Obj("In", room, 0, 0, 0).AddComponent<SoundOnce>();
 		SoundOnce outside = DungeonScene.Obj("Out", null, 0, 0, 0).AddComponent<SoundOnce>();
 		inRoom.gameObject.AddComponent<AudioSource>();
@@ -172,13 +173,13 @@ public class EffectsTests {
 		Game.Frames(2);
 		Assert.True(near.audio.isPlaying);
 		Assert.Equal(0.75f, near.audio.volume, 3);
-		Assert.Equal(0.5f, ani.audio.volume, 3);
+		Assert.Equal(0.7f, ani.audio.volume, 3);
 		Assert.True(inRoom.audio.isPlaying);
 		Assert.False(outside.audio.isPlaying);
 
 		// Out of the band above or below the screen: silent.
 		near.transform.position += new Vector3(0, 20, 0);
-		owner.transform.position += new Vector3(0, 20, 0);
+		owner.transform.position += new Vector3(0, 3, 0);
 		Game.Frames(1);
 		Assert.False(near.audio.isPlaying);
 		Assert.Equal(0, near.audio.volume);
@@ -315,6 +316,7 @@ public class EffectsTests {
 		Collider p1 = GameObject.Find("Player1").collider;
 		Animate anim = Sprite("Bard", null, "idle", "special");
 		GameObject npc = anim.gameObject;
+		npc.transform.position = p1.transform.position; // in view
 		NPCCredit credit = DungeonScene.Obj("Credit", npc, 0, 0, 0).AddComponent<NPCCredit>();
 		credit.CreditText = "Music";
 		credit.whatdid = "Someone";

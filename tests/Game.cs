@@ -42,12 +42,13 @@ public static class Game {
 		Frames(1);
 	}
 
-	/// <summary>From the menu, Play: the players are in the tavern and the game runs.</summary>
+	/// <summary>From the menu, Play: the players are in the tavern, in view, and the game runs.</summary>
 	public static Kami Playing(string scoreServerUrl = null) {
 		Kami k = Dungeon(scoreServerUrl);
 		Hold("DownArrow");
 		Hold("X");
 		Hold("DownArrow");
+		Frames(30); // the camera comes to the players: they are in view
 		return k;
 	}
 

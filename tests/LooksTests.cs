@@ -18,8 +18,8 @@ public class LooksTests {
 
 	// A mouse click on target: the press is seen over it, the keyboard opens on the release.
 	static void Click(Component target) {
+		EngineHost.Point(target.gameObject);
 		EngineHost.PressMouse(0);
-		target.SendMessage("OnMouseOver");
 		Game.Frames(1);
 		EngineHost.ReleaseMouse(0);
 		Game.Frames(1);
@@ -38,7 +38,7 @@ public class LooksTests {
 	}
 
 	[Fact]
-	public void Job07_NameTypedOnTheKeyboardIsSubmittedSavedAndShown() {
+	public void Job07_NameTypedOnTheKeyboardOrIntoTheInputBoxIsSubmittedSavedAndShown() {
 		Kami k = Game.Dungeon();
 		NameSet n = NameLabel();
 		Click(n);
@@ -52,6 +52,17 @@ public class LooksTests {
 		Assert.Equal("Player Z", n.GetComponent<TextMesh>().text);
 		Assert.False(k.CConfig);
 		Assert.False(n.keyboard.gameObject.activeSelf);
+
+		// Opened with Use from the controls menu: typed into the input box, Return submits.
+		Game.Find<MenuControl>("Menu").Menus[2] = new[] { n.gameObject };
+		Game.Hold("DownArrow");
+		Game.Hold("X");
+		EngineHost.Type("\b\b\b\b\b\b\b\bAda");
+		Game.Frames(1);
+		Game.Hold("Return");
+		Assert.Equal("Ada", PlayerPrefs.GetString("plrname1"));
+		Assert.Equal("Ada", n.GetComponent<TextMesh>().text);
+		Assert.False(n.InputBox.gameObject.activeSelf);
 		Game.NoExceptions();
 	}
 
@@ -66,9 +77,8 @@ public class LooksTests {
 	}
 
 	[Fact]
-	public void NameWindowSetsAllFourNames() {
+	public void Job07_NameWindowOpenedByTheMouseSetsAllFourTypedNames() {
 		Game.Fresh();
-		PlayerPrefs.SetString("plrname3", "Cy");
 		DungeonScene.Build();
 		GameObject stick = DungeonScene.Held("Stick", 0, 0, 0, 0), poof = DungeonScene.Prefab(new GameObject("Poof"));
 		DungeonScene.Player(3, new Vector3(-45, 0.5f, 0), stick, poof);
@@ -78,12 +88,21 @@ public class LooksTests {
 		NameSetButton b = DungeonScene.Option<NameSetButton>(GameObject.Find("ControlsMenu"), "Names", 4);
 		b.NameList = new[] { label.gameObject };
 		Game.Frames(1);
+		EngineHost.Point(b.gameObject);
 		EngineHost.PressMouse(0);
-		b.SendMessage("OnMouseOver");
-		EngineHost.Type("Annabelle the Great"); // into the first field, cut to 16
+		Game.Frames(1);
+		Assert.Equal(Color.white, b.renderer.material.color);
+		EngineHost.ReleaseMouse(0);
+		EngineHost.Point(null);
+		string[] names = { "Annabelle the Gr", "Bo", "Cy", "Di" };
+		for (int i = 0; i < 4; i++) {
+			EngineHost.Focus(i);
+			EngineHost.Type(i == 0 ? "Annabelle the Great" : names[i]); // cut to 16
+			Game.Frames(1);
+		}
 		EngineHost.Click("Set and Return");
 		Game.Frames(1);
-		string[] names = { "Annabelle the Gr", "Player 2", "Cy", "Player 4" };
+		Assert.Equal(Color.gray, b.renderer.material.color);
 		for (int i = 0; i < 4; i++) {
 			Assert.Equal(names[i], PlayerPrefs.GetString("plrname" + (i + 1)));
 			Assert.Equal(names[i], Game.Find<PlayerMovement2>("Player" + (i + 1)).namel.text);
@@ -141,21 +160,28 @@ public class LooksTests {
 	}
 
 	[Fact]
-	public void Job19_MusicMixesASourceForATaggedThingInTheRoomAndFadesItOut() {
+	public void Job19_MusicMixesASourceForTaggedMonstersInTheRoomWeighingThoseInViewThriceAndFadesItOut() {
 		Game.Dungeon();
 		MusicControl mus = GameObject.Find("Song").transform.parent.GetComponent<MusicControl>(); // "Music" also names a setting
-		GameObject fan = DungeonScene.Obj("Fan", GameObject.Find("SettingsMenu"), 0, 0, 0);
-		fan.tag = "MusicObj";
-		fan.AddComponent<MusicTag>().mtag = "Slime";
+		mus.maxnum = 1000; // no cap: the points show
+		GameObject[] monsters = new GameObject[2];
+		for (int i = 0; i < 2; i++) { // in front of the menu's camera, and behind it
+			monsters[i] = DungeonScene.Obj("Monster", GameObject.Find("Menu"), 0, 0, i == 0 ? 10 : -300);
+			monsters[i].tag = "BadGuy";
+			DungeonScene.Look(monsters[i]);
+			monsters[i].AddComponent<MusicTag>().mtag = "Slime";
+		}
 		Game.Frames(20);
 		MonsterMusic slime = mus.Song.transform.Find("Slime").GetComponent<MonsterMusic>();
 		Assert.InRange(slime.Clips.Length, 1, 5);
 		MusicControl.MData md = Assert.Single(mus.Sources).Value;
-		Assert.Equal(System.Math.Min(1f, slime.Clips.Length * 50 / 200f), md.vol, 3); // 200 points or more give full volume
+		Assert.Equal(slime.Clips.Length * (3 * 50 + 50) / 1000f, md.vol, 3);
 		Assert.Equal("blank", md.source.audio.clip.name);
 		Assert.True(md.source.audio.isPlaying);
 		Assert.InRange(md.source.audio.volume, 0.01f, md.vol);
-		fan.SetActive(false);
+		Assert.True(md.source.audio.time > 0);
+		Assert.Equal(mus.Song.audio.time, md.source.audio.time); // in step with the song
+		foreach (GameObject m in monsters) m.SetActive(false);
 		Game.Frames(150);
 		Assert.Empty(mus.Sources);
 		Assert.True(md.source == null);
@@ -164,7 +190,7 @@ public class LooksTests {
 
 	[Fact]
 	public void Job22_AnimateStepsFramesAndGhostShowsTheWholeTexture() {
-		Game.Dungeon();
+		Game.Playing();
 		GameObject p = GameObject.Find("Player1");
 		Material m = p.renderer.material;
 		Assert.Equal(new Vector2(0.25f, 0.5f), m.mainTextureScale);

@@ -1,5 +1,6 @@
 // Jobs 2 (menu) and 18 (camera).
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -38,10 +39,18 @@ public class MenuCameraTests {
 		Assert.Equal(cot.vMenu, cot.Target);
 		Assert.Equal(0, menu.menuindex);
 
+		// Exit, by the mouse, closes the program: Kami's OnApplicationQuit, the settings saved.
+		k.wres = 800; // as Resolution's Apply leaves them
+		k.SaveRes();
+		EngineHost.Point(menu.main[5]);
+		Game.Frames(1);
+		Assert.Equal(Color.white, menu.main[5].renderer.material.color);
 		Assert.False(EngineHost.QuitRequested);
-		Game.Hold("UpArrow"); // Exit
-		Game.Hold("X");
+		EngineHost.PressMouse(0);
+		Game.Frames(1);
 		Assert.True(EngineHost.QuitRequested);
+		Assert.Null(Kami.Inst);
+		Assert.Contains("wres\t800", File.ReadAllText(Path.Combine(EngineHost.DataPath, "playerprefs.txt")));
 		Game.NoExceptions();
 	}
 

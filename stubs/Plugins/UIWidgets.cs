@@ -20,7 +20,7 @@ public class UISprite : UIWidget {
 
 public class UIPanel : MonoBehaviour { }
 
-/// Text box; pressing Return while selected hands its text to onSubmit.
+/// Text box; while selected it takes the typed characters ('\b' removes the last one), and Return hands its text to onSubmit.
 public class UIInput : MonoBehaviour {
 	public string mText = "";
 	public bool selected;
@@ -32,6 +32,8 @@ public class UIInput : MonoBehaviour {
 	}
 
 	void Update() {
-		if (selected && Input.GetKeyDown(Keys.Return) && onSubmit != null) onSubmit(text);
+		if (!selected) return;
+		foreach (char c in Input.inputString) text = c != '\b' ? mText + c : mText.Length > 0 ? mText.Substring(0, mText.Length - 1) : mText;
+		if (Input.GetKeyDown(Keys.Return) && onSubmit != null) onSubmit(text);
 	}
 }

@@ -16,7 +16,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public static void Quit() { EngineHost.QuitRequested = true; }
+		// As the program closes, at the end of the frame.
+		public static void Quit() { EngineHost.Quit(); }
 
 		// Takes effect at the end of the frame.
 		public static void LoadLevel(string name) { EngineHost.RequestLevel(name); }

@@ -1,4 +1,4 @@
-// Stand-in for the engine (Unity 4 API), not the engine: audio sources keep their state; no sound is played.
+// Stand-in for the engine (Unity 4 API), not the engine: audio sources keep their state and time; no sound is played.
 namespace UnityEngine {
 	public class AudioClip : Object { }
 
@@ -18,6 +18,13 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip) { }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+
+		// Each frame, a playing source's time advances.
+		internal static void Advance(float dt) {
+			foreach (GameObject go in EngineHost.SceneObjects)
+				foreach (Component c in go.components)
+					if (c is AudioSource && ((AudioSource)c).playing && c.IsEnabled) ((AudioSource)c).time += dt;
+		}
 	}
 
 	public class AudioListener : Behaviour {

@@ -16,6 +16,14 @@ namespace UnityEngine {
 			}
 		}
 
+		// In front of the camera, within its vertical field of view and the screen's width.
+		internal bool Sees(Vector3 position) {
+			Quaternion q = transform.rotation;
+			Vector3 d = new Quaternion(-q.x, -q.y, -q.z, q.w) * (position - transform.position);
+			float half = d.z * (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);
+			return d.z > 0 && System.Math.Abs(d.y) <= half && System.Math.Abs(d.x) <= half * Screen.width / Screen.height;
+		}
+
 		// Screen pixels (x, y) at distance z in front of the camera, through its field of view.
 		public Vector3 ScreenToWorldPoint(Vector3 position) {
 			float half = position.z * (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);

@@ -18,10 +18,18 @@ namespace UnityEngine {
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
 
-		// The host's queued typed text replaces the field's text; either is cut to maxLength.
+		// The fields of an OnGUI call are counted in order; the host's focus picks one, as a click
+		// on it would, and selects its text: the first typed text replaces it, later text is added.
+		internal static int field, focus = -1;
+		internal static bool selectAll;
+
+		// Typed text goes to the focused field ('\b' removes the last character); cut to maxLength.
 		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) {
-			string typed = EngineHost.TakeTyped();
-			if (typed != null) text = typed;
+			if (field++ == focus && Input.inputString != "") {
+				if (selectAll || text == null) text = "";
+				selectAll = false;
+				foreach (char c in Input.inputString) text = c != '\b' ? text + c : text.Length > 0 ? text.Substring(0, text.Length - 1) : text;
+			}
 			return text != null && text.Length > maxLength ? text.Substring(0, maxLength) : text;
 		}
 

@@ -9,13 +9,12 @@ namespace UnityEngine {
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> clicks = new List<string>();
-		static string typed;
 		static string pendingLevel;
-		static bool inFrame;
+		static bool inFrame, quitting;
 		internal static int holdRefresh;
 
 		public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
-		public static bool QuitRequested { get; internal set; }
+		public static bool QuitRequested { get; private set; }
 		public static int FrameCount { get; private set; }
 		// Exceptions thrown by scripts; logged and the frame goes on, as the engine does.
 		public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -45,8 +44,23 @@ namespace UnityEngine {
 
 		public static void Click(string label) { clicks.Add(label); }
 		internal static bool TakeClick(string label) { return clicks.Remove(label); }
-		public static void Type(string text) { typed = (typed ?? "") + text; }
-		internal static string TakeTyped() { string t = typed; typed = null; return t; }
+		// Typed text for the next frame (Input.inputString); '\b' is a backspace.
+		public static void Type(string text) { Input.typed += text; }
+		// Gives the focus to the nth text field (from 0) of an OnGUI call, or to none (-1).
+		public static void Focus(int field) { GUILayout.focus = field; GUILayout.selectAll = true; }
+		// Points the mouse at an object, or at nothing (null).
+		public static void Point(GameObject go) { Input.pointed = go; }
+
+		// The program closes: OnApplicationQuit to every script, PlayerPrefs saved, the host told to stop.
+		public static void Close() {
+			if (QuitRequested) return;
+			foreach (Component c in LiveComponents()) Messages.Call(c, "OnApplicationQuit");
+			PlayerPrefs.Save();
+			QuitRequested = true;
+		}
+
+		// Application.Quit: the program closes at the end of the frame.
+		internal static void Quit() { quitting = true; }
 
 		internal static void Report(Exception e) {
 			Exceptions.Add(e);
@@ -60,22 +74,25 @@ namespace UnityEngine {
 				FrameCount++;
 				foreach (GameObject go in all.ToArray()) if (go.transform.parent == null) Refresh(go);
 				Time.Advance(deltaTime);
+				AudioSource.Advance(deltaTime);
 				for (int pass = 0; pass < 10 && StartPending(); pass++) { }
 				Time.fixedStep = true;
 				Broadcast("FixedUpdate");
 				if (Contacts != null) Contacts();
 				Time.fixedStep = false;
+				Input.Pointer();
 				Broadcast("Update");
 				Scheduler.RunFrame();
 				Broadcast("LateUpdate");
-				Broadcast("OnGUI");
+				Renderer.Cull();
+				Broadcast("OnGUI", () => GUILayout.field = 0);
 				RunDestroys();
 				if (pendingLevel != null) LoadPending();
+				if (quitting) Close();
 			} finally {
 				inFrame = false;
 				Input.EndFrame();
 				clicks.Clear();
-				typed = null;
 			}
 		}
 
@@ -97,9 +114,12 @@ namespace UnityEngine {
 			return any;
 		}
 
-		static void Broadcast(string message) {
+		static void Broadcast(string message, Action before = null) {
 			foreach (Component c in LiveComponents())
-				if (c.started && c.IsEnabled && !c.destroyed && c.gameObject.Live) Messages.Call(c, message);
+				if (c.started && c.IsEnabled && !c.destroyed && c.gameObject.Live) {
+					if (before != null) before();
+					Messages.Call(c, message);
+				}
 		}
 
 		// Brings the components of go's hierarchy in line with its activation: Awake and OnEnable
@@ -180,8 +200,9 @@ namespace UnityEngine {
 			destroyQueue.Clear();
 			scenes.Clear();
 			clicks.Clear();
-			typed = null;
+			GUILayout.focus = -1;
 			pendingLevel = null;
+			quitting = false;
 			holdRefresh = 0;
 			QuitRequested = false;
 			FrameCount = 0;

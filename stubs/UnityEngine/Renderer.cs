@@ -11,7 +11,25 @@ namespace UnityEngine {
 		// gets copies of its own (a material knows the renderer that owns it).
 		Material[] assigned;
 
-		public bool isVisible { get { return true; } }
+		bool visible;
+
+		// As of the frame's last check (Cull).
+		public bool isVisible { get { return visible; } }
+
+		// Each frame: an enabled renderer is visible while its object lies in view of the main
+		// camera (always, with no main camera); OnBecameVisible and OnBecameInvisible tell the changes.
+		internal static void Cull() {
+			Camera cam = Camera.main;
+			foreach (GameObject go in EngineHost.All.ToArray())
+				foreach (Component c in go.components.ToArray()) {
+					Renderer r = c as Renderer;
+					if (r == null) continue;
+					bool now = go.Live && r.enabled && (cam == null || cam.Sees(go.transform.position));
+					if (now == r.visible) continue;
+					r.visible = now;
+					Messages.Send(go, now ? "OnBecameVisible" : "OnBecameInvisible", null, false, SendMessageOptions.DontRequireReceiver);
+				}
+		}
 
 		public Material[] materials {
 			get { Own(); return assigned; }
