@@ -158,12 +158,35 @@ public static class DungeonScene {
 		mc.settings = list.ToArray();
 
 		GameObject controls = Obj("ControlsMenu", menu, 0, -20, 0);
-		ControlerSetup c1 = Option<ControlerSetup>(controls, "Player1Controller", 0);
-		ControlerSetup c2 = Option<ControlerSetup>(controls, "Player2Controller", 1);
-		c1.Index = 1;
-		c2.Index = 2;
-		c1.accept = c2.accept = new AudioClip { name = "accept" };
-		mc.player = new[] { c1.gameObject, c2.gameObject, Option<MenuOption>(controls, "Back", 2).gameObject };
+		// Each player's controller, each player's name label (with the on-screen keyboard and the
+		// input box they share, hidden until a name is edited), the other keys, Back; the names
+		// window is reached with the mouse.
+		OnScreenKeyboard keyboard = Obj("Keyboard", controls, 0, -12, 0).AddComponent<OnScreenKeyboard>();
+		keyboard.gameObject.SetActive(false);
+		UIInput input = Obj("InputBox", controls, 0, -11, 0).AddComponent<UIInput>();
+		input.gameObject.SetActive(false);
+		AudioClip accept = new AudioClip { name = "accept" };
+		List<GameObject> entries = new List<GameObject>();
+		GameObject[] labels = new GameObject[4];
+		for (int n = 1; n <= 4; n++) {
+			ControlerSetup c = Option<ControlerSetup>(controls, "Player" + n + "Controller", n - 1);
+			c.Index = n;
+			c.accept = accept;
+			entries.Add(c.gameObject);
+			NameSet ns = Option<NameSet>(controls, "Name" + n, n + 3);
+			ns.Index = n;
+			ns.defaultname = "Player " + n;
+			ns.keyboard = keyboard;
+			ns.InputBox = input;
+			labels[n - 1] = ns.gameObject;
+		}
+		entries.AddRange(labels);
+		setotherkeys other = Option<setotherkeys>(controls, "OtherKeys", 8);
+		other.accept = accept;
+		entries.Add(other.gameObject);
+		entries.Add(Option<MenuOption>(controls, "Back", 9).gameObject);
+		mc.player = entries.ToArray();
+		Option<NameSetButton>(controls, "Names", 10).NameList = labels;
 
 		GameObject res = Obj("ResolutionMenu", menu, 0, -30, 0);
 		SettingRes rUp = Option<SettingRes>(res, "ResUp", 0);

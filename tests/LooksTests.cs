@@ -3,18 +3,8 @@ using UnityEngine;
 using Xunit;
 
 public class LooksTests {
-	// A name label for player 1 with its on-screen keyboard and input box, both hidden until it is clicked.
-	static NameSet NameLabel() {
-		NameSet n = DungeonScene.Option<NameSet>(GameObject.Find("ControlsMenu"), "Name1", 3);
-		n.Index = 1;
-		n.defaultname = "Player 1";
-		n.keyboard = new GameObject("Keyboard").AddComponent<OnScreenKeyboard>();
-		n.keyboard.gameObject.SetActive(false);
-		n.InputBox = new GameObject("InputBox").AddComponent<UIInput>();
-		n.InputBox.gameObject.SetActive(false);
-		Game.Frames(1);
-		return n;
-	}
+	// Player 1's name label, with its on-screen keyboard and input box hidden until it is clicked.
+	static NameSet NameLabel() { return Game.Find<NameSet>("Name1"); }
 
 	// A mouse click on target: the press is seen over it, the keyboard opens on the release.
 	static void Click(Component target) {
@@ -54,8 +44,7 @@ public class LooksTests {
 		Assert.False(n.keyboard.gameObject.activeSelf);
 
 		// Opened with Use from the controls menu: typed into the input box, Return submits.
-		Game.Find<MenuControl>("Menu").Menus[2] = new[] { n.gameObject };
-		Game.Hold("DownArrow");
+		for (int i = 0; i < 5; i++) Game.Hold("DownArrow"); // the controls menu's Name1
 		Game.Hold("X");
 		EngineHost.Type("\b\b\b\b\b\b\b\bAda");
 		Game.Frames(1);
@@ -78,16 +67,9 @@ public class LooksTests {
 
 	[Fact]
 	public void Job07_NameWindowOpenedByTheMouseSetsAllFourTypedNames() {
-		Game.Fresh();
-		DungeonScene.Build();
-		GameObject stick = DungeonScene.Held("Stick", 0, 0, 0, 0), poof = DungeonScene.Prefab(new GameObject("Poof"));
-		DungeonScene.Player(3, new Vector3(-45, 0.5f, 0), stick, poof);
-		DungeonScene.Player(4, new Vector3(-44, 0.5f, 0), stick, poof);
-		Game.Frames(2);
+		Game.Dungeon();
 		NameSet label = NameLabel();
-		NameSetButton b = DungeonScene.Option<NameSetButton>(GameObject.Find("ControlsMenu"), "Names", 4);
-		b.NameList = new[] { label.gameObject };
-		Game.Frames(1);
+		NameSetButton b = Game.Find<NameSetButton>("Names");
 		EngineHost.Point(b.gameObject);
 		EngineHost.PressMouse(0);
 		Game.Frames(1);

@@ -158,8 +158,7 @@ public class SettingsTests {
 	[Fact]
 	public void OtherKeysRebindIgnoresTheForbiddenEscape() {
 		Kami k = Start();
-		GameObject o = DungeonScene.Option<setotherkeys>(GameObject.Find("ControlsMenu"), "OtherKeys", 3).gameObject;
-		Game.Frames(1);
+		GameObject o = GameObject.Find("OtherKeys");
 		EngineHost.PressMouse(0);
 		Game.Frames(1);
 		EngineHost.ReleaseMouse(0);
