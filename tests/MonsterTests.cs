@@ -15,24 +15,6 @@ public class MonsterTests {
 		return room;
 	}
 
-	// A monster at local x in room: a body with its animations, an aggro box and an attack box.
-	internal static BadGuyMovement Monster(GameObject room, string name, float x) {
-		GameObject m = DungeonScene.Obj(name, room, x, 0.5f, 0);
-		m.tag = "BadGuy";
-		m.AddComponent<Rigidbody>();
-		m.AddComponent<CapsuleCollider>();
-		DungeonScene.Look(m);
-		Animate a = m.AddComponent<Animate>();
-		a.uvAnimationTileX = 4;
-		a.uvAnimationTileY = 2;
-		DungeonScene.Anis(m, "idle", "walk", "atk1", "special", "atk2");
-		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
-		b.party = b.DeathParty = b.CritParty = P1.GetComponent<PlayerMovement2>().party;
-		Child<evilHitBox>(m, "Aggro");
-		Child<AttackBox>(m, "AttackBox");
-		return b;
-	}
-
 	// A trigger box child of parent holding T.
 	internal static T Child<T>(GameObject parent, string name) where T : Component {
 		GameObject g = DungeonScene.Obj(name, parent, 0, 0, 0);
@@ -45,7 +27,7 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_MonsterWaitsWandersChasesAndHurtsAPlayer() {
 		GameObject room = Room();
-		BadGuyMovement b = Monster(room, "Slime", -2);
+		BadGuyMovement b = DungeonScene.Monster(room, "Slime", -2);
 		b.waittime = 0.1f;
 		b.pacetime = 0.2f;
 		b.sapconfuse = true;
@@ -73,7 +55,7 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_ParentAgroLuresAClingerThatLetsGoOfAGhost() {
 		GameObject room = Room();
-		BadGuyMovement b = Monster(room, "Leech", -2);
+		BadGuyMovement b = DungeonScene.Monster(room, "Leech", -2);
 		b.attachandslow = true;
 		GameObject bait = DungeonScene.Obj("Bait", room, -3, 0.5f, 0);
 		Child<parentAgro>(bait, "Lure");
@@ -117,8 +99,8 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_GoodGuyKillsABadGuyWhoDropsXpGoldItemAndAnOrbForTheGhost() {
 		GameObject room = Room();
-		BadGuyMovement good = Monster(room, "Knight", -2);
-		BadGuyMovement bad = Monster(room, "Rat", -4);
+		BadGuyMovement good = DungeonScene.Monster(room, "Knight", -2);
+		BadGuyMovement bad = DungeonScene.Monster(room, "Rat", -4);
 		Part(good, "Aggro").GetComponent<evilHitBox>().good = true;
 		bad.HP = 1;
 		bad.XP = 3;
@@ -153,7 +135,7 @@ public class MonsterTests {
 	[InlineData(1000, false, false, false, 0)]
 	public void HitDeathDropsItsGoldAndAnOrbOnlyWhileAGhostWaits(int gold, bool ghost, bool good, bool noOrb, int orbs) {
 		GameObject room = Room();
-		BadGuyMovement b = Monster(room, "Rat", -2);
+		BadGuyMovement b = DungeonScene.Monster(room, "Rat", -2);
 		b.Gold = gold;
 		b.good = good;
 		b.noOrb = noOrb;
@@ -173,7 +155,7 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_UnicornChargesUpThenSpeedsAlongItsFacingLeavingARainbow() {
 		GameObject room = Room();
-		BadGuyMovement b = Monster(room, "Unicorn", -3);
+		BadGuyMovement b = DungeonScene.Monster(room, "Unicorn", -3);
 		b.transform.Find("Ani/special").GetComponent<Ani>().once = true;
 		IamAUnicorn u = b.gameObject.AddComponent<IamAUnicorn>();
 		u.chargetime = 0.2f;
@@ -203,10 +185,10 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_SummonerCallsItsMinionsWhenAPlayerComes() {
 		GameObject room = Room();
-		BadGuyMovement boss = Monster(room, "Ogre", -3);
+		BadGuyMovement boss = DungeonScene.Monster(room, "Ogre", -3);
 		boss.transform.Find("Ani/atk2").GetComponent<Ani>().once = true;
 		SpawnMinions sm = boss.gameObject.AddComponent<SpawnMinions>();
-		sm.Minion = new[] { DungeonScene.Prefab(Monster(null, "Minion", 0).gameObject) };
+		sm.Minion = new[] { DungeonScene.Prefab(DungeonScene.Monster(null, "Minion", 0).gameObject) };
 		sm.MaxMinions = 3; // each minion counted once, as it reports through AddMinion
 		sm.timechecks = 0.1f;
 		sm.AutoAtk = true;
@@ -230,7 +212,7 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_DeaggroKindMakesPeaceAndDeAggroColliderDropsTheTarget() {
 		GameObject room = Room();
-		BadGuyMovement slime = Monster(room, "Slime", -2), bat = Monster(room, "Bat", -4);
+		BadGuyMovement slime = DungeonScene.Monster(room, "Slime", -2), bat = DungeonScene.Monster(room, "Bat", -4);
 		GameObject kind = DungeonScene.Obj("Perfume", room, -3, 0.5f, 0);
 		kind.AddComponent<DeaggroKind>().kind = "Bat";
 		GameObject wall = DungeonScene.Obj("Wall", room, -5, 0.5f, 0);

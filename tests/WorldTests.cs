@@ -97,7 +97,7 @@ public class WorldTests {
 	[Fact]
 	public void Job16_BlacksmithUpgradesTheHeldItemOrRefunds() {
 		GameObject room = MonsterTests.Room();
-		BadGuyMovement smith = MonsterTests.Monster(room, "Smith", -3);
+		BadGuyMovement smith = DungeonScene.Monster(room, "Smith", -3);
 		smith.gameObject.AddComponent<AudioSource>();
 		Blacksmith bs = smith.gameObject.AddComponent<Blacksmith>();
 		bs.Anvil = DungeonScene.Obj("Anvil", room, -4, 0.5f, 0);
@@ -332,7 +332,7 @@ public class WorldTests {
 		GameObject machine = DungeonScene.Obj("TimeMachine", room, 3, 0.5f, 0);
 		DungeonScene.Look(machine);
 		IAmATimeMachine door = Thing<IAmATimeMachine>(machine, "Door", 0);
-		BadGuyMovement t = MonsterTests.Monster(room, "Traveller", 1);
+		BadGuyMovement t = DungeonScene.Monster(room, "Traveller", 1);
 		t.TimeTravel = machine;
 		t.ThingIDrop = Kami.Inst.coin;
 		Game.Frames(1);
