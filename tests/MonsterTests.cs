@@ -108,9 +108,11 @@ public class MonsterTests {
 		return new[] { gold, xp, orbs, items };
 	}
 
-	static GameObject XpPrefab() {
+	internal static GameObject XpPrefab() {
 		GameObject xp = new GameObject("XP");
 		xp.AddComponent<Rigidbody>();
+		xp.AddComponent<XPGet>();
+		DungeonScene.Sphere(xp, true);
 		return DungeonScene.Prefab(xp);
 	}
 

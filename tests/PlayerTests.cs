@@ -110,7 +110,16 @@ public class PlayerTests {
 		GameObject p = Here.P1;
 		PlayerMovement2 pm = Here.Pm;
 		Collider body = p.GetComponent<CapsuleCollider>();
-		pm.XPup(25);
+		BadGuyMovement b = MonsterTests.Monster(k.thecamotron.ThisRoom, "Rat", 0);
+		b.XP = 21;
+		b.xpobj = MonsterTests.XpPrefab();
+		Game.Frames(1);
+		b.SendMessage("Hit", 5);
+		Game.Frames(6);
+		foreach (Transform t in k.thecamotron.ThisRoom.transform) if (t.name == "XP(Clone)") Game.Touch(t.gameObject, "OnTriggerEnter", body);
+		Game.Frames(1);
+		Assert.Equal(0, Here.Count("XP(Clone)"));
+		Assert.Equal("21/56", pm.xpl.text); // level 2: next at 56
 		Assert.Equal(25, pm.MaxHP);
 		Assert.Equal(25, pm.HP);
 		Game.Touch(Here.Spawn(k.coin), "OnTriggerEnter", body);
