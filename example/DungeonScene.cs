@@ -82,6 +82,8 @@ public static class DungeonScene {
 		kami.orb = Prefab(orb);
 		GameObject damage = new GameObject("Damage");
 		damage.AddComponent<TextMesh>();
+		damage.AddComponent<DamageTxt>();
+		Look(damage);
 		kami.Damage = Prefab(damage);
 		GameObject poof = Prefab(new GameObject("Poof"));
 

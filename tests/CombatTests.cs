@@ -67,6 +67,7 @@ public class CombatTests {
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
 		Game.Frames(10);
 		Assert.False(box.activeSelf);
+		Assert.Equal("16", GameObject.Find("Damage(Clone)").GetComponent<TextMesh>().text);
 
 		Assert.Equal(1, pm.HeldItem.GetComponent<ItemStat>().Other);
 		Game.Hold("X");

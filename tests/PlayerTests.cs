@@ -82,6 +82,9 @@ public class PlayerTests {
 
 		p.SendMessage("Hit", 6);
 		Assert.Equal(9, pm.HP);
+		GameObject number = GameObject.Find("Damage(Clone)");
+		Assert.Equal("6", number.GetComponent<TextMesh>().text);
+		Assert.Equal(Color.red, number.renderer.material.color);
 		p.SendMessage("Hurt", -2);
 		Assert.Equal("11 (15)", pm.hpl.text);
 
@@ -101,6 +104,7 @@ public class PlayerTests {
 		Game.Frames(20);
 		Assert.False(pm.asleep);
 		Assert.Equal(12, pm.HP);
+		Assert.True(number == null);
 		Game.NoExceptions();
 	}
 
