@@ -285,10 +285,14 @@ public class WorldTests {
 		Fireswitch fire = Thing<Fireswitch>(null, "Brazier", 3);
 		fire.L = DungeonScene.Obj("Glow", fire.gameObject, 0, 1, 0).AddComponent<Light>();
 		fire.P = fire.gameObject.AddComponent<ParticleEmitter>();
+		Switch lever = Thing<Switch>(null, "Switch", 0);
+		lever.Flicked = new[] { floor, fire.gameObject };
+		GameObject player = new GameObject("Player");
+		player.tag = "Player";
+		Collider body = player.AddComponent<CapsuleCollider>();
 		Game.Frames(1);
 		Assert.False(fire.L.gameObject.activeSelf);
-		floor.SendMessage("Flick", true);
-		fire.SendMessage("Flick", true);
+		Game.Touch(lever.gameObject, "OnTriggerEnter", body);
 		Game.Frames(25);
 		Assert.InRange(floor.transform.position.y, 1.01f, 1.12f);
 		Assert.Null(cam.GetComponent<iTweenShake>());
@@ -298,8 +302,9 @@ public class WorldTests {
 		Assert.True(fire.P.emit);
 		Assert.True(fire.L.gameObject.activeSelf);
 		Assert.True(fire.audio.isPlaying);
-		floor.SendMessage("Flick", false);
+		Game.Touch(lever.gameObject, "OnTriggerEnter", body);
 		Game.Frames(51);
+		Assert.False(fire.P.emit);
 		Assert.Equal(1f, floor.transform.position.y, 4);
 		Game.NoExceptions();
 	}
