@@ -94,6 +94,11 @@ public class WorldTests {
 		Game.NoExceptions();
 	}
 
+	// Frames until the smith has walked up to the buyer and upgraded (at most 10 s).
+	static void Reach(Blacksmith bs) {
+		for (int i = 0; i < 500 && bs.Upgradin; i++) Game.Frames(1);
+	}
+
 	[Fact]
 	public void Job16_BlacksmithUpgradesTheHeldItemOrRefunds() {
 		GameObject room = MonsterTests.Room();
@@ -102,6 +107,7 @@ public class WorldTests {
 		Blacksmith bs = smith.gameObject.AddComponent<Blacksmith>();
 		bs.Anvil = DungeonScene.Obj("Anvil", room, -4, 0.5f, 0);
 		bs.UpgradeEffect = Pm.party;
+		smith.ChaseDistance = 10; // the whole shop, so it never loses the buyer wherever it has wandered
 		BuyanUpgrade counter = Thing<BuyanUpgrade>(room, "Counter", -1);
 		counter.theBlacksmith = smith.gameObject;
 		Game.Frames(110);
@@ -113,7 +119,7 @@ public class WorldTests {
 		Assert.Equal(50, Pm.Gold);
 		Assert.True(bs.Upgradin);
 		Assert.Same(P1, smith.Target);
-		smith.SendMessage("DoUpgrade");
+		Reach(bs);
 		Assert.Equal(str + 1, held.Str);
 		Assert.Equal(50, Pm.Gold);
 		Assert.Same(bs.Anvil, smith.Target);
@@ -123,7 +129,7 @@ public class WorldTests {
 		Pm.Gold = 300;
 		Game.Touch(counter.gameObject, "OnTriggerEnter", Col(P1));
 		Assert.Equal(0, Pm.Gold);
-		smith.SendMessage("DoUpgrade");
+		Reach(bs);
 		Assert.Equal(300, Pm.Gold);
 		Game.NoExceptions();
 	}

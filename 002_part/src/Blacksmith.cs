@@ -48,6 +48,10 @@ public class Blacksmith : MonoBehaviour {
 			}
 		}
 		}//Upgradin
+		// The buyer is reached within Keepaway, where the smith's chase turns back.
+		if(Upgradin && Vector3.Distance(WhoToUpgrade.transform.position, transform.position) < bm.Keepaway){
+			DoUpgrade();
+		}
 	}
 	
 	/// <summary>
