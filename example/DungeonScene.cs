@@ -19,9 +19,6 @@ public static class DungeonScene {
 		AudioSource music = manager.AddComponent<AudioSource>();
 		music.clip = new AudioClip { name = "theme" };
 		music.Play(); // plays on awake
-		// As the scene holds it: Play then follows the players (MenuOption), which is also what
-		// lets the last death reach the scoreboard (CamOTron.RefreshPlayers needs Players set).
-		kami.Playing = true;
 
 		// The camera rig.
 		GameObject rig = Obj("CamOTron", null, 0, 0, 0);

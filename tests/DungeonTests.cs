@@ -208,6 +208,14 @@ public class DungeonTests {
 		Assert.False(Room(up).parent.gameObject.activeSelf);
 		Assert.Equal(k.thecamotron.vTavern, k.thecamotron.Target);
 		foreach (GameObject p in party) Assert.True(Vector3.Distance(down.transform.position, p.transform.position) < 0.5f);
+		Assert.Empty(k.thecamotron.Players);
+
+		foreach (GameObject p in party) p.transform.position = down.transform.position + new Vector3(-3, 0, 0);
+		Game.Frames(1);
+		foreach (GameObject p in party) p.transform.position = down.transform.position;
+		Game.Frames(40);
+		Assert.Equal(1, k.Floor);
+		Assert.Equal(party, k.thecamotron.Players);
 		Game.NoExceptions();
 	}
 

@@ -18,15 +18,25 @@ public class MenuCameraTests {
 		Assert.Equal(Color.white, menu.main[0].GetComponent<Renderer>().material.color);
 		Assert.Equal(Color.gray, menu.main[1].GetComponent<Renderer>().material.color);
 
-		Game.Hold("X"); // Play: the scene's Kami is Playing, so the camera follows the players
+		Game.Hold("X"); // Play before a run: the tavern
 		Assert.False(k.Paused);
-		Assert.Equal(2, cot.Players.Length);
+		Assert.Equal(cot.vTavern, cot.Target);
+		Assert.Empty(cot.Players);
+		Game.Hold("DownArrow");
+		Game.Hold("RightArrow", 60); // down the stairs: the run is under way
+		Game.Frames(30);
 
 		Game.Hold("Escape");
 		Assert.True(k.Paused);
 		Assert.Empty(cot.Players);
 		Assert.Equal(cot.vMenu, cot.Target);
 		Assert.Equal(-1, menu.index);
+		Game.Hold("DownArrow");
+		Game.Hold("X"); // Play again resumes: the camera follows the players
+		Assert.False(k.Paused);
+		Assert.Equal(2, cot.Players.Length);
+
+		Game.Hold("Escape");
 
 		Game.Hold("DownArrow");
 		Game.Hold("DownArrow");
@@ -45,19 +55,11 @@ public class MenuCameraTests {
 		Game.NoExceptions();
 	}
 
-	// Before a run is under way (Kami not Playing) Play shows the tavern; Reset fades and reloads.
+	// Reset fades and reloads.
 	[Fact]
-	public void PlayBeforeARunShowsTheTavernAndResetReloadsTheScene() {
+	public void ResetFadesAndReloadsTheScene() {
 		Kami k = Game.Dungeon();
 		CamOTron cot = k.thecamotron;
-		k.Playing = false;
-		Game.Hold("DownArrow");
-		Game.Hold("X");
-		Assert.False(k.Paused);
-		Assert.Equal(cot.vTavern, cot.Target);
-		Assert.Empty(cot.Players);
-
-		Game.Hold("Escape");
 		for (int i = 0; i < 5; i++) Game.Hold("DownArrow");
 		Game.Hold("X"); // Reset: the black drop fades up over FadeWait (0.5 s), then the scene is built anew
 		Game.Frames(12);
@@ -72,7 +74,7 @@ public class MenuCameraTests {
 
 	[Fact]
 	public void Job18_CameraCentresOnThePlayersZoomsToTheirSpreadAndSnapsToTheGrid() {
-		Kami k = Game.Playing();
+		Kami k = Here.FloorOne();
 		k.roundy = 1000; // at the default 10 the easing stalls ~2.5 short (steps under 0.05 round away)
 		CamOTron cot = k.thecamotron;
 		Transform p1 = GameObject.Find("Player1").transform, p2 = GameObject.Find("Player2").transform;

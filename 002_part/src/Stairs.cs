@@ -27,6 +27,11 @@ public class Stairs : MonoBehaviour {
 				// Set here too, so the party is not sent twice while the camera fades.
 				JustWent = true;
 				Kami.Inst.thecamotron.TeleportFloor(OtherDoor, Guys);
+				// Leaving the tavern: the camera follows the party again, as the menu's resume does.
+				if(IsStart){
+					Kami.Inst.thecamotron.Players = players;
+					Kami.Inst.cam.SendMessage("Follow");
+				}
 			}
 		}
 	}
