@@ -21,9 +21,6 @@ public static class DungeonScene {
 		AudioSource music = manager.AddComponent<AudioSource>();
 		music.clip = new AudioClip { name = "theme" };
 		music.Play(); // plays on awake
-		// As the scene holds it: Play then follows the players (MenuOption), which is also what
-		// lets the last death reach the scoreboard (CamOTron.RefreshPlayers needs Players set).
-		kami.Playing = true;
 
 		// The camera rig.
 		GameObject rig = Obj("CamOTron", null, 0, 0, 0);
@@ -96,6 +93,8 @@ public static class DungeonScene {
 		kami.orb = Prefab(orb);
 		GameObject damage = new GameObject("Damage");
 		damage.AddComponent<TextMesh>();
+		damage.AddComponent<DamageTxt>();
+		Look(damage);
 		kami.Damage = Prefab(damage);
 
 		// Spawnable things with the floors they belong to (level Min..Max, 27 is the last floor).
