@@ -4,8 +4,8 @@ using UnityEngine;
 
 public static class DungeonScene {
 	public const string Name = "Dungeon";
-	// The particle effects' prefab, shared by players and monsters.
-	public static GameObject Poof;
+	// The particle effects' prefab, shared by players and monsters, and the monsters' XP drop.
+	public static GameObject Poof, Xp;
 
 	/// <summary>
 	/// Builds the scene and registers this builder for Application.LoadLevel("Dungeon"). The
@@ -60,6 +60,12 @@ public static class DungeonScene {
 		// Tiles with a monster's and an item's spawn point, a big monster's, and a lava pit.
 		GameObject poof = Prefab(new GameObject("Poof"));
 		Poof = poof;
+		Xp = new GameObject("XP");
+		Xp.AddComponent<XPGet>();
+		Sphere(Xp, true);
+		Xp.AddComponent<Rigidbody>();
+		Look(Xp);
+		Prefab(Xp);
 		GameObject spawnTile = TileShape("SpawnTile");
 		Obj("Spawn", spawnTile, 0.5f, 1, 0).AddComponent<Spawn>();
 		Obj("ItemSpawn", spawnTile, 1.5f, 1, 0).AddComponent<ItemSpawn>();
@@ -418,6 +424,7 @@ public static class DungeonScene {
 		Anis(m, "idle", "walk", "atk1", "special", "atk2");
 		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
 		b.party = b.DeathParty = b.CritParty = Poof;
+		b.xpobj = Xp;
 		Box(Obj("Aggro", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<evilHitBox>();
 		Box(Obj("AttackBox", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<AttackBox>();
 		return b;

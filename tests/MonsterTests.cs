@@ -90,14 +90,6 @@ public class MonsterTests {
 		return new[] { gold, xp, orbs, items };
 	}
 
-	internal static GameObject XpPrefab() {
-		GameObject xp = new GameObject("XP");
-		xp.AddComponent<Rigidbody>();
-		xp.AddComponent<XPGet>();
-		DungeonScene.Sphere(xp, true);
-		return DungeonScene.Prefab(xp);
-	}
-
 	[Fact]
 	public void Job13_GoodGuyKillsABadGuyWhoDropsXpGoldItemAndAnOrbForTheGhost() {
 		GameObject room = Room();
@@ -107,7 +99,6 @@ public class MonsterTests {
 		bad.HP = 1;
 		bad.XP = 3;
 		bad.Gold = 25;
-		bad.xpobj = XpPrefab();
 		bad.DropItem = new[] { Kami.Inst.potionz[0] };
 		GameObject p2 = GameObject.Find("Player2");
 		p2.SendMessage("Hurt", 100);

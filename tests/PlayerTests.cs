@@ -116,7 +116,6 @@ public class PlayerTests {
 		Collider body = p.GetComponent<CapsuleCollider>();
 		BadGuyMovement b = DungeonScene.Monster(k.thecamotron.ThisRoom, "Rat", 0);
 		b.XP = 21;
-		b.xpobj = MonsterTests.XpPrefab();
 		Game.Frames(1);
 		b.SendMessage("Hit", 5);
 		Game.Frames(6);
