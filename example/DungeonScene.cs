@@ -49,7 +49,7 @@ public static class DungeonScene {
 		// The tavern: a floor, and the stairs down a short walk right of Player1. Setup binds no
 		// keys for players 2 to 4, so they wait on the stairs.
 		GameObject tavern = Obj("Tavern", null, -50, 0, 0);
-		Box(tavern, new Vector3(0, -0.5f, 0), new Vector3(16, 1, 4), false);
+		Floor(tavern, -8, 8, true, true);
 		GameObject tavernTile = Obj("TavernStairs", tavern, 3, 0, 0);
 		GameObject tavernDoor = Obj("StairsDown", tavernTile, 0, 0.5f, 0);
 		tavernDoor.AddComponent<Stairs>().IsStart = true;
@@ -79,8 +79,8 @@ public static class DungeonScene {
 		kami.SecretDoors = new[] { DoorTile("SecretDoorTile", true) };
 		kami.StairsUp = new[] { StairsTile("StairsUpTile", "StairsUp") };
 		kami.StairsDown = new[] { StairsTile("StairsDownTile", "StairsDown") };
-		kami.RoomCapsLeft = new[] { Prefab(Cap("CapLeft")) };
-		kami.RoomCapsRight = new[] { Prefab(Cap("CapRight")) };
+		kami.RoomCapsLeft = new[] { Prefab(Cap("CapLeft", true)) };
+		kami.RoomCapsRight = new[] { Prefab(Cap("CapRight", false)) };
 		kami.TREASURE = Tile("Treasure");
 		kami.orbitalplatform = StairsTile("OrbitalPlatform", "StairsDown");
 		GameObject lightObj = new GameObject("Light");
@@ -351,17 +351,28 @@ public static class DungeonScene {
 	// A floor tile two units long, with its "1End" where the next tile goes.
 	public static GameObject TileShape(string name) {
 		GameObject t = new GameObject(name);
-		Box(t, new Vector3(1, -0.5f, 0), new Vector3(2, 1, 4), false);
+		Floor(t, 0, 2, false, false);
 		Look(t);
 		Obj("1End", t, 2, 0, 0);
 		return t;
 	}
 
+	// A floor from x0 to x1 of go, 4 deep, with a back wall, a front edge and the walls of the ends asked for.
+	public static void Floor(GameObject go, float x0, float x1, bool left, bool right) {
+		float mid = (x0 + x1) / 2, len = x1 - x0;
+		Box(go, new Vector3(mid, -0.5f, 0), new Vector3(len, 1, 4), false);
+		Box(go, new Vector3(mid, 1.5f, 2.25f), new Vector3(len, 4, 0.5f), false);
+		Box(go, new Vector3(mid, 0.25f, -2.25f), new Vector3(len, 1.5f, 0.5f), false);
+		if (left) Box(go, new Vector3(x0 + 0.25f, 1.5f, 0), new Vector3(0.5f, 4, 4), false);
+		if (right) Box(go, new Vector3(x1 - 0.25f, 1.5f, 0), new Vector3(0.5f, 4, 4), false);
+	}
+
 	public static GameObject Tile(string name) { return Prefab(TileShape(name)); }
 
-	public static GameObject Cap(string name) {
+	// A room's end, closed on the left or the right.
+	public static GameObject Cap(string name, bool left) {
 		GameObject t = new GameObject(name);
-		Box(t, new Vector3(0.5f, -0.5f, 0), new Vector3(1, 1, 4), false);
+		Floor(t, 0, 1, left, !left);
 		Obj("1End", t, 1, 0, 0);
 		return t;
 	}
