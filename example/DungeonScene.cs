@@ -213,8 +213,8 @@ public static class DungeonScene {
 		GameObject p = Obj("Player" + n, null, position.x, position.y, position.z);
 		p.tag = "Player";
 		p.layer = 8;
-		p.AddComponent<CharacterController>();
-		p.AddComponent<CapsuleCollider>();
+		p.AddComponent<CharacterController>().height = 1; // standing on the floor at the height PlayerMovement2's ground casts reach
+		p.AddComponent<CapsuleCollider>().enabled = false; // PlayerMovement2 turns it on once the player has moved
 		p.AddComponent<Rigidbody>().isKinematic = true; // a monster's AttackIt needs the player's rigidbody
 		Look(p);
 		Animate anim = p.AddComponent<Animate>();

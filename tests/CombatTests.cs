@@ -3,25 +3,31 @@ using UnityEngine;
 using Xunit;
 
 public class CombatTests {
-	// A monster of the scene's kind beside Player1 that can be hit: 100 HP, no armour, too quick to be crit by a player.
+	// A monster of the scene's kind beside Player1 that can be hit, held where it was put (trapped, weightless in case
+	// that is past the room's end), both off the room's back where the doors push monsters out: 100 HP, no armour,
+	// too quick to be crit by a player.
 	static BadGuyMovement Monster(Kami k, float dx) {
 		GameObject m = Here.Spawn(k.monsters[0]);
+		Here.P1.transform.position -= new Vector3(0, 0, 1.5f);
 		m.transform.position = Here.P1.transform.position + new Vector3(dx, 0, 0);
 		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
 		b.HP = 100;
 		b.Armor = 0;
 		b.Speed = 10;
+		b.itsatrap = 1;
+		b.rigidbody.useGravity = false;
 		b.party = b.DeathParty = b.CritParty = DungeonScene.Prefab(new GameObject("Puff"));
 		Game.Frames(1);
 		return b;
 	}
 
-	// A prefab shot: a body and a trigger sphere.
+	// A prefab shot: a body that flies straight and a small trigger sphere.
 	static GameObject Shot(string name, string tag) {
 		GameObject s = new GameObject(name);
 		s.tag = tag;
-		s.AddComponent<Rigidbody>();
+		s.AddComponent<Rigidbody>().useGravity = false;
 		DungeonScene.Sphere(s, true);
+		s.GetComponent<SphereCollider>().radius = 0.2f;
 		return DungeonScene.Prefab(s);
 	}
 
@@ -57,11 +63,11 @@ public class CombatTests {
 		Assert.True(pm.chargeing);
 		GameObject box = pm.HeldItem.transform.Find("AttackBox").gameObject;
 		Assert.False(box.activeSelf);
+		float vx = b.rigidbody.velocity.x;
 		EngineHost.Release("X");
 		Game.Frames(1);
 		Assert.True(box.activeSelf);
-		float vx = b.rigidbody.velocity.x;
-		Game.Touch(box, "OnTriggerEnter", b.collider);
+		Game.Frames(1);
 		Assert.Equal(100 - (14 + 1 + 1), b.HP);
 		Assert.True(b.rigidbody.velocity.x - vx > 9);
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
@@ -86,10 +92,12 @@ public class CombatTests {
 		gun.automatic = true;
 		gun.Bullet = Shot("Bullet", "Untagged");
 		gun.Bullet.AddComponent<Bullet>();
-		gun.Bullet.AddComponent<BulletHurt>();
+		gun.Bullet.AddComponent<BulletHurt>().hurtus = false;
 		MagicMissle wand = Held<MagicMissle>("Wand", 0);
 		DungeonScene.Box(wand.gameObject, Vector3.zero, Vector3.one, true);
-		wand.infinate = true;
+		wand.infinate = wand.push = true;
+		wand.pushforce = 5;
+		wand.FireOffset = new Vector3(-1, 0, 0);
 		wand.Max = 1;
 		wand.MaxMatch = "Wisp";
 		wand.Bullet = Shot("Wisp", "GoodGuy");
@@ -103,12 +111,9 @@ public class CombatTests {
 		Game.Hold("A");
 		Assert.Equal("3", Here.Inv.nAppleCounter.text);
 		Game.Hold("X", 40);
-		Assert.Equal(3, Here.Count("Bullet(Clone)"));
 		Assert.Equal(0, pm.HeldItem.GetComponent<ItemStat>().Ammo);
-		Transform bullet = room.Find("Bullet(Clone)");
-		Assert.True(bullet.position.x > pm.transform.position.x + 1);
-		Game.Touch(bullet.gameObject, "OnTriggerEnter", b.collider);
-		Assert.Equal(90, b.HP);
+		Assert.Equal(0, Here.Count("Bullet(Clone)"));
+		Assert.Equal(70, b.HP);
 
 		Game.Hold("A");
 		Game.Frames(15);
@@ -116,7 +121,7 @@ public class CombatTests {
 		Game.Frames(15);
 		Game.Hold("X");
 		Assert.Equal(1, Here.Count("Wisp(Clone)"));
-		Game.Touch(room.Find("Wisp(Clone)").gameObject, "OnTriggerEnter", b.collider);
+		Game.Frames(20);
 		Assert.True(b.Confusion);
 		GameObject door = DungeonScene.Obj("Doorway", room.gameObject, 0, 0, 0);
 		door.AddComponent<nomagic>();
@@ -128,11 +133,12 @@ public class CombatTests {
 		Assert.True(vm.indoor);
 		Game.Frames(1);
 		Assert.False(vm.indoor);
-		EngineHost.Contacts = () => Game.Touch(door, "OnTriggerStay", pm.HeldItem.GetComponent<Collider>());
+		DungeonScene.Box(door, Vector3.zero, Vector3.one, true);
+		door.transform.position = pm.transform.position;
 		Game.Frames(15);
 		Game.Hold("X");
 		Assert.Equal(0, Here.Count("Wisp(Clone)"));
-		EngineHost.Contacts = null;
+		door.SetActive(false);
 		Game.Frames(15);
 		Game.Hold("X");
 		Assert.Equal(1, Here.Count("Wisp(Clone)"));

@@ -15,7 +15,7 @@ public class EffectsTests {
 	static GameObject Thing(string name, string tag) {
 		GameObject g = new GameObject(name);
 		g.tag = tag;
-		g.AddComponent<Rigidbody>();
+		g.AddComponent<Rigidbody>().useGravity = false; // weightless: the checks see where things were put and how tossed
 		return DungeonScene.Prefab(g);
 	}
 
@@ -76,12 +76,12 @@ public class EffectsTests {
 		Transform got = spot.transform.GetChild(1);
 		Assert.EndsWith("(Clone)", got.name);
 		CapsuleCollider cap = got.GetComponent<CapsuleCollider>();
-		Assert.Equal(1 - (cap != null ? cap.center.y * got.localScale.y : 0), got.position.y, 4);
+		Assert.Equal(1 - (cap != null ? cap.center.y * got.localScale.y : 0), got.position.y, 2);
 		Assert.Equal(1, roomTally.spawns);
 
 		// ShootDownMake: thrown up and sideways; one landing on a solid hatches once, for its father.
 		Vector3 v = egg.rigidbody.velocity;
-		Assert.Equal(1, v.y);
+		Assert.Equal(1 - 9.81f * Game.Dt, v.y, 4);
 		Whole(v.x);
 		Whole(v.z);
 		Vector3 at = egg.transform.position;

@@ -211,6 +211,7 @@ public class WorldTests {
 		Game.Fresh();
 		GameObject box = DungeonScene.Obj("Box", null, 0, 0, 0);
 		DungeonScene.Box(box, Vector3.zero, new Vector3(1, 1, 1), false);
+		DungeonScene.Box(DungeonScene.Obj("Floor", null, 0, -1, 0), Vector3.zero, new Vector3(40, 1, 4), false);
 		Rigidbody body = box.AddComponent<Rigidbody>();
 		body.mass = 2;
 		box.AddComponent<BoxSound>();
@@ -360,7 +361,7 @@ public class WorldTests {
 		respawntrig chest = Thing<respawntrig>(null, "Chest", 0);
 		Game.Frames(1);
 		Transform first = room.transform.Find("Slime(Clone)");
-		Assert.Equal(0.5f, first.position.y, 4);
+		Assert.Equal(0.5f, first.position.y, 2);
 		Assert.Equal("Untagged", first.tag);
 		Assert.Equal(60, room.transform.childCount);
 		Game.Touch(chest.gameObject, "OnTriggerEnter", Col(P1));

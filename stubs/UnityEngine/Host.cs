@@ -19,8 +19,6 @@ namespace UnityEngine {
 		public static int FrameCount { get; private set; }
 		// Exceptions thrown by scripts; logged and the frame goes on, as the engine does.
 		public static readonly List<Exception> Exceptions = new List<Exception>();
-		// Called in each frame right after FixedUpdate, where the engine reports the contacts of its physics step.
-		public static Action Contacts;
 
 		internal static void Register(GameObject go) { all.Add(go); }
 
@@ -63,7 +61,7 @@ namespace UnityEngine {
 				for (int pass = 0; pass < 10 && StartPending(); pass++) { }
 				Time.fixedStep = true;
 				Broadcast("FixedUpdate");
-				if (Contacts != null) Contacts();
+				Physics.Step();
 				Time.fixedStep = false;
 				Broadcast("Update");
 				Scheduler.RunFrame();
@@ -186,7 +184,7 @@ namespace UnityEngine {
 			QuitRequested = false;
 			FrameCount = 0;
 			Exceptions.Clear();
-			Contacts = null;
+			Physics.Clear();
 			Scheduler.Clear();
 			Input.Clear();
 			Time.Clear();

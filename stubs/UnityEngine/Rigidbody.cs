@@ -1,4 +1,4 @@
-// Stand-in for the engine (Unity 4 API), not the engine: a body that only moves by its velocity; no gravity, no contacts.
+// Stand-in for the engine (Unity 4 API), not the engine: a body's velocity and pushes; Physics.Step makes it fall and move.
 namespace UnityEngine {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
@@ -25,10 +25,5 @@ namespace UnityEngine {
 
 		// No torque: the push changes the velocity only.
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
-
-		// Called by the frame loop each fixed step, like any component's FixedUpdate.
-		void FixedUpdate() {
-			if (!isKinematic) transform.position = transform.position + velocity * Time.fixedDeltaTime;
-		}
 	}
 }
