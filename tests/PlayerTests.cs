@@ -25,10 +25,10 @@ static class Here {
 		return g;
 	}
 
-	/// <summary>Player1 takes the pickup as the engine reports it: OnTriggerStay with the player's collider.</summary>
+	/// <summary>Player1 takes the pickup put where it stands: the touch begins, then stays, when PickupItem takes it.</summary>
 	public static void PickUp(GameObject pickupPrefab) {
-		Game.Touch(Spawn(pickupPrefab), "OnTriggerStay", P1.GetComponent<CapsuleCollider>());
-		Game.Frames(1);
+		Spawn(pickupPrefab);
+		Game.Frames(2);
 	}
 
 	/// <summary>A prefab item of the inventory, as the player's own "RemoveHat" entry: using it takes the hat off.</summary>
@@ -113,8 +113,17 @@ public class PlayerTests {
 		pm.XPup(25);
 		Assert.Equal(25, pm.MaxHP);
 		Assert.Equal(25, pm.HP);
-		Game.Touch(Here.Spawn(k.coin), "OnTriggerEnter", body);
-		Game.Touch(Here.Spawn(k.gem), "OnTriggerEnter", body);
+		// A solid block stops the player; a coin dropped in front comes to rest on the floor; walking onto it pays.
+		Vector3 at = p.transform.position;
+		DungeonScene.Box(DungeonScene.Obj("Block", null, at.x + 1.5f, at.y, at.z), Vector3.zero, Vector3.one, false);
+		GameObject coin = Here.Spawn(k.coin);
+		coin.transform.position = at + new Vector3(0, 1, -2);
+		Game.Hold("RightArrow", 30);
+		Assert.Equal(at.x + 0.5f, p.transform.position.x, 3);
+		Assert.Equal(at.y, coin.transform.position.y, 3);
+		Game.Hold("DownArrow", 40);
+		Assert.Equal(10, pm.Gold);
+		Here.Spawn(k.gem);
 		Game.Frames(1);
 		Assert.Equal(110, pm.Gold);
 		Assert.Equal("110", pm.goldl.text);
