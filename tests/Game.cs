@@ -22,10 +22,12 @@ public static class Game {
 		return data;
 	}
 
-	/// <summary>A fresh stand-in with the example's Dungeon scene, run until Kami has built the floors.</summary>
+	/// <summary>A fresh stand-in with the example's Dungeon scene, run until Kami has built the floors of plain tiles.</summary>
 	public static Kami Dungeon(string scoreServerUrl = null) {
 		Fresh();
 		DungeonScene.Build(scoreServerUrl);
+		Kami k = GameObject.Find("Kami").GetComponent<Kami>();
+		k.Tiles = k.TilesSpecial = new[] { k.Tiles[0] }; // plain tiles: no spawns or lava where the tests walk
 		Frames(2);
 		return Kami.Inst;
 	}

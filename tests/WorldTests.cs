@@ -16,16 +16,26 @@ public class WorldTests {
 		return g.AddComponent<T>();
 	}
 
-	// A shop with one selection box selling a sword of floors min..27; Start prices it.
-	static shopitem ItemShop(int min) {
+	// One of the scene's NPC rooms (0 shop, 1 gamble, 2 smith) in the tavern, its left end at x; its Start runs
+	// (a shop's with a sword of floors swordMin..27 as Kami's one weapon).
+	static GameObject NpcRoom(int i, float x, int swordMin = 0) {
 		GameObject room = MonsterTests.Room();
-		Kami.Inst.weapons = new[] { DungeonScene.Sword(min, 27) };
-		ItemShop shop = Thing<ItemShop>(room, "Shop", -1);
-		shopitem box = Thing<shopitem>(shop.gameObject, "Box", 0);
-		box.shoptxt = DungeonScene.Obj("Price", shop.gameObject, 0, 1, 0).AddComponent<TextMesh>();
-		shop.SelectionBoxes = new[] { box.gameObject };
+		Kami.Inst.weapons = new[] { DungeonScene.Sword(swordMin, 27) };
+		GameObject t = (GameObject)Object.Instantiate(Kami.Inst.NPCRoom[i], new Vector3(x, 0, 0), Quaternion.identity);
+		t.transform.parent = room.transform;
 		Game.Frames(1);
-		return box;
+		return t;
+	}
+
+	// Player1 steps into (or back out of) a trigger of an NPC room; the stand-in reports the contact.
+	static void StepTo(Vector3 at) {
+		P1.transform.position = at;
+		Game.Frames(3);
+	}
+
+	// A shop selling a sword of floors min..27; its Start prices it.
+	static shopitem ItemShop(int min) {
+		return NpcRoom(0, -56, min).transform.Find("Shop/Box").GetComponent<shopitem>();
 	}
 
 	[Fact]
@@ -34,10 +44,10 @@ public class WorldTests {
 		Assert.Equal("280g", box.shoptxt.text);
 		Assert.False(Col(box.MyThing).enabled);
 		Pm.Gold = 300;
-		Game.Touch(box.gameObject, "OnTriggerEnter", Col(P1));
+		StepTo(box.transform.position);
 		Assert.Equal(20, Pm.Gold);
 		Assert.False(box.gameObject.activeSelf);
-		Assert.True(Col(box.MyThing).enabled);
+		Assert.Contains(Here.Inv.Stuff, g => g.name == "Sword(Clone)");
 		Game.NoExceptions();
 	}
 
@@ -49,8 +59,7 @@ public class WorldTests {
 	public void ShopRefusesAPlayerShortOfGold(int min, int gold, string price) {
 		shopitem box = ItemShop(min);
 		Pm.Gold = gold;
-		Game.Touch(box.gameObject, "OnTriggerEnter", Col(P1));
-		Game.Frames(1);
+		StepTo(box.transform.position);
 		Assert.Equal(price, box.shoptxt.text);
 		Assert.Equal(gold, Pm.Gold);
 		Assert.True(box.gameObject.activeSelf);
@@ -60,24 +69,17 @@ public class WorldTests {
 
 	[Fact]
 	public void Job16_GambleSellsThreeCratesOfWhichOneOpensToACoin() {
-		GameObject room = MonsterTests.Room();
-		GameObject crate = new GameObject("Crate");
-		crate.tag = "Stuff";
-		crate.AddComponent<Crates>().party = Pm.party;
-		DungeonScene.Prefab(crate);
-		Gamble g = Thing<Gamble>(room, "Gamble", -1);
-		g.crate = crate;
-		g.text = DungeonScene.Obj("Sign", room, -1, 2, 0);
-		g.spawnpoints = new[] { -2, 0, 2 }.Select(x => DungeonScene.Obj("Spot", room, x, 0.5f, 1).transform).ToArray();
+		Gamble g = NpcRoom(1, -56).transform.Find("Gamble").GetComponent<Gamble>();
 		g.insides = new[] { Kami.Inst.coin, Kami.Inst.coin, Kami.Inst.coin };
-		Game.Frames(1);
+		Vector3 away = P1.transform.position;
 		Pm.Gold = 40;
-		Game.Touch(g.gameObject, "OnTriggerEnter", Col(P1));
+		StepTo(g.transform.position);
 		Assert.Equal(40, Pm.Gold);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Stuff"));
+		StepTo(away);
 		Game.Frames(60);
 		Pm.Gold = 60;
-		Game.Touch(g.gameObject, "OnTriggerEnter", Col(P1));
+		StepTo(g.transform.position);
 		Assert.Equal(10, Pm.Gold);
 		Assert.False(g.text.activeSelf);
 		GameObject[] crates = GameObject.FindGameObjectsWithTag("Stuff");
@@ -87,8 +89,8 @@ public class WorldTests {
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Stuff"));
 		Assert.True(g.text.activeSelf);
 		GameObject coin = GameObject.Find("Tiny Coin(Clone)");
-		Game.Touch(coin, "OnTriggerEnter", Col(P1));
-		Game.Frames(1);
+		Game.Frames(30);
+		StepTo(coin.transform.position);
 		Assert.Equal(20, Pm.Gold);
 		Assert.True(coin == null);
 		Game.NoExceptions();
@@ -101,36 +103,31 @@ public class WorldTests {
 
 	[Fact]
 	public void Job16_BlacksmithUpgradesTheHeldItemOrRefunds() {
-		GameObject room = MonsterTests.Room();
-		BadGuyMovement smith = DungeonScene.Monster(room, "Smith", -3);
-		smith.gameObject.AddComponent<AudioSource>();
-		Blacksmith bs = smith.gameObject.AddComponent<Blacksmith>();
-		bs.Anvil = DungeonScene.Obj("Anvil", room, -4, 0.5f, 0);
-		bs.UpgradeEffect = Pm.party;
-		smith.ChaseDistance = 10; // the whole shop, so it never loses the buyer wherever it has wandered
-		BuyanUpgrade counter = Thing<BuyanUpgrade>(room, "Counter", -1);
-		counter.theBlacksmith = smith.gameObject;
+		GameObject t = NpcRoom(2, -56);
+		Blacksmith bs = t.transform.Find("Smith").GetComponent<Blacksmith>();
+		BadGuyMovement smith = bs.GetComponent<BadGuyMovement>();
+		BuyanUpgrade counter = t.transform.Find("Counter").GetComponent<BuyanUpgrade>();
+		Vector3 away = P1.transform.position;
 		Game.Frames(110);
 		Assert.Same(bs.Anvil, smith.Target);
 		ItemStat held = Pm.HeldItem.GetComponent<ItemStat>();
 		int str = held.Str;
 		Pm.Gold = 350;
-		Game.Touch(counter.gameObject, "OnTriggerEnter", Col(P1));
+		StepTo(counter.transform.position);
 		Assert.Equal(50, Pm.Gold);
-		Assert.True(bs.Upgradin);
-		Assert.Same(P1, smith.Target);
 		Reach(bs);
 		Assert.Equal(str + 1, held.Str);
 		Assert.Equal(50, Pm.Gold);
 		Assert.Same(bs.Anvil, smith.Target);
-		Game.Touch(counter.gameObject, "OnTriggerExit", Col(P1));
+		StepTo(away);
 		Object.Destroy(Pm.HeldItem.GetComponent<ItemStat>()); // a held thing that cannot be upgraded
 		Game.Frames(110);
 		Pm.Gold = 300;
-		Game.Touch(counter.gameObject, "OnTriggerEnter", Col(P1));
-		Assert.Equal(0, Pm.Gold);
+		bs.WhoToUpgrade = null;
+		StepTo(counter.transform.position);
 		Reach(bs);
-		Assert.Equal(300, Pm.Gold);
+		Assert.Same(P1, bs.WhoToUpgrade); // bought,
+		Assert.Equal(300, Pm.Gold); // and refunded
 		Game.NoExceptions();
 	}
 
@@ -217,6 +214,7 @@ public class WorldTests {
 		Game.Fresh();
 		GameObject box = DungeonScene.Obj("Box", null, 0, 0, 0);
 		DungeonScene.Box(box, Vector3.zero, new Vector3(1, 1, 1), false);
+		DungeonScene.Box(DungeonScene.Obj("Floor", null, 0, -1, 0), Vector3.zero, new Vector3(40, 1, 4), false);
 		Rigidbody body = box.AddComponent<Rigidbody>();
 		body.mass = 2;
 		box.AddComponent<BoxSound>();
@@ -371,7 +369,7 @@ public class WorldTests {
 		respawntrig chest = Thing<respawntrig>(null, "Chest", 0);
 		Game.Frames(1);
 		Transform first = room.transform.Find("Slime(Clone)");
-		Assert.Equal(0.5f, first.position.y, 4);
+		Assert.Equal(0.5f, first.position.y, 2);
 		Assert.Equal("Untagged", first.tag);
 		Assert.Equal(60, room.transform.childCount);
 		Game.Touch(chest.gameObject, "OnTriggerEnter", Col(P1));

@@ -48,8 +48,11 @@ public class Blacksmith : MonoBehaviour {
 			}
 		}
 		}//Upgradin
-		// The buyer is reached within Keepaway, where the smith's chase turns back.
-		if(Upgradin && Vector3.Distance(WhoToUpgrade.transform.position, transform.position) < bm.Keepaway){
+	}
+	
+	// The smith has reached the buyer when he bumps into him.
+	void OnCollisionStay(Collision c){
+		if(Upgradin && c.gameObject == WhoToUpgrade){
 			DoUpgrade();
 		}
 	}
