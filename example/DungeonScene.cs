@@ -246,7 +246,7 @@ public static class DungeonScene {
 		cot.Scoreboard = board;
 
 		// The players.
-		GameObject stick = Held("Stick", 0, 0, 0, 0);
+		GameObject stick = Weapon("Stick", 0);
 		Player(1, new Vector3(-50, 0.5f, 0), stick, poof);
 		for (int n = 2; n <= 4; n++) Player(n, new Vector3(-47.5f + 0.5f * (n - 2), 0.5f, 0), stick, poof);
 	}
@@ -436,6 +436,7 @@ public static class DungeonScene {
 		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
 		b.party = b.DeathParty = b.CritParty = Poof;
 		b.xpobj = Xp;
+		b.Gold = 5;
 		Box(Obj("Aggro", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<evilHitBox>();
 		Box(Obj("AttackBox", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<AttackBox>();
 		return b;
@@ -531,9 +532,16 @@ public static class DungeonScene {
 		return pickup;
 	}
 
-	// A sword: its held form swings (SwingItem, an "AttackBox" child with attackbox).
+	// A sword of floors min..max: its held form swings (SwingItem, an "AttackBox" child with attackbox).
 	public static GameObject Sword(int min, int max) {
-		GameObject held = Held("Sword", 0, 0, 0, 1);
+		GameObject pickup = Weapon("Sword", 1).GetComponent<DropWhat>().DropItem;
+		Level(pickup, min, max);
+		return pickup;
+	}
+
+	// The held form of a weapon of strength str that swings.
+	public static GameObject Weapon(string name, int str) {
+		GameObject held = Held(name, 0, 0, 0, str);
 		Animate a = held.AddComponent<Animate>();
 		a.uvAnimationTileX = 4;
 		a.uvAnimationTileY = 2;
@@ -547,9 +555,7 @@ public static class DungeonScene {
 		Box(box, new Vector3(0, 0, 0), new Vector3(1, 1, 1), true);
 		si.AttackBox = box;
 		EngineHost.MarkPrefab(held);
-		GameObject pickup = held.GetComponent<DropWhat>().DropItem;
-		Level(pickup, min, max);
-		return pickup;
+		return held;
 	}
 
 	// A potion of kind key (one of Kami.Potions): drunk with PotionItem, it heals.

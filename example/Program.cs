@@ -47,20 +47,21 @@ public static class Program {
 		return true;
 	}
 
-	// floor, paused or playing, the camera's view and position, then each player's position, HP, gold and held item.
+	// floor, paused or playing, the camera's view and position, the monsters about, then each player's position, HP, XP, gold and held item.
 	static string Status() {
 		Kami k = Kami.Inst;
 		if (k == null) return EngineHost.QuitRequested ? "> closed" : "> (no Kami yet)";
 		CamOTron cam = k.thecamotron;
 		string s = "> floor " + k.Floor + " | " + (k.Paused ? "paused" : "playing")
-			+ " | camera " + View(cam) + " at " + Vec(cam.transform.position);
+			+ " | camera " + View(cam) + " at " + Vec(cam.transform.position)
+			+ " | monsters in the room " + GameObject.FindGameObjectsWithTag("BadGuy").Length;
 		foreach (string name in new[] { "Player1", "Player2" }) {
 			GameObject p = GameObject.Find(name);
 			if (p == null) { s += " | " + name + " gone"; continue; }
 			PlayerMovement2 pm = p.GetComponent<PlayerMovement2>();
 			DropWhat held = pm.HeldItem == null ? null : pm.HeldItem.GetComponent<DropWhat>();
 			s += " | " + name + (pm.ghost ? " (ghost)" : "") + " at " + Vec(p.transform.position)
-				+ " HP " + pm.HP + " gold " + pm.Gold + " item " + (held != null ? held.Name() : pm.HeldItem == null ? "none" : pm.HeldItem.name);
+				+ " HP " + pm.HP + " XP " + pm.xpl.text + " gold " + pm.Gold + " item " + (held != null ? held.Name() : pm.HeldItem == null ? "none" : pm.HeldItem.name);
 		}
 		return s;
 	}
