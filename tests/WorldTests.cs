@@ -27,10 +27,10 @@ public class WorldTests {
 		return t;
 	}
 
-	// Player1 steps into (or back out of) a trigger of an NPC room; the stand-in reports the contact.
-	static void StepTo(Vector3 at) {
+	// Player1 steps into (or back out of) a trigger; the stand-in reports the contact in the frames run.
+	static void StepTo(Vector3 at, int frames = 3) {
 		P1.transform.position = at;
-		Game.Frames(3);
+		Game.Frames(frames);
 	}
 
 	// A shop selling a sword of floors min..27; its Start prices it.
@@ -131,46 +131,37 @@ public class WorldTests {
 		Game.NoExceptions();
 	}
 
-	static void Stay(Component trigger, Collider c, int frames) {
-		for (int i = 0; i < frames; i++) {
-			Game.Touch(trigger.gameObject, "OnTriggerStay", c);
-			Game.Frames(1);
-		}
-	}
-
 	[Fact]
 	public void Job17_FireLavaHurtsOncePerTickSetsAlightAndWaterKillsTheFlame() {
 		GameObject room = MonsterTests.Room();
-		HurtOnStay lava = Thing<HurtOnStay>(room, "Lava", 0);
+		HurtOnStay lava = Thing<HurtOnStay>(room, "Lava", -3);
 		lava.dmg = 2;
 		lava.lavatime = 0.5f;
 		lava.Fire = true;
 		lava.Burning = new GameObject("Flame");
 		lava.Burning.tag = "fire";
 		DungeonScene.Sphere(DungeonScene.Prefab(lava.Burning), true);
-		wash water = Thing<wash>(room, "Water", 3);
+		wash water = Thing<wash>(room, "Water", -6);
 		Game.Frames(1);
-		Game.Touch(lava.gameObject, "OnTriggerEnter", Col(P1));
-		Game.Frames(1);
+		StepTo(lava.transform.position, 1);
 		Assert.Equal(0.5f, P1.GetComponent<lavatick>().lavatime);
-		Stay(lava, Col(P1), 2);
+		Game.Frames(2);
 		int hp = Pm.HP;
 		Assert.True(hp < 15);
 		Assert.Equal(lava.name, Pm.LastHitBy);
-		Stay(lava, Col(P1), 20);
+		Game.Frames(20);
 		Assert.Equal(hp, Pm.HP);
-		Stay(lava, Col(P1), 10);
+		Game.Frames(10);
 		Assert.Equal(hp - 2, Pm.HP);
 		Burnin burn = P1.GetComponent<Burnin>();
 		Assert.True(burn.onfire);
 		GameObject flame = P1.transform.Find("Flame(Clone)").gameObject;
-		Game.Touch(water.gameObject, "OnTriggerStay", Col(flame));
-		Game.Frames(1);
+		StepTo(water.transform.position, 2);
 		Assert.True(flame == null);
 		burn.t = 7.99f;
 		Game.Frames(1);
 		Assert.False(burn.onfire);
-		Stay(lava, Col(P1), 1);
+		StepTo(lava.transform.position, 2);
 		Assert.True(burn.onfire);
 		Assert.NotNull(P1.transform.Find("Flame(Clone)"));
 		Game.NoExceptions();
@@ -183,27 +174,30 @@ public class WorldTests {
 		barrel.tag = "Stuff";
 		barrel.layer = 3;
 		DungeonScene.Box(barrel, Vector3.zero, new Vector3(1, 1, 1), false);
+		DungeonScene.Box(DungeonScene.Obj("Floor", null, 0, -1, 0), Vector3.zero, new Vector3(40, 1, 4), false);
 		Rigidbody body = barrel.AddComponent<Rigidbody>();
 		body.mass = 2;
 		GlowLift lift = Thing<GlowLift>(null, "Lift", 0);
 		lift.lift = 4;
-		pushout push = Thing<pushout>(null, "Vent", 0);
-		ForceField field = Thing<ForceField>(null, "Field", 0);
+		Thing<pushout>(null, "Vent", 0);
+		// Two fields laid over each other: the barrel enters the second while the first already carries it.
+		ForceField field = Thing<ForceField>(null, "Field", 5);
+		Thing<ForceField>(null, "Field", 5);
 		field.v = new Vector3(0, 0.1f, 0);
 		Game.Frames(1);
 		Assert.Equal(16, field.gameObject.layer);
-		Game.Touch(lift.gameObject, "OnTriggerStay", Col(barrel));
-		Game.Touch(push.gameObject, "OnTriggerStay", Col(barrel));
+		Game.Frames(1);
 		Assert.Equal(new Vector3(0, 2, -1), body.velocity);
-		Game.Touch(field.gameObject, "OnTriggerEnter", Col(barrel));
+		barrel.transform.position = new Vector3(5, 0, 0);
+		Game.Frames(1);
 		Assert.Equal(15, barrel.layer);
 		Assert.False(body.useGravity);
 		Assert.Equal(Vector3.zero, body.velocity);
 		float y = barrel.transform.position.y;
-		Game.Touch(field.gameObject, "OnTriggerStay", Col(barrel));
-		Game.Touch(field.gameObject, "OnTriggerEnter", Col(barrel));
+		Game.Frames(1);
 		Assert.Equal(y + 0.1f, barrel.transform.position.y, 4);
-		Game.Touch(field.gameObject, "OnTriggerExit", Col(barrel));
+		barrel.transform.position = new Vector3(-5, y, 0);
+		Game.Frames(1);
 		Assert.Equal(3, barrel.layer);
 		Assert.True(body.useGravity);
 		Game.NoExceptions();
@@ -219,13 +213,15 @@ public class WorldTests {
 		body.mass = 2;
 		box.AddComponent<BoxSound>();
 		GameObject mover = DungeonScene.Obj("Mover", null, -1, 0, 0);
-		mover.AddComponent<CharacterController>();
+		CharacterController walk = mover.AddComponent<CharacterController>();
+		walk.height = 1;
 		mover.AddComponent<RBPush>();
 		Game.Frames(1);
-		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Col(box), moveDirection = new Vector3(0.6f, -0.4f, 0) });
+		walk.Move(new Vector3(0.6f, -0.4f, 0)); // stopped by the floor and the box, moving down: no push
 		Assert.Equal(Vector3.zero, body.velocity);
-		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Col(box), moveDirection = new Vector3(1, 0.5f, 0) });
-		Assert.Equal(new Vector3(1, 0, 0), body.velocity);
+		Vector3 up = new Vector3(1, 0.5f, 0);
+		walk.Move(up); // rising beside the box, stopped by it: pushed sideways only
+		Assert.Equal(new Vector3(up.normalized.x, 0, 0), body.velocity);
 		Collision knock = new Collision { collider = Col(mover), impactForceSum = new Vector3(3, 0, 0) };
 		box.SendMessage("OnCollisionEnter", knock);
 		Assert.False(box.audio.isPlaying);
@@ -240,13 +236,14 @@ public class WorldTests {
 	[Fact]
 	public void Job17_TouchedThingsVanishOrTurnIntoOthers() {
 		Game.Fresh();
-		GameObject hero = DungeonScene.Obj("Hero", null, 0, 0, 0);
+		GameObject hero = DungeonScene.Obj("Hero", null, -3, 0, 0);
 		hero.tag = "Player";
-		DungeonScene.Box(hero, Vector3.zero, new Vector3(1, 1, 1), false);
-		GameObject junk = DungeonScene.Obj("Junk", null, 0, 0, 0);
+		hero.AddComponent<CharacterController>();
+		GameObject junk = DungeonScene.Obj("Junk", null, 0.5f, 0, 0); // in the pit and the bubble at once
 		DungeonScene.Sphere(junk, false);
-		Eater eater = Thing<Eater>(null, "Pit", 0);
-		DeleteOnHit del = Thing<DeleteOnHit>(null, "Bubble", 0);
+		junk.AddComponent<Rigidbody>().isKinematic = true;
+		Thing<Eater>(null, "Pit", 0);
+		DeleteOnHit del = Thing<DeleteOnHit>(null, "Bubble", 1);
 		GameObject shelf = DungeonScene.Obj("Shelf", null, 5, 0, 0);
 		ActivateOnHit vase = Thing<ActivateOnHit>(shelf, "Vase", 1);
 		vase.Other = DungeonScene.Prefab(new GameObject("Shards"));
@@ -256,14 +253,12 @@ public class WorldTests {
 		bomb.explosion = DungeonScene.Prefab(new GameObject("Boom"));
 		bomb.tim = 0.5f;
 		Game.Frames(1);
-		Game.Touch(del.gameObject, "OnTriggerEnter", Col(junk));
-		Game.Touch(eater.gameObject, "OnTriggerEnter", Col(junk));
 		vase.SendMessage("Hit", 1);
 		bomb.SendMessage("Hit", 1);
 		Game.Frames(1);
 		Assert.True(junk == null);
 		Assert.False(del == null);
-		Game.Touch(del.gameObject, "OnTriggerEnter", Col(hero));
+		hero.transform.position = new Vector3(1.5f, 0, 0);
 		Game.Frames(1);
 		Assert.True(del == null);
 		Assert.True(vase == null);
@@ -291,12 +286,12 @@ public class WorldTests {
 		fire.P = fire.gameObject.AddComponent<ParticleEmitter>();
 		Switch lever = Thing<Switch>(null, "Switch", 0);
 		lever.Flicked = new[] { floor, fire.gameObject };
-		GameObject player = new GameObject("Player");
+		GameObject player = DungeonScene.Obj("Player", null, -3, 0, 0);
 		player.tag = "Player";
-		Collider body = player.AddComponent<CapsuleCollider>();
+		player.AddComponent<CharacterController>();
 		Game.Frames(1);
 		Assert.False(fire.L.gameObject.activeSelf);
-		Game.Touch(lever.gameObject, "OnTriggerEnter", body);
+		player.transform.position = lever.transform.position;
 		Game.Frames(25);
 		Assert.InRange(floor.transform.position.y, 1.01f, 1.12f);
 		Assert.Null(cam.GetComponent<iTweenShake>());
@@ -306,7 +301,9 @@ public class WorldTests {
 		Assert.True(fire.P.emit);
 		Assert.True(fire.L.gameObject.activeSelf);
 		Assert.True(fire.audio.isPlaying);
-		Game.Touch(lever.gameObject, "OnTriggerEnter", body);
+		player.transform.position = new Vector3(-3, 0, 0); // off the switch, and back on
+		Game.Frames(1);
+		player.transform.position = lever.transform.position;
 		Game.Frames(51);
 		Assert.False(fire.P.emit);
 		Assert.Equal(1f, floor.transform.position.y, 4);
@@ -338,21 +335,24 @@ public class WorldTests {
 	[Fact]
 	public void Job17_TimeMachineTakesAnEmptyHandedTravellerAndFades() {
 		GameObject room = MonsterTests.Room();
-		GameObject machine = DungeonScene.Obj("TimeMachine", room, 3, 0.5f, 0);
+		GameObject machine = DungeonScene.Obj("TimeMachine", room, -5, 0.5f, 0);
 		DungeonScene.Look(machine);
-		IAmATimeMachine door = Thing<IAmATimeMachine>(machine, "Door", 0);
-		BadGuyMovement t = DungeonScene.Monster(room, "Traveller", 1);
+		Thing<IAmATimeMachine>(machine, "Door", 0);
+		BadGuyMovement t = DungeonScene.Monster(room, "Traveller", -2);
 		t.TimeTravel = machine;
 		t.ThingIDrop = Kami.Inst.coin;
 		Game.Frames(1);
 		t.SendMessage("SetGoodness", true);
-		Game.Touch(door.gameObject, "OnTriggerEnter", Col(t.gameObject));
+		Vector3 away = t.transform.position;
+		t.transform.position = machine.transform.position; // into the door, still holding the coin
+		Game.Frames(1);
+		Assert.False(t == null);
 		t.SendMessage("ItemGet", DungeonScene.Obj("Watch", room, 1, 0.5f, 0));
 		Assert.Same(machine, t.Target);
 		Assert.NotNull(room.transform.Find("Coin(Clone)"));
+		t.transform.position = away; // out, and back in empty-handed
 		Game.Frames(1);
-		Assert.False(t == null);
-		Game.Touch(door.gameObject, "OnTriggerEnter", Col(t.gameObject));
+		t.transform.position = machine.transform.position;
 		Game.Frames(75);
 		Assert.True(t == null);
 		Assert.InRange(machine.renderer.material.color.a, 0.4f, 0.6f);
@@ -366,13 +366,14 @@ public class WorldTests {
 		MonsterTests.Room();
 		GameObject room = DungeonScene.Obj("Room", DungeonScene.Obj("FloorX", null, -50, 0, 10), 0, 0, 0);
 		Spawn[] spawners = Enumerable.Range(0, 30).Select(i => DungeonScene.Obj("Spawn", room, i, 1, 0).AddComponent<Spawn>()).ToArray();
-		respawntrig chest = Thing<respawntrig>(null, "Chest", 0);
+		respawntrig chest = Thing<respawntrig>(null, "Chest", -53);
 		Game.Frames(1);
 		Transform first = room.transform.Find("Slime(Clone)");
 		Assert.Equal(0.5f, first.position.y, 2);
 		Assert.Equal("Untagged", first.tag);
 		Assert.Equal(60, room.transform.childCount);
-		Game.Touch(chest.gameObject, "OnTriggerEnter", Col(P1));
+		Assert.False(Kami.Inst.GotTheTreasure);
+		StepTo(chest.transform.position, 1);
 		Assert.True(Kami.Inst.GotTheTreasure);
 		for (int i = 0; i < 2; i++) {
 			room.SetActive(false);
