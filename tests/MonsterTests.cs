@@ -1,4 +1,5 @@
-// Job 13 (monsters) and the rules of a monster's death drops, on real monsters built from the game's components.
+// Job 13 (monsters) and the rules of a monster's death drops, on real monsters built from the game's components;
+// contacts come from the stand-in's physics where the objects are put.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,19 +16,27 @@ public class MonsterTests {
 		return room;
 	}
 
-	// A trigger box child of parent holding T.
-	internal static T Child<T>(GameObject parent, string name) where T : Component {
+	// A trigger box child of parent holding T, width wide.
+	internal static T Child<T>(GameObject parent, string name, float width = 1) where T : Component {
 		GameObject g = DungeonScene.Obj(name, parent, 0, 0, 0);
-		DungeonScene.Box(g, Vector3.zero, new Vector3(1, 1, 1), true);
+		DungeonScene.Box(g, Vector3.zero, new Vector3(width, 1, 1), true);
 		return g.AddComponent<T>();
 	}
 
 	static GameObject Part(BadGuyMovement b, string name) { return b.transform.Find(name).gameObject; }
 
+	// A monster part's trigger box made width wide: how far the monster sees (Aggro) or reaches (AttackBox).
+	static void Widen(BadGuyMovement b, string part, float width) { Part(b, part).GetComponent<BoxCollider>().size = new Vector3(width, 1, 1); }
+
+	// Puts g dx right of m: the stand-in's physics reports the boxes that then touch from its next step.
+	static void Near(GameObject g, Component m, float dx) { g.transform.position = m.transform.position + new Vector3(dx, 0, 0); }
+
 	[Fact]
 	public void Job13_MonsterWaitsWandersChasesAndHurtsAPlayer() {
 		GameObject room = Room();
-		BadGuyMovement b = DungeonScene.Monster(room, "Slime", -2);
+		BadGuyMovement b = DungeonScene.Monster(room, "Slime", -4);
+		Widen(b, "Aggro", 5);
+		Widen(b, "AttackBox", 1.5f);
 		b.waittime = 0.1f;
 		b.pacetime = 0.2f;
 		b.sapconfuse = true;
@@ -38,15 +47,16 @@ public class MonsterTests {
 			wandered |= b.phase == 1 && b.rigidbody.velocity.x != 0;
 		}
 		Assert.True(wandered);
-		Game.Touch(Part(b, "Aggro"), "OnTriggerEnter", Col(P1));
+		Near(P1, b, 2); // in its sight, out of its reach
+		Game.Frames(1);
 		Assert.Equal(2, b.phase);
 		Assert.Same(P1, b.Target);
 		float v = b.rigidbody.velocity.x;
 		Game.Frames(5);
 		Assert.True(b.rigidbody.velocity.x > v);
 		Assert.True(Part(b, "AttackBox").activeSelf);
-		Game.Touch(Part(b, "AttackBox"), "OnTriggerStay", Col(P1));
 		PlayerMovement2 p = P1.GetComponent<PlayerMovement2>();
+		for (int i = 0; i < 200 && p.HP == 15; i++) Game.Frames(1); // it comes up to the player, who stays in its attack box
 		Assert.True(p.HP < 15);
 		Assert.True(p.Confusion);
 		Game.NoExceptions();
@@ -57,13 +67,14 @@ public class MonsterTests {
 		GameObject room = Room();
 		BadGuyMovement b = DungeonScene.Monster(room, "Leech", -2);
 		b.attachandslow = true;
-		GameObject bait = DungeonScene.Obj("Bait", room, -3, 0.5f, 0);
+		GameObject bait = DungeonScene.Obj("Bait", room, -6, 0.5f, 0);
 		Child<parentAgro>(bait, "Lure");
 		Game.Frames(30);
-		Game.Touch(bait.transform.Find("Lure").gameObject, "OnTriggerEnter", Col(b.gameObject));
-		Assert.Same(bait, b.Target);
+		Near(bait, b, -0.5f); // the lure is laid by the leech
 		Game.Frames(1);
-		Game.Touch(Part(b, "AttackBox"), "OnTriggerStay", Col(P1));
+		Assert.Same(bait, b.Target);
+		Near(P1, b, 0.8f); // a player in the lured leech's attack box
+		Game.Frames(2);
 		PlayerMovement2 p = P1.GetComponent<PlayerMovement2>();
 		Assert.Equal(5, b.phase);
 		Assert.Same(P1.transform, b.transform.parent);
@@ -96,6 +107,7 @@ public class MonsterTests {
 		BadGuyMovement good = DungeonScene.Monster(room, "Knight", -2);
 		BadGuyMovement bad = DungeonScene.Monster(room, "Rat", -4);
 		Part(good, "Aggro").GetComponent<evilHitBox>().good = true;
+		good.HP = 10; // lives through the rat's bite
 		bad.HP = 1;
 		bad.XP = 3;
 		bad.Gold = 25;
@@ -105,14 +117,14 @@ public class MonsterTests {
 		Game.Frames(1);
 		good.SendMessage("SetGoodness", true);
 		Game.Frames(30);
-		Game.Touch(Part(good, "Aggro"), "OnTriggerEnter", Col(bad.gameObject));
-		Assert.Same(bad.gameObject, good.Target);
+		Near(bad.gameObject, good, -0.9f); // the rat runs into the knight
 		Game.Frames(1);
-		Game.Touch(Part(good, "AttackBox"), "OnTriggerStay", Col(bad.gameObject));
-		Game.Frames(10);
+		Assert.Same(bad.gameObject, good.Target);
+		Game.Frames(12);
 		Assert.True(bad == null);
 		Assert.Equal(new[] { 24, 3, 1, 1 }, Drops(room));
 		GameObject orb = room.transform.Cast<Transform>().First(t => t.GetComponent<Orb>() != null).gameObject;
+		// Sent by hand: Player2 never moved (no keys are bound for it), so PlayerMovement2 keeps its colliders off.
 		Game.Touch(orb, "OnTriggerEnter", Col(p2));
 		Game.Frames(1);
 		Assert.Equal(1, p2.GetComponent<PlayerMovement2>().orbs);
@@ -149,17 +161,16 @@ public class MonsterTests {
 	public void Job13_UnicornChargesUpThenSpeedsAlongItsFacingLeavingARainbow() {
 		GameObject room = Room();
 		BadGuyMovement b = DungeonScene.Monster(room, "Unicorn", -3);
+		Widen(b, "Aggro", 7); // Player1 in sight, 3 away
 		b.transform.Find("Ani/special").GetComponent<Ani>().once = true;
 		IamAUnicorn u = b.gameObject.AddComponent<IamAUnicorn>();
 		u.chargetime = 0.2f;
 		u.cooltime = 1;
 		u.chargespeed = 0.5f;
-		u.uc = Child<UnicornCharge>(b.gameObject, "Charge");
+		u.uc = Child<UnicornCharge>(b.gameObject, "Charge", 7);
 		u.uc.rainbow = DungeonScene.Obj("Rainbow", b.gameObject, 0, 0, 0);
 		u.uc.rainbow.SetActive(false);
 		Game.Frames(1);
-		Game.Touch(Part(b, "Aggro"), "OnTriggerEnter", Col(P1));
-		Game.Touch(u.uc.gameObject, "OnTriggerEnter", Col(P1));
 		Assert.True(u.chargeup);
 		for (int i = 0; i < 30 && !u.chargin; i++) Game.Frames(1);
 		Assert.True(u.chargin);
@@ -185,9 +196,8 @@ public class MonsterTests {
 		sm.MaxMinions = 3; // each minion counted once, as it reports through AddMinion
 		sm.timechecks = 0.1f;
 		sm.AutoAtk = true;
-		Child<SummonBox>(boss.gameObject, "Summon");
+		Child<SummonBox>(boss.gameObject, "Summon", 7); // Player1, 3 away, is in it
 		Game.Frames(1);
-		Game.Touch(boss.transform.Find("Summon").gameObject, "OnTriggerEnter", Col(P1));
 		bool summoning = false;
 		for (int i = 0; i < 30; i++) {
 			Game.Frames(1);
@@ -205,21 +215,27 @@ public class MonsterTests {
 	[Fact]
 	public void Job13_DeaggroKindMakesPeaceAndDeAggroColliderDropsTheTarget() {
 		GameObject room = Room();
-		BadGuyMovement slime = DungeonScene.Monster(room, "Slime", -2), bat = DungeonScene.Monster(room, "Bat", -4);
-		GameObject kind = DungeonScene.Obj("Perfume", room, -3, 0.5f, 0);
-		kind.AddComponent<DeaggroKind>().kind = "Bat";
-		GameObject wall = DungeonScene.Obj("Wall", room, -5, 0.5f, 0);
-		wall.AddComponent<DeAggroCollider>();
+		// Both stand against Player1, on either side.
+		BadGuyMovement slime = DungeonScene.Monster(room, "Slime", -0.9f), bat = DungeonScene.Monster(room, "Bat", 0.9f);
 		Game.Frames(1);
-		Game.Touch(Part(slime, "Aggro"), "OnTriggerEnter", Col(P1));
-		Game.Touch(Part(bat, "Aggro"), "OnTriggerEnter", Col(P1));
-		Game.Touch(kind, "OnTriggerEnter", Col(slime.gameObject));
-		Game.Touch(kind, "OnTriggerEnter", Col(bat.gameObject));
+		Assert.Same(P1, bat.Target);
+		GameObject kind = DungeonScene.Obj("Perfume", room, 0, 0.5f, 0); // a cloud over both
+		DungeonScene.Box(kind, Vector3.zero, new Vector3(4, 1, 1), true);
+		kind.AddComponent<DeaggroKind>().kind = "Bat";
+		Game.Frames(1);
 		Assert.Same(P1, slime.Target);
 		Assert.Null(bat.Target);
-		Game.Touch(Part(bat, "Aggro"), "OnTriggerEnter", Col(P1));
+		Object.Destroy(kind); // the cloud is gone; the bat flies off and back into Player1
+		Near(bat.gameObject, P1.transform, -3);
+		Game.Frames(1);
+		Near(bat.gameObject, P1.transform, 0.9f);
+		Game.Frames(1);
 		Assert.Null(bat.Target);
-		wall.SendMessage("OnCollisionEnter", new Collision { collider = Col(slime.gameObject) });
+		GameObject wall = DungeonScene.Obj("Wall", room, 0, 0, 0);
+		wall.AddComponent<DeAggroCollider>();
+		DungeonScene.Box(wall, Vector3.zero, new Vector3(0.2f, 1, 1), false);
+		Near(wall, slime, 0.4f); // against the slime
+		Game.Frames(1);
 		Assert.Null(slime.Target);
 		Assert.Equal(1, slime.phase);
 		Game.NoExceptions();
