@@ -128,16 +128,17 @@ public class CombatTests {
 		Assert.True(b.Confusion);
 		GameObject door = DungeonScene.Obj("Doorway", room.gameObject, 0, 0, 0);
 		door.AddComponent<nomagic>();
+		DungeonScene.Box(door, Vector3.zero, Vector3.one, true);
 		GameObject vine = DungeonScene.Obj("Vine", room.gameObject, 0, 0, 0);
 		vine.tag = "Magic";
 		DungeonScene.Sphere(vine, true);
+		vine.AddComponent<Rigidbody>().isKinematic = true;
 		VineMagic vm = vine.AddComponent<VineMagic>();
-		Game.Touch(door, "OnTriggerStay", vine.collider);
+		Game.Frames(2);
 		Assert.True(vm.indoor);
+		door.transform.position = pm.transform.position; // the vine is out of the doorway, the player in it
 		Game.Frames(1);
 		Assert.False(vm.indoor);
-		DungeonScene.Box(door, Vector3.zero, Vector3.one, true);
-		door.transform.position = pm.transform.position;
 		Game.Frames(15);
 		Game.Hold("X");
 		Assert.Equal(0, Here.Count("Wisp(Clone)"));
@@ -156,9 +157,9 @@ public class CombatTests {
 
 		GameObject bolt = DungeonScene.Obj("Bolt", room.gameObject, 0, 0, 0);
 		bolt.AddComponent<PolyMorph>().poof = DungeonScene.Prefab(new GameObject("Poof"));
-		Game.Frames(1);
-		Game.Touch(bolt, "OnTriggerEnter", b.collider);
-		Game.Frames(1);
+		DungeonScene.Sphere(bolt, true);
+		bolt.transform.position = b.transform.position;
+		Game.Frames(2);
 		Assert.True(b == null && bolt == null);
 		Assert.Equal(1, Here.Count("Slime(Clone)") + Here.Count("Bat(Clone)"));
 		Game.NoExceptions();

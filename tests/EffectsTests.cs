@@ -49,6 +49,7 @@ public class EffectsTests {
 		Tally bossTally = boss.AddComponent<Tally>();
 		GameObject egg = DungeonScene.Obj("Egg", null, -48, 3, 0);
 		egg.AddComponent<Rigidbody>();
+		DungeonScene.Box(egg, Vector3.zero, Vector3.one, true);
 		ShootDownMake sdm = egg.AddComponent<ShootDownMake>();
 		sdm.SpawnWhat = Thing("Hatchling", "Hatch");
 		sdm.Party = Thing("Poof", "Untagged");
@@ -79,15 +80,15 @@ public class EffectsTests {
 		Assert.Equal(1 - (cap != null ? cap.center.y * got.localScale.y : 0), got.position.y, 2);
 		Assert.Equal(1, roomTally.spawns);
 
-		// ShootDownMake: thrown up and sideways; one landing on a solid hatches once, for its father.
+		// ShootDownMake: thrown up and sideways; one set down on two solids at once (the tavern's floor, at its back wall)
+		// hatches once, for its father.
 		Vector3 v = egg.rigidbody.velocity;
 		Assert.Equal(1 - 9.81f * Game.Dt, v.y, 4);
 		Whole(v.x);
 		Whole(v.z);
-		Vector3 at = egg.transform.position;
-		Collider floor = GameObject.Find("Tavern").collider;
-		Game.Touch(egg, "OnTriggerEnter", floor);
-		Game.Touch(egg, "OnTriggerEnter", floor);
+		Vector3 at = new Vector3(-53, 0.5f, 1.5f);
+		egg.transform.position = at;
+		egg.rigidbody.velocity = Vector3.zero;
 		Game.Frames(1);
 		Assert.True(egg == null);
 		Assert.Equal(1, Count("Hatch"));
@@ -313,11 +314,14 @@ public class EffectsTests {
 	[Fact]
 	public void Job22_CreditCaptionsFloorTextTavernExitAndStats() {
 		Kami k = Game.Playing();
-		Collider p1 = GameObject.Find("Player1").collider;
+		Transform p1 = GameObject.Find("Player1").transform;
+		Vector3 start = p1.position;
 		Animate anim = Sprite("Bard", null, "idle", "special");
 		GameObject npc = anim.gameObject;
-		npc.transform.position = p1.transform.position; // in view
-		NPCCredit credit = DungeonScene.Obj("Credit", npc, 0, 0, 0).AddComponent<NPCCredit>();
+		npc.transform.position = start; // in view
+		GameObject box = DungeonScene.Obj("Credit", npc, -2, 0, 0); // a step left of Player1
+		DungeonScene.Box(box, Vector3.zero, Vector3.one, true);
+		NPCCredit credit = box.AddComponent<NPCCredit>();
 		credit.CreditText = "Music";
 		credit.whatdid = "Someone";
 		credit.otherthing = Sprite("Note", npc, "idle").gameObject;
@@ -330,7 +334,9 @@ public class EffectsTests {
 		TextMesh floorText = DungeonScene.Obj("FloorText", null, 0, 0, 0).AddComponent<TextMesh>();
 		floorText.gameObject.AddComponent<FloorTxt>();
 		GameObject down = new GameObject("DownSign");
-		OnTavEnter tav = new GameObject("TavernExit").AddComponent<OnTavEnter>();
+		GameObject exit = DungeonScene.Obj("TavernExit", null, start.x - 1, start.y, 0); // around Player1 and the credit
+		DungeonScene.Box(exit, Vector3.zero, new Vector3(4, 1, 1), true);
+		OnTavEnter tav = exit.AddComponent<OnTavEnter>();
 		tav.down = down;
 		UILabel stat = DungeonScene.Label(pan, "Stat");
 		stat.gameObject.AddComponent<ChangeStat>();
@@ -339,7 +345,7 @@ public class EffectsTests {
 		Assert.Equal("Level 0", floorText.text);
 
 		// The credit: the NPC plays its special, shows its other thing, the caption fades in.
-		Game.Touch(credit.gameObject, "OnTriggerEnter", p1);
+		p1.position = box.transform.position;
 		Game.Frames(40);
 		Assert.True(anim.renderer.material.GetTextureOffset("_MainTex").x >= 0.5f); // special's frames 2..3
 		Assert.True(credit.otherthing.activeSelf);
@@ -348,8 +354,10 @@ public class EffectsTests {
 		Assert.Equal("Music", cap.top.text);
 		Assert.Equal("Someone", cap.bot.text);
 		Assert.Equal(1, cap.top.color.a);
-		Game.Touch(credit.gameObject, "OnTriggerExit", p1);
+		p1.position = start;
+		Game.Frames(1);
 		Assert.False(credit.otherthing.activeSelf);
+		Assert.True(down.activeSelf);
 
 		// FloorTxt past floor 26: one of its texts.
 		k.Floor = 27;
@@ -359,7 +367,8 @@ public class EffectsTests {
 		k.Floor = 0;
 		Assert.Equal("The Deep", floorText.text);
 
-		Game.Touch(tav.gameObject, "OnTriggerExit", p1);
+		p1.position = start + new Vector3(-5, 0, 0);
+		Game.Frames(1);
 		Assert.False(down.activeSelf);
 		stat.SendMessage("Set", "Str 3");
 		Assert.Equal("Str 3", stat.text);

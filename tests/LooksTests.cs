@@ -116,9 +116,8 @@ public class LooksTests {
 		GameObject bolt = new GameObject("Bolt");
 		bolt.AddComponent<PolyMorph>();
 		DungeonScene.Sphere(bolt, true);
-		Game.Frames(1);
-		Game.Touch(bolt, "OnTriggerEnter", p.collider);
-		Game.Frames(1);
+		bolt.transform.position = p.transform.position;
+		Game.Frames(2);
 		Assert.True(bolt == null);
 		Assert.False(pm.boy);
 		Assert.False(PlayerPrefsX.GetBool("PBoy1", true));
@@ -129,10 +128,12 @@ public class LooksTests {
 		mens.mens = true;
 		mens.OtherGender = womens.gameObject;
 		womens.OtherGender = mens.gameObject;
+		foreach (Bathroom b in new[] { mens, womens }) DungeonScene.Box(b.gameObject, Vector3.zero, Vector3.one, true);
 		Game.Frames(1);
 		pm.HP = 3;
 		pm.XP = 5;
-		Game.Touch(womens.gameObject, "OnTriggerEnter", p.collider);
+		p.transform.position = womens.transform.position;
+		Game.Frames(2); // in the mens' room the swap is not undone: it was marked occupied
 		Assert.True(pm.boy);
 		Assert.Equal(new Vector3(10, 0.25f, 0), p.transform.position);
 		Assert.Equal(pm.MaxHP, pm.HP);

@@ -113,13 +113,12 @@ public class PlayerTests {
 		Kami k = Here.FloorOne();
 		GameObject p = Here.P1;
 		PlayerMovement2 pm = Here.Pm;
-		Collider body = p.GetComponent<CapsuleCollider>();
 		BadGuyMovement b = DungeonScene.Monster(k.thecamotron.ThisRoom, "Rat", 0);
 		b.XP = 21;
 		Game.Frames(1);
 		b.SendMessage("Hit", 5);
 		Game.Frames(6);
-		foreach (Transform t in k.thecamotron.ThisRoom.transform) if (t.name == "XP(Clone)") Game.Touch(t.gameObject, "OnTriggerEnter", body);
+		foreach (Transform t in k.thecamotron.ThisRoom.transform) if (t.name == "XP(Clone)") t.position = p.transform.position;
 		Game.Frames(1);
 		Assert.Equal(0, Here.Count("XP(Clone)"));
 		Assert.Equal("21/56", pm.xpl.text); // level 2: next at 56
@@ -148,17 +147,21 @@ public class PlayerTests {
 		Assert.True(Here.Count("Coin(Clone)") + Here.Count("Gem(Clone)") > 0);
 		Assert.False(pm.Feets.activeSelf);
 
-		for (int i = 0; i < 10; i++) Game.Touch(Here.Spawn(k.orb), "OnTriggerEnter", body);
-		Game.Frames(1);
-		Assert.False(pm.ghost);
+		// Orbs over the head, in the capsule's top but clear of the shorter controller: each is eaten once, the tenth raises.
+		for (int i = 0; i < 10; i++) {
+			Here.Spawn(k.orb).transform.position += new Vector3(0, 1.25f, 0);
+			Game.Frames(1);
+			Assert.Equal(i < 9, pm.ghost);
+		}
 		Assert.Equal("Player", p.tag);
 		Assert.Equal(0, Here.Count("Orb(Clone)"));
 
 		p.SendMessage("Hit", 30);
 		GameObject bath = DungeonScene.Obj("Bathroom", k.thecamotron.ThisRoom, 0, 0, 0);
 		bath.AddComponent<Bathroom>().justpush = true;
+		DungeonScene.Box(bath, Vector3.zero, Vector3.one, true);
+		bath.transform.position = p.transform.position;
 		Game.Frames(1);
-		Game.Touch(bath, "OnTriggerEnter", body);
 		Assert.False(pm.ghost);
 		Assert.Equal(8, p.layer);
 		Game.NoExceptions();
@@ -314,7 +317,6 @@ public class PlayerTests {
 	[Fact]
 	public void ItemStatsGoFromTheHandToTheThrownPickupAndBackWhenPickedUpAgain() {
 		Kami k = Here.FloorOne();
-		Collider body = Here.P1.GetComponent<CapsuleCollider>();
 		Here.PickUp(k.items[0]);
 		Game.Hold("A");
 		ItemStat st = Here.Pm.HeldItem.GetComponent<ItemStat>();
@@ -322,12 +324,12 @@ public class PlayerTests {
 		Game.Hold("D");
 		GameObject drop = k.thecamotron.ThisRoom.transform.Find("Ring(Clone)").gameObject;
 		Assert.Equal(new object[] { 3, 2, 7, 4, 0.5f }, Stats(drop));
-		Game.Touch(drop, "OnTriggerStay", body);
-		Game.Frames(1);
+		Game.Frames(1); // still on the player: not taken back
 		Assert.True(drop != null);
-		Game.Touch(drop, "OnTriggerExit", body);
-		Game.Touch(drop, "OnTriggerStay", body);
+		drop.transform.position += new Vector3(0, 3, 0); // clear of the player, it is taken again when put back
 		Game.Frames(1);
+		drop.transform.position = Here.P1.transform.position;
+		Game.Frames(2);
 		Assert.True(drop == null);
 		Game.Hold("A");
 		Assert.Equal(new object[] { 3, 2, 7, 4, 0.5f }, Stats(Here.Pm.HeldItem));
