@@ -58,11 +58,6 @@ public static class Game {
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
-	/// <summary>A contact as the engine reports it after its own tests: the message to both sides' receivers.</summary>
-	public static void Touch(GameObject target, string message, Collider other) {
-		target.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
-	}
-
 	public static void NoExceptions() {
 		Assert.Empty(EngineHost.Exceptions);
 	}

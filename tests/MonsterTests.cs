@@ -112,8 +112,8 @@ public class MonsterTests {
 		bad.XP = 3;
 		bad.Gold = 25;
 		bad.DropItem = new[] { Kami.Inst.potionz[0] };
-		GameObject p2 = GameObject.Find("Player2");
-		p2.SendMessage("Hurt", 100);
+		foreach (string n in new[] { "Player2", "Player3", "Player4" }) GameObject.Find(n).transform.position = new Vector3(-56, 0.5f, 0); // off the stairs
+		P1.SendMessage("Hurt", 100);
 		Game.Frames(1);
 		good.SendMessage("SetGoodness", true);
 		Game.Frames(30);
@@ -124,10 +124,9 @@ public class MonsterTests {
 		Assert.True(bad == null);
 		Assert.Equal(new[] { 24, 3, 1, 1 }, Drops(room));
 		GameObject orb = room.transform.Cast<Transform>().First(t => t.GetComponent<Orb>() != null).gameObject;
-		// Sent by hand: Player2 never moved (no keys are bound for it), so PlayerMovement2 keeps its colliders off.
-		Game.Touch(orb, "OnTriggerEnter", Col(p2));
+		orb.transform.position = P1.transform.position + new Vector3(0, 1.25f, 0); // on the ghost's capsule, above its controller
 		Game.Frames(1);
-		Assert.Equal(1, p2.GetComponent<PlayerMovement2>().orbs);
+		Assert.Equal(1, P1.GetComponent<PlayerMovement2>().orbs);
 		Assert.True(orb == null);
 		Game.NoExceptions();
 	}

@@ -203,6 +203,12 @@ public class WorldTests {
 		Game.NoExceptions();
 	}
 
+	// The box falls from height h onto the floor (the stand-in reports the impact).
+	static void Drop(GameObject box, float h) {
+		box.transform.position = new Vector3(box.transform.position.x, h, 0);
+		Game.Frames(50);
+	}
+
 	[Fact]
 	public void Job17_APushedBoxKnocksWithASoundOnlyAfterSettling() {
 		Game.Fresh();
@@ -222,13 +228,12 @@ public class WorldTests {
 		Vector3 up = new Vector3(1, 0.5f, 0);
 		walk.Move(up); // rising beside the box, stopped by it: pushed sideways only
 		Assert.Equal(new Vector3(up.normalized.x, 0, 0), body.velocity);
-		Collision knock = new Collision { collider = Col(mover), impactForceSum = new Vector3(3, 0, 0) };
-		box.SendMessage("OnCollisionEnter", knock);
+		Drop(box, 3); // a hard knock while it settles: silent
 		Assert.False(box.audio.isPlaying);
 		Game.Frames(751);
-		box.SendMessage("OnCollisionEnter", new Collision { collider = Col(mover), impactForceSum = new Vector3(1, 0, 0) });
+		Drop(box, 0.02f); // a soft one
 		Assert.False(box.audio.isPlaying);
-		box.SendMessage("OnCollisionEnter", knock);
+		Drop(box, 3);
 		Assert.True(box.audio.isPlaying);
 		Game.NoExceptions();
 	}

@@ -137,6 +137,8 @@ namespace UnityEngine {
 		const float Gravity = -9.81f;
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		// The impulse (mass x velocity dropped) with which each body was stopped in this step.
+		static readonly Dictionary<Rigidbody, Vector3> stopped = new Dictionary<Rigidbody, Vector3>();
 
 		static (Collider, Collider) Pair(Collider a, Collider b) { return a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a); }
 
@@ -153,16 +155,18 @@ namespace UnityEngine {
 		internal static void Step() {
 			float dt = Time.fixedDeltaTime;
 			List<Box> world = World();
+			stopped.Clear();
 			foreach (GameObject go in EngineHost.SceneObjects) {
 				Rigidbody r = go.GetComponent<Rigidbody>();
 				if (r == null || r.isKinematic) continue;
 				if (r.useGravity) r.velocity.y += Gravity * dt;
 				List<Collider> shape = new List<Collider>();
 				foreach (Collider c in CollidersOf(go)) if (c.enabled) shape.Add(c);
-				Vector3 want = r.velocity * dt, made = Move(go.transform, shape, want, world, null);
+				Vector3 want = r.velocity * dt, made = Move(go.transform, shape, want, world, null), v = r.velocity;
 				if (made.x != want.x) r.velocity.x = 0;
 				if (made.y != want.y) r.velocity.y = 0;
 				if (made.z != want.z) r.velocity.z = 0;
+				stopped[r] = (v - r.velocity) * r.mass;
 				if (made.x == 0 && made.y == 0 && made.z == 0) continue;
 				foreach (Box o in world) if (o.c.transform.IsChildOf(go.transform)) o.b = o.c.bounds;
 			}
@@ -219,7 +223,12 @@ namespace UnityEngine {
 				if (overlap < least) { least = overlap; axis = i; }
 			}
 			n[axis] = ac[axis] >= bc[axis] ? 1 : -1;
-			return new Collision { collider = other, contacts = new[] { new ContactPoint { normal = new Vector3(n[0], n[1], n[2]) } } };
+			return new Collision { collider = other, contacts = new[] { new ContactPoint { normal = new Vector3(n[0], n[1], n[2]) } }, impactForceSum = Impact(c) + Impact(other) };
+		}
+
+		static Vector3 Impact(Collider c) {
+			Vector3 i;
+			return c.attachedRigidbody != null && stopped.TryGetValue(c.attachedRigidbody, out i) ? i : new Vector3(0, 0, 0);
 		}
 
 		// The least overlap of the boxes on the axes but skip (negative when apart, 0 when touching).
@@ -286,6 +295,7 @@ namespace UnityEngine {
 		internal static void Clear() {
 			ignored.Clear();
 			touching.Clear();
+			stopped.Clear();
 		}
 
 		// Nearest entry of the ray into a collider's bounds grown by radius; colliders around the start are not hit.
