@@ -436,7 +436,7 @@ public static class DungeonScene {
 		BadGuyMovement b = m.AddComponent<BadGuyMovement>();
 		b.party = b.DeathParty = b.CritParty = Poof;
 		b.xpobj = Xp;
-		b.Gold = 25;
+		b.Gold = 30;
 		Box(Obj("Aggro", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<evilHitBox>();
 		Box(Obj("AttackBox", m, 0, 0, 0), Vector3.zero, new Vector3(1, 1, 1), true).gameObject.AddComponent<AttackBox>();
 		return b;

@@ -273,6 +273,21 @@ public class DungeonTests {
 		void Spawn() { n++; }
 	}
 
+	// The scene's tiles: their spawn points fill floor 1 from Kami's tables, with monsters, things and items, and one tile is a lava pit.
+	[Fact]
+	public void Job15_TheScenesSpawnPointsFillFloorOne() {
+		Kami k = Built(kami => kami.Tiles = new[] { kami.Tiles[1], kami.Tiles[1], kami.Tiles[2] }); // more spawn tiles than chance gives
+		Transform floor = Floors(k)[0];
+		k.ChangeFloor(1);
+		foreach (Transform room in floor) room.gameObject.SetActive(true);
+		Game.Frames(2);
+		List<Transform> all = All(floor);
+		Assert.Contains(all, t => t.GetComponent<BadGuyMovement>() != null && t.name.EndsWith("(Clone)"));
+		Assert.Contains(all, t => t.GetComponent<PickupItem>() != null || t.GetComponent<Crates>() != null);
+		Assert.Contains(all, t => t.GetComponent<HurtOnStay>() != null);
+		Game.NoExceptions();
+	}
+
 	// Evil spawners give a scary monster on any floor; on floor 0 the title monster, untagged.
 	[Theory]
 	[InlineData(true, 3, "Ghoul", "BadGuy")]
