@@ -8,14 +8,6 @@ public class WorldTests {
 	static PlayerMovement2 Pm { get { return P1.GetComponent<PlayerMovement2>(); } }
 	static Collider Col(GameObject g) { return g.GetComponent<Collider>(); }
 
-	// An object at local x of parent with a trigger box, an audio source and T.
-	static T Thing<T>(GameObject parent, string name, float x) where T : Component {
-		GameObject g = DungeonScene.Obj(name, parent, x, 0.5f, 0);
-		DungeonScene.Box(g, Vector3.zero, new Vector3(1, 1, 1), true);
-		g.AddComponent<AudioSource>();
-		return g.AddComponent<T>();
-	}
-
 	// One of the scene's NPC rooms (0 shop, 1 gamble, 2 smith) in the tavern, its left end at x; its Start runs
 	// (a shop's with a sword of floors swordMin..27 as Kami's one weapon).
 	static GameObject NpcRoom(int i, float x, int swordMin = 0) {
@@ -134,14 +126,14 @@ public class WorldTests {
 	[Fact]
 	public void Job17_FireLavaHurtsOncePerTickSetsAlightAndWaterKillsTheFlame() {
 		GameObject room = MonsterTests.Room();
-		HurtOnStay lava = Thing<HurtOnStay>(room, "Lava", -3);
+		HurtOnStay lava = DungeonScene.Thing<HurtOnStay>(room, "Lava", -3);
 		lava.dmg = 2;
 		lava.lavatime = 0.5f;
 		lava.Fire = true;
 		lava.Burning = new GameObject("Flame");
 		lava.Burning.tag = "fire";
 		DungeonScene.Sphere(DungeonScene.Prefab(lava.Burning), true);
-		wash water = Thing<wash>(room, "Water", -6);
+		wash water = DungeonScene.Thing<wash>(room, "Water", -6);
 		Game.Frames(1);
 		StepTo(lava.transform.position, 1);
 		Assert.Equal(0.5f, P1.GetComponent<lavatick>().lavatime);
@@ -177,12 +169,12 @@ public class WorldTests {
 		DungeonScene.Box(DungeonScene.Obj("Floor", null, 0, -1, 0), Vector3.zero, new Vector3(40, 1, 4), false);
 		Rigidbody body = barrel.AddComponent<Rigidbody>();
 		body.mass = 2;
-		GlowLift lift = Thing<GlowLift>(null, "Lift", 0);
+		GlowLift lift = DungeonScene.Thing<GlowLift>(null, "Lift", 0);
 		lift.lift = 4;
-		Thing<pushout>(null, "Vent", 0);
+		DungeonScene.Thing<pushout>(null, "Vent", 0);
 		// Two fields laid over each other: the barrel enters the second while the first already carries it.
-		ForceField field = Thing<ForceField>(null, "Field", 5);
-		Thing<ForceField>(null, "Field", 5);
+		ForceField field = DungeonScene.Thing<ForceField>(null, "Field", 5);
+		DungeonScene.Thing<ForceField>(null, "Field", 5);
 		field.v = new Vector3(0, 0.1f, 0);
 		Game.Frames(1);
 		Assert.Equal(16, field.gameObject.layer);
@@ -247,12 +239,12 @@ public class WorldTests {
 		GameObject junk = DungeonScene.Obj("Junk", null, 0.5f, 0, 0); // in the pit and the bubble at once
 		DungeonScene.Sphere(junk, false);
 		junk.AddComponent<Rigidbody>().isKinematic = true;
-		Thing<Eater>(null, "Pit", 0);
-		DeleteOnHit del = Thing<DeleteOnHit>(null, "Bubble", 1);
+		DungeonScene.Thing<Eater>(null, "Pit", 0);
+		DeleteOnHit del = DungeonScene.Thing<DeleteOnHit>(null, "Bubble", 1);
 		GameObject shelf = DungeonScene.Obj("Shelf", null, 5, 0, 0);
-		ActivateOnHit vase = Thing<ActivateOnHit>(shelf, "Vase", 1);
+		ActivateOnHit vase = DungeonScene.Thing<ActivateOnHit>(shelf, "Vase", 1);
 		vase.Other = DungeonScene.Prefab(new GameObject("Shards"));
-		BomblingExploder bomb = Thing<BomblingExploder>(null, "Bombling", 0);
+		BomblingExploder bomb = DungeonScene.Thing<BomblingExploder>(null, "Bombling", 0);
 		bomb.fiz = DungeonScene.Obj("Fuse", bomb.gameObject, 0, 0, 0);
 		bomb.fiz.SetActive(false);
 		bomb.explosion = DungeonScene.Prefab(new GameObject("Boom"));
@@ -286,10 +278,10 @@ public class WorldTests {
 		GameObject floor = DungeonScene.Obj("Floor", null, 0, 1, 0);
 		floor.AddComponent<AudioSource>();
 		moveFloorSwitch sw = floor.AddComponent<moveFloorSwitch>();
-		Fireswitch fire = Thing<Fireswitch>(null, "Brazier", 3);
+		Fireswitch fire = DungeonScene.Thing<Fireswitch>(null, "Brazier", 3);
 		fire.L = DungeonScene.Obj("Glow", fire.gameObject, 0, 1, 0).AddComponent<Light>();
 		fire.P = fire.gameObject.AddComponent<ParticleEmitter>();
-		Switch lever = Thing<Switch>(null, "Switch", 0);
+		Switch lever = DungeonScene.Thing<Switch>(null, "Switch", 0);
 		lever.Flicked = new[] { floor, fire.gameObject };
 		GameObject player = DungeonScene.Obj("Player", null, -3, 0, 0);
 		player.tag = "Player";
@@ -342,7 +334,7 @@ public class WorldTests {
 		GameObject room = MonsterTests.Room();
 		GameObject machine = DungeonScene.Obj("TimeMachine", room, -5, 0.5f, 0);
 		DungeonScene.Look(machine);
-		Thing<IAmATimeMachine>(machine, "Door", 0);
+		DungeonScene.Thing<IAmATimeMachine>(machine, "Door", 0);
 		BadGuyMovement t = DungeonScene.Monster(room, "Traveller", -2);
 		t.TimeTravel = machine;
 		t.ThingIDrop = Kami.Inst.coin;
@@ -371,7 +363,7 @@ public class WorldTests {
 		MonsterTests.Room();
 		GameObject room = DungeonScene.Obj("Room", DungeonScene.Obj("FloorX", null, -50, 0, 10), 0, 0, 0);
 		Spawn[] spawners = Enumerable.Range(0, 30).Select(i => DungeonScene.Obj("Spawn", room, i, 1, 0).AddComponent<Spawn>()).ToArray();
-		respawntrig chest = Thing<respawntrig>(null, "Chest", -53);
+		respawntrig chest = DungeonScene.Thing<respawntrig>(null, "Chest", -53);
 		Game.Frames(1);
 		Transform first = room.transform.Find("Slime(Clone)");
 		Assert.Equal(0.5f, first.position.y, 2);
