@@ -286,6 +286,8 @@ public class WorldTests {
 		GameObject player = DungeonScene.Obj("Player", null, -3, 0, 0);
 		player.tag = "Player";
 		player.AddComponent<CharacterController>();
+		player.AddComponent<CapsuleCollider>(); // with its body, both enter the switch at once, as a player's do: one flip
+		player.AddComponent<Rigidbody>().isKinematic = true;
 		Game.Frames(1);
 		Assert.False(fire.L.gameObject.activeSelf);
 		player.transform.position = lever.transform.position;
