@@ -102,13 +102,12 @@ public class WorldTests {
 		Vector3 away = P1.transform.position;
 		Game.Frames(110);
 		Assert.Same(bs.Anvil, smith.Target);
-		ItemStat held = Pm.HeldItem.GetComponent<ItemStat>();
-		int str = held.Str;
+		int str = Pm.HeldItem.GetComponent<ItemStat>().Str;
 		Pm.Gold = 350;
 		StepTo(counter.transform.position);
 		Assert.Equal(50, Pm.Gold);
 		Reach(bs);
-		Assert.Equal(str + 1, held.Str);
+		Assert.Equal(str + 1, Pm.HeldItem.GetComponent<ItemStat>().Str); // the held item, remade after the upgrade, keeps it
 		Assert.Equal(50, Pm.Gold);
 		Assert.Same(bs.Anvil, smith.Target);
 		StepTo(away);

@@ -71,6 +71,9 @@ public class Blacksmith : MonoBehaviour {
 			if(h != null){
 			gameObject.SendMessage("SetAni","atk1");
 			h.Upgrade();
+			// The refresh below remakes the held item from its inventory entry, which takes the upgrade too.
+			Inventory inv = WhoToUpgrade.GetComponent<Inventory>();
+			h.MoveStats(inv.Stuff[inv.index]);
 			audio.Play();
 			Instantiate(UpgradeEffect, WhoToUpgrade.transform.position, WhoToUpgrade.transform.rotation);
 			// Cycling NextItem off and then on again refreshes the held item after its stats

@@ -10,7 +10,7 @@ public class Inventory : MonoBehaviour {
 
 	public List <GameObject> Stuff;
 	
-	private int index = 0;
+	public int index = 0;
 	
 	public bool canmove = true;
 	
