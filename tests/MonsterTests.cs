@@ -6,7 +6,6 @@ using Xunit;
 
 public class MonsterTests {
 	internal static GameObject P1 { get { return GameObject.Find("Player1"); } }
-	internal static Collider Col(GameObject g) { return g.GetComponent<Collider>(); }
 
 	// The game running in the tavern, with a room for the camera (Kami.intheroom needs one) around Player1.
 	internal static GameObject Room() {
