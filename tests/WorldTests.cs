@@ -76,7 +76,8 @@ public class WorldTests {
 		Assert.False(g.text.activeSelf);
 		GameObject[] crates = GameObject.FindGameObjectsWithTag("Stuff");
 		Assert.Equal(3, crates.Length);
-		crates[1].SendMessage("Hurt", 3);
+		Game.Hold("RightArrow"); // facing the middle crate,
+		Game.Hold("X"); // a swing of the stick breaks it
 		Game.Frames(10);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Stuff"));
 		Assert.True(g.text.activeSelf);
@@ -229,39 +230,43 @@ public class WorldTests {
 		Game.NoExceptions();
 	}
 
+	// A thing that a swing can hit: a solid box held still by a kinematic body.
+	static T Solid<T>(GameObject parent, string name, float x) where T : Component {
+		T t = DungeonScene.Thing<T>(parent, name, x);
+		Col(t.gameObject).isTrigger = false;
+		t.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		return t;
+	}
+
 	[Fact]
 	public void Job17_TouchedThingsVanishOrTurnIntoOthers() {
-		Game.Fresh();
-		GameObject hero = DungeonScene.Obj("Hero", null, -3, 0, 0);
-		hero.tag = "Player";
-		hero.AddComponent<CharacterController>();
-		GameObject junk = DungeonScene.Obj("Junk", null, 0.5f, 0, 0); // in the pit and the bubble at once
+		GameObject room = MonsterTests.Room(); // Player1 at the room's x 0, facing left
+		GameObject junk = DungeonScene.Obj("Junk", room, 4.5f, 0.5f, 0); // in the pit and the bubble at once
 		DungeonScene.Sphere(junk, false);
 		junk.AddComponent<Rigidbody>().isKinematic = true;
-		DungeonScene.Thing<Eater>(null, "Pit", 0);
-		DeleteOnHit del = DungeonScene.Thing<DeleteOnHit>(null, "Bubble", 1);
-		GameObject shelf = DungeonScene.Obj("Shelf", null, 5, 0, 0);
-		ActivateOnHit vase = DungeonScene.Thing<ActivateOnHit>(shelf, "Vase", 1);
+		DungeonScene.Thing<Eater>(room, "Pit", 4);
+		DeleteOnHit del = DungeonScene.Thing<DeleteOnHit>(room, "Bubble", 5);
+		GameObject shelf = DungeonScene.Obj("Shelf", room, -1.2f, 0, 0);
+		ActivateOnHit vase = Solid<ActivateOnHit>(shelf, "Vase", 0);
 		vase.Other = DungeonScene.Prefab(new GameObject("Shards"));
-		BomblingExploder bomb = DungeonScene.Thing<BomblingExploder>(null, "Bombling", 0);
+		BomblingExploder bomb = Solid<BomblingExploder>(room, "Bombling", -1.2f);
 		bomb.fiz = DungeonScene.Obj("Fuse", bomb.gameObject, 0, 0, 0);
 		bomb.fiz.SetActive(false);
 		bomb.explosion = DungeonScene.Prefab(new GameObject("Boom"));
 		bomb.tim = 0.5f;
 		Game.Frames(1);
-		vase.SendMessage("Hit", 1);
-		bomb.SendMessage("Hit", 1);
-		Game.Frames(1);
 		Assert.True(junk == null);
-		Assert.False(del == null);
-		hero.transform.position = new Vector3(1.5f, 0, 0);
-		Game.Frames(1);
-		Assert.True(del == null);
+		Game.Hold("X");
+		Game.Frames(1); // the stick's swing hits the vase and the bombling
 		Assert.True(vase == null);
 		GameObject shards = GameObject.Find("Shards(Clone)");
 		Assert.Same(shelf.transform, shards.transform.parent);
-		Assert.Equal(new Vector3(6, 0.5f, 0), shards.transform.position);
+		Assert.Equal(new Vector3(-51.2f, 0.5f, 0), shards.transform.position);
 		Assert.True(bomb.fiz.activeSelf);
+		Assert.False(del == null);
+		P1.transform.position = new Vector3(-44.3f, 0.5f, 0);
+		Game.Frames(1);
+		Assert.True(del == null);
 		Game.Frames(25);
 		Assert.True(bomb == null);
 		Assert.NotNull(GameObject.Find("Boom(Clone)"));

@@ -118,7 +118,7 @@ public class attackbox : MonoBehaviour
 									Kami.Stats weststats = P.CollectStat();
 									// Non-BadGuy targets take raw damage of Dmg plus player dmg
 									// plus str, with no CalculateDmg step.
-									c.SendMessage("Hit",Dmg + weststats.dmg + weststats.str,SendMessageOptions.DontRequireReceiver);
+									c.SendMessage("Hit",(int)(Dmg + weststats.dmg + weststats.str),SendMessageOptions.DontRequireReceiver);
 								}
 								else
 								{
