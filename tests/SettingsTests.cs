@@ -5,11 +5,8 @@ using UnityEngine;
 using Xunit;
 
 public class SettingsTests {
-	// The engine's screen, sync and listener outlive a scene: start each test from the same ones.
+	// The engine's sync and listener outlive a scene (the screen is kept in the data folder): start each test from the same ones.
 	static Kami Start() {
-		Screen.width = 1024;
-		Screen.height = 768;
-		Screen.fullScreen = false;
 		QualitySettings.vSyncCount = 1;
 		AudioListener.volume = 1;
 		return Game.Dungeon();
@@ -75,6 +72,19 @@ public class SettingsTests {
 		Assert.True(Screen.fullScreen);
 		Assert.Equal(1280, PlayerPrefs.GetInt("wres"));
 		Assert.Equal(1, PlayerPrefs.GetInt("fullscreen"));
+		string kept = EngineHost.DataPath;
+		EngineHost.Close();
+		Game.Fresh();
+		Assert.Equal(1024, Screen.width); // a new data folder kept nothing
+		EngineHost.DataPath = kept; // started again on the same one
+		DungeonScene.Build();
+		Game.Frames(2);
+		Assert.Equal(1280, Screen.width);
+		Assert.Equal(720, Screen.height);
+		Assert.True(Screen.fullScreen);
+		Assert.Equal("1280x720", Text("ResText"));
+		Assert.Equal("Full Screen [ON]", GameObject.Find("ResolutionMenu").transform.Find("FullScreen").GetComponent<TextMesh>().text);
+		Assert.Equal("Full Screen [ON]", GameObject.Find("SettingsMenu").transform.Find("FullScreen").GetComponent<TextMesh>().text);
 		Game.NoExceptions();
 	}
 

@@ -1,4 +1,6 @@
-// Stand-in for the engine (Unity 4 API), not the engine: camera settings, screen and quality settings; nothing is drawn.
+// Stand-in for the engine (Unity 4 API), not the engine: camera settings, screen (kept between runs) and quality settings; nothing is drawn.
+using System.IO;
+
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		public float fieldOfView = 60f;
@@ -33,11 +35,17 @@ namespace UnityEngine {
 		}
 	}
 
+	// The screen's size and mode, kept in "screen.txt" in the data folder as the engine's player keeps them between runs.
 	public static class Screen {
-		public static int width = 1024;
-		public static int height = 768;
-		public static bool fullScreen;
+		const string FileName = "screen.txt";
+		static int w, h;
+		static bool full;
+		static string loadedFrom;
 		public static bool showCursor = true;
+
+		public static int width { get { Load(); return w; } }
+		public static int height { get { Load(); return h; } }
+		public static bool fullScreen { get { Load(); return full; } set { SetResolution(width, height, value); } }
 
 		public static Resolution[] resolutions {
 			get {
@@ -49,9 +57,31 @@ namespace UnityEngine {
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen) {
-			Screen.width = width;
-			Screen.height = height;
-			fullScreen = fullscreen;
+			Load();
+			w = width;
+			h = height;
+			full = fullscreen;
+			if (string.IsNullOrEmpty(loadedFrom)) return;
+			Directory.CreateDirectory(loadedFrom);
+			File.WriteAllText(Path.Combine(loadedFrom, FileName), w + " " + h + " " + (full ? 1 : 0));
+		}
+
+		// Read on first use, and again whenever the data folder has changed: 1024x768 windowed when nothing was kept.
+		static void Load() {
+			string dir = EngineHost.DataPath;
+			if (dir == loadedFrom && w > 0) return;
+			loadedFrom = dir;
+			w = 1024;
+			h = 768;
+			full = false;
+			string file = string.IsNullOrEmpty(dir) ? null : Path.Combine(dir, FileName);
+			if (file == null || !File.Exists(file)) return;
+			string[] f = File.ReadAllText(file).Split(' ');
+			int kw, kh;
+			if (f.Length != 3 || !int.TryParse(f[0], out kw) || !int.TryParse(f[1], out kh)) return;
+			w = kw;
+			h = kh;
+			full = f[2].Trim() == "1";
 		}
 	}
 

@@ -9,12 +9,12 @@ namespace UnityEngine {
 		static readonly Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		// Methods of that name, any access, most derived first.
+		// The scripts' own methods of that name, any access, most derived first (none of the stand-in's own types).
 		static MethodInfo[] Candidates(Type type, string name) {
 			MethodInfo[] found;
 			if (cache.TryGetValue((type, name), out found)) return found;
 			List<MethodInfo> list = new List<MethodInfo>();
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			for (Type t = type; t != null && t.Assembly != typeof(Messages).Assembly; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(Flags))
 					if (m.Name == name && !m.ContainsGenericParameters && m.GetParameters().Length <= 1) list.Add(m);
 			found = list.ToArray();
