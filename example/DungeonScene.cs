@@ -420,8 +420,8 @@ public static class DungeonScene {
 	}
 
 	/// <summary>
-	/// The game's monster at local x of parent: a body with its animations, an aggro box
-	/// ("Aggro": evilHitBox), an attack box ("AttackBox") and its effects.
+	/// The game's monster at local x of parent: a body with its animations, its music (MusicTag),
+	/// an aggro box ("Aggro": evilHitBox), an attack box ("AttackBox") and its effects.
 	/// </summary>
 	public static BadGuyMovement Monster(GameObject parent, string name, float x) {
 		GameObject m = Obj(name, parent, x, 0.5f, 0);
@@ -429,6 +429,7 @@ public static class DungeonScene {
 		m.AddComponent<Rigidbody>();
 		m.AddComponent<CapsuleCollider>().center = new Vector3(0, 0.5f, 0);
 		Look(m);
+		m.AddComponent<MusicTag>().mtag = name; // the song part of its kind
 		Animate a = m.AddComponent<Animate>();
 		a.uvAnimationTileX = 4;
 		a.uvAnimationTileY = 2;

@@ -143,16 +143,15 @@ public class LooksTests {
 	}
 
 	[Fact]
-	public void Job19_MusicMixesASourceForTaggedMonstersInTheRoomWeighingThoseInViewThriceAndFadesItOut() {
+	public void Job19_MusicMixesASourceForTheMonstersInTheRoomWeighingThoseInViewThriceAndFadesItOut() {
 		Game.Dungeon();
 		MusicControl mus = GameObject.Find("Song").transform.parent.GetComponent<MusicControl>(); // "Music" also names a setting
 		mus.maxnum = 1000; // no cap: the points show
 		GameObject[] monsters = new GameObject[2];
-		for (int i = 0; i < 2; i++) { // in front of the menu's camera, and behind it
-			monsters[i] = DungeonScene.Obj("Monster", GameObject.Find("Menu"), 0, 0, i == 0 ? 10 : -300);
-			monsters[i].tag = "BadGuy";
-			DungeonScene.Look(monsters[i]);
-			monsters[i].AddComponent<MusicTag>().mtag = "Slime";
+		for (int i = 0; i < 2; i++) { // the scene's slimes, in front of the menu's camera and behind it
+			monsters[i] = DungeonScene.Monster(GameObject.Find("Menu"), "Slime", 0).gameObject;
+			monsters[i].transform.localPosition = new Vector3(0, 0, i == 0 ? 10 : -300);
+			monsters[i].rigidbody.useGravity = false;
 		}
 		Game.Frames(20);
 		MonsterMusic slime = mus.Song.transform.Find("Slime").GetComponent<MonsterMusic>();
