@@ -165,6 +165,29 @@ public class CombatTests {
 		Game.NoExceptions();
 	}
 
+	// A sword kept at level 2 (its ItemStat.Other) is at level 2 as soon as it is held.
+	[Fact]
+	public void ASwordKeptAtLevelTwoIsHeldAtLevelTwo() {
+		Kami k = Game.Playing();
+		GameObject sword = k.weapons[0].GetComponent<PickupItem>().RealItem;
+		weaponlvl wl = sword.AddComponent<weaponlvl>();
+		wl.hitbox = sword.transform.Find("AttackBox").gameObject;
+		wl.max = 2;
+		wl.Mats = new[] { DungeonScene.Mat(), DungeonScene.Mat(), DungeonScene.Mat() };
+		wl.offset = new Vector3[3];
+		wl.size = new[] { Vector3.one, Vector3.one, new Vector3(3, 1, 1) };
+		wl.bright = new[] { 0f, 0.1f, 0.2f };
+		wl.dmg = new[] { 1, 5, 9 };
+		k.weapons[0].GetComponent<ItemStat>().Other = 2;
+		Here.PickUp(k.weapons[0]);
+		Game.Hold("A");
+		Transform box = Here.Pm.HeldItem.transform.Find("AttackBox");
+		Assert.Equal(9, box.GetComponent<attackbox>().Dmg);
+		Assert.Equal(3f, box.GetComponent<BoxCollider>().size.x);
+		Assert.Equal(0.2f, Here.Pm.lightplus);
+		Game.NoExceptions();
+	}
+
 	static Kami.Stats Stats(float str, int dmg, int spd, int def) {
 		return new Kami.Stats { str = str, dmg = dmg, spd = spd, def = def };
 	}

@@ -298,6 +298,12 @@ public class EffectsTests {
 		ghost.SetActive(false);
 		ghost.SetActive(true);
 		Assert.Equal(0, ghost.renderer.material.color.a);
+		Game.Frames(12);
+		ghost.SetActive(false); // cut short: shown again, it fades in afresh to its own colour
+		ghost.SetActive(true);
+		Assert.Equal(0, ghost.renderer.material.color.a);
+		Game.Frames(55);
+		Assert.Equal(Color.red, ghost.renderer.material.color);
 		Game.NoExceptions();
 	}
 

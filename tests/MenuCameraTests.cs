@@ -77,6 +77,8 @@ public class MenuCameraTests {
 		Game.Frames(18);
 		Assert.True(k == null);
 		Assert.True(Kami.Inst.Paused);
+		Assert.InRange(Kami.Inst.thecamotron.BlackDrop.alpha, 0.5f, 1f); // the new scene fades in from black
+		Game.Frames(25);
 		Assert.Equal(0, Kami.Inst.thecamotron.BlackDrop.alpha);
 		Game.NoExceptions();
 	}

@@ -314,6 +314,35 @@ public class PlayerTests {
 		Assert.Equal(counter, inv.nAppleCounter.text);
 	}
 
+	// A nodrop stack keeps its count when dropped; at death it is stepped past and not left in the hand, and the
+	// first entry is held afterwards.
+	[Fact]
+	public void NoDropItemsStayWhenDroppedAndAtDeath() {
+		Kami k = Here.FloorOne();
+		Inventory inv = Here.Inv;
+		GameObject rune = DungeonScene.Held("Rune", 0, 0, 0, 0);
+		rune.GetComponent<ItemStat>().stackable = rune.GetComponent<DropWhat>().nodrop = true;
+		Here.PickUp(rune.GetComponent<DropWhat>().DropItem);
+		Here.PickUp(rune.GetComponent<DropWhat>().DropItem);
+		Here.PickUp(k.items[0]);
+		Here.PickUp(k.items[1]);
+		Game.Hold("A");
+		Game.Hold("D");
+		Assert.Equal(2, inv.Stuff[1].GetComponent<ItemStat>().Stack);
+		Assert.Equal(0, Here.Count("Rune(Clone)"));
+		Assert.Equal("Ring", Here.Pm.HeldItem.GetComponent<DropWhat>().Name());
+		Game.Hold("S");
+		Here.P1.SendMessage("Hit", 100);
+		Game.Frames(1);
+		Assert.Equal(new[] { "Rune(Clone)", "Boots(Clone)" }, inv.Stuff.ConvertAll(g => g.name));
+		Assert.Equal(0, inv.index);
+		Assert.Equal("Rune", Here.Pm.HeldItem.GetComponent<DropWhat>().Name());
+		int inHand = 0;
+		foreach (Transform t in Here.P1.transform) if (t.GetComponent<DropWhat>() != null) inHand++;
+		Assert.Equal(1, inHand);
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void ItemStatsGoFromTheHandToTheThrownPickupAndBackWhenPickedUpAgain() {
 		Kami k = Here.FloorOne();

@@ -94,6 +94,38 @@ public class ScoreTests {
 		}
 	}
 
+	// A name holding the record separators is kept as one run on both boards.
+	[Fact]
+	public void ANameHoldingTheSeparatorsIsKeptAsOneRun() {
+		using (ScoreServer server = new ScoreServer(ScoreServer.FreePort())) {
+			Kami k = Game.Playing(server.BaseUrl);
+			PlayerPrefs.SetString("plrname1", "Ann (the|Bold)");
+			GameObject.Find("Player1").SendMessage("SetName"); // as NameSet does on submit
+			PlayerMovement2[] pm = RunAndDie(k);
+			pm[1].SendMessage("Hit", 100);
+			Seconds(5.5f);
+			LocalScoreBoard lb = Local(k);
+			Assert.Equal(Lines("1", "2", "3", "4"), lb.rank.text);
+			Assert.StartsWith(Lines("[ff0000]Player 2[-]", "Ann  the Bold)"), lb.names.text);
+			for (int i = 0; i < 4; i++) Game.Hold("X");
+			ScoreBoard sb = Online(k);
+			Assert.Equal(Lines("1", "2", "3", "4"), sb.rank.text);
+			Assert.StartsWith(Lines("[ff0000]Player 2[-]", "Ann  the Bold)"), sb.names.text);
+			Game.NoExceptions();
+		}
+	}
+
+	// No run was ever kept (a fresh data folder): the local board has nothing to show and hands on at once.
+	[Fact]
+	public void WithNoRunKeptTheLocalBoardHandsOnAtOnce() {
+		Kami k = Game.Playing("http://127.0.0.1:" + ScoreServer.FreePort() + "/LoD/score/");
+		k.thecamotron.Scoreboard.SetActive(true);
+		Game.Frames(1);
+		Assert.False(k.thecamotron.Scoreboard.activeSelf);
+		Assert.True(Local(k).OnlineScore.activeSelf);
+		Game.NoExceptions();
+	}
+
 	// 40 earlier runs with 10..400 gold, then Player 1's run (Player 2 never left the tavern):
 	// the board shows ranks first..last around Player 1, whose own row alone is uncoloured.
 	static void ShowsWindow(bool online, int gold, int first, int last) {

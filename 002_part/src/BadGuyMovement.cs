@@ -80,7 +80,7 @@ public class BadGuyMovement : MonoBehaviour
 	void OnBecameVisible() {
 	    Visable = true;
 	}
-	void OnBecameInisible() {
+	void OnBecameInvisible() {
 	    Visable = false;
 	}
 		
@@ -453,8 +453,8 @@ public class BadGuyMovement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Steers toward velocity m by changing velocity by at most maxVelocityChange (1) per axis per
-	/// step. Example: at rest, m of (3,0,0) adds 1 per step.
+	/// Steers toward velocity m with an acceleration of at most maxVelocityChange (1) per axis, so
+	/// a charge or knock is not cancelled at once. Example: at rest, m of (3,0,0) adds 1 per second.
 	/// </summary>
 	void Move(Vector3 m){
 		if(asleep)

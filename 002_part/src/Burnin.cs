@@ -13,7 +13,7 @@ public class Burnin : MonoBehaviour {
 		if(onfire)
 		{
 			t+=Time.deltaTime;
-			// Burning lasts 8 seconds; t is not reset here, so whoever relights must zero it.
+			// Burning lasts 8 seconds from the last Okay.
 			if(t>8)
 			{
 				onfire = false;
@@ -23,5 +23,6 @@ public class Burnin : MonoBehaviour {
 	
 	void Okay(){
 		onfire = true;
+		t = 0;
 	}
 }

@@ -42,7 +42,7 @@ public class CamOTron : MonoBehaviour {
 
 	public string[] dietalk;
 	
-	List<GameObject> Guys;
+	List<GameObject> Guys = new List<GameObject>();
 	
 	private bool changefloor = false;
 	private int NextFloor;
@@ -155,7 +155,7 @@ public class CamOTron : MonoBehaviour {
 				BlackDrop.alpha = 0;
 				fadein = false;
 			}else
-			BlackDrop.alpha = 0;
+			BlackDrop.alpha = Mathf.InverseLerp(FadeWait,0,fadetime);
 		}else
 		if(Players.Length>0 || Playing)
 		{
@@ -352,8 +352,7 @@ public class CamOTron : MonoBehaviour {
 	
 	void TeleEnd(){
 		cam.transform.localPosition = new Vector3(0,0,0);
-		// Guys is set only by TeleportFloor; a room-only Teleport before any floor change makes
-		// this throw.
+		// Guys is filled only by TeleportFloor; before any floor change it is empty.
 		Debug.Log("Guys to tele: " + Guys.Count);
 		if(changefloor)
 		{

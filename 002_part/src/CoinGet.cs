@@ -49,7 +49,7 @@ public class CoinGet : MonoBehaviour {
 							// exceeds 0.1.
 							if(Kami.Inst.lastcoin>0.1){
 								AudioSource.PlayClipAtPoint(ping, transform.position);
-								Kami.Inst.lastxp=0;
+								Kami.Inst.lastcoin=0;
 							}
 							got = true;
 						}

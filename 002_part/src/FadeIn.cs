@@ -11,9 +11,13 @@ public class FadeIn : MonoBehaviour {
 	Color fc;
 	// Use this for initialization
 	void OnEnable () {
+		// Original colour is captured before alpha is cleared so the end of the fade restores it; a
+		// fade cut short by a disable keeps the colour it captured and starts over.
+		if(!fade){
+			oc = transform.gameObject.renderer.material.color;
+		}
 		fade = true;
-		// Original colour is captured before alpha is cleared so the end of the fade restores it.
-		oc = transform.gameObject.renderer.material.color;
+		t = 0;
 		fc = oc;
 		fc.a = 0f;
 		transform.gameObject.renderer.material.color = fc;

@@ -13,6 +13,7 @@ public class FlickerLight : MonoBehaviour {
 	float nextrange;
 	void Start () {
 		baselight = light.intensity;
+		nextrange = baselight;
 	}
 	
 	// Update is called once per frame

@@ -86,9 +86,11 @@ public class Gun : MonoBehaviour
 			if(Ammo > 0)
 			{
 				--Ammo;
-				// This writes ItemStat back even when infinate is set, so an ItemStat component
-				// must exist either way.
-				GetComponent<ItemStat>().Ammo = Ammo;
+				// Only a gun that counts its ammo writes it back to ItemStat.
+				if(!infinate)
+				{
+					GetComponent<ItemStat>().Ammo = Ammo;
+				}
 				AudioSource.PlayClipAtPoint(GunSound,transform.position);
 				transform.parent.GetComponent<Inventory>().InvGuiUpdate();
 				if(atkani1)

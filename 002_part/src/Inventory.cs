@@ -84,10 +84,10 @@ public class Inventory : MonoBehaviour {
 					
 					if (EIS != null)
 					{
-						if (EIS.stackable)
+						if (EIS.stackable && !NoDrop)
 						{
 							// A stack of 3 drops to 2 and the slot stays; a stack of 1 drops to 0
-							// and the entry is removed below.
+							// and the entry is removed below. A nodrop stack keeps its count.
 							EIS.Stack--;
 							if (EIS.Stack != 0)
 								hasstuff = true;
@@ -411,8 +411,8 @@ public class Inventory : MonoBehaviour {
 			coinc++;
 		}
 		
-		// Starting at 1 spawns Gold - 1 small coins, so 5 leftover gold gives 4.
-		for(int i = 1; i < pm.Gold; i++)
+		// One small coin for each gold left, so 5 leftover gold gives 5.
+		for(int i = 0; i < pm.Gold; i++)
 		{
 			GameObject newcos = (GameObject)Instantiate(Kami.Inst.coinsmall, transform.position, transform.rotation);
 			newcos.transform.parent = ParentObj.transform;
@@ -463,6 +463,8 @@ public class Inventory : MonoBehaviour {
 					Destroy(CurrentItem);
 				}
 			}
+			else
+				Destroy(CurrentItem);
 			
 			index++;
 			if(index >= Stuff.Count)
@@ -482,7 +484,9 @@ public class Inventory : MonoBehaviour {
 			InvGuiUpdate();
 			j++;
 		}
-		index = 0;
+		// The first entry is taken up again, so the held item matches index.
+		index = -1;
+		NextItem(false);
 		canmove = true;
 	}
 	

@@ -7,7 +7,7 @@ public class ItemSpawn : MonoBehaviour {
 	void Start () {
 		// Spawns only when nested at least two levels deep, since the grandparent is told
 		// afterwards.
-		if(transform.parent.parent != null){
+		if(transform.parent != null && transform.parent.parent != null){
 			GameObject g = null;
 		g = Kami.Inst.GetItem();
 		

@@ -222,7 +222,7 @@ public class Kami : MonoBehaviour {
 	public double CalculateDefence(double hurt,Stats def){
 		// def is a percentage of damage taken off. With def 25, a hit of 20 loses 5 and deals 15.
 		// When def is 100 or more, no damage goes through.
-		double num = (def.def/100d)*hurt;
+		double num = (System.Math.Min(def.def,100)/100d)*hurt;
 		return num;
 	}
     public struct Potion{
@@ -548,8 +548,8 @@ public class Kami : MonoBehaviour {
 	}
 	//this returns a room with one door in it.
 	GameObject MakeADeadEnd(ref GameObject Door){
-		// Door starts as a new empty GameObject so the ref is never null. It is replaced by the
-		// real door child when the door tile is placed.
+		// Door starts as a new empty GameObject so the ref is never null. It is destroyed and
+		// replaced by the real door child when the door tile is placed.
 		Door = new GameObject();
 		GameObject Room = new GameObject();
 		Room.name = "Room";
@@ -571,6 +571,7 @@ public class Kami : MonoBehaviour {
 				}else{
 					temptile = Instantiate (Doors[Random.Range (0, Doors.Length)],workingoffset, transform.rotation) as GameObject;
 				}
+				Destroy(Door);
 				Door = temptile.transform.FindChild("Door").gameObject;
 			}else if(RollForSpecial()){
 				temptile = Instantiate (TilesSpecial[Random.Range (0, TilesSpecial.Length)],workingoffset, transform.rotation) as GameObject;
@@ -606,6 +607,7 @@ public class Kami : MonoBehaviour {
 		for(int j=0;j<tempsize;j++){
 			if(LocOfDoors.Contains(j)){
 				temptile = Instantiate (Doors[Random.Range (0, Doors.Length)],workingoffset, transform.rotation) as GameObject;
+				Destroy(Door);
 				Door = temptile.transform.FindChild("Door").gameObject;
 			}else{
 				temptile = Instantiate (NPCRoom[Random.Range (0, NPCRoom.Length)],workingoffset, transform.rotation) as GameObject;

@@ -149,8 +149,9 @@ public class LocalScoreBoard : MonoBehaviour {
 		{
 			PlayerMovement2 pm = p.GetComponent<PlayerMovement2>();
 			
-			string name = pm.playername;
-			string kb = pm.LastHitBy;
+			// "|" and "(" separate the stored fields and records, so they become spaces here.
+			string name = pm.playername.Replace('|',' ').Replace('(',' ');
+			string kb = pm.LastHitBy.Replace('|',' ').Replace('(',' ');
 			int gold = pm.lastgold;
 			int lev = pm.DiedOnLvl;
 			
@@ -168,8 +169,7 @@ public class LocalScoreBoard : MonoBehaviour {
 			
 			pm.uid = System.Guid.NewGuid().ToString();
 				
-			// Record format is uid|name|cause|level|gold followed by "(" as the record separator,
-			// so a name or cause containing "|" or "(" would shift or split the fields on reload.
+			// Record format is uid|name|cause|level|gold followed by "(" as the record separator.
 			string OutPut = pm.uid+"|"+name+"|"+kb+"|"+lev+treasure+"|"+gold+"(";
 			
 			Debug.Log(OutPut);
@@ -180,8 +180,8 @@ public class LocalScoreBoard : MonoBehaviour {
 		Debug.Log("Local Score Get START");
 		
 		// The file holds every run ever appended, so the table grows across sessions; the split
-		// leaves an empty trailing piece, which the loop skips.
-		string allscores = File.ReadAllText(path);
+		// leaves an empty trailing piece, which the loop skips. Before any run there is no file.
+		string allscores = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
 		
 		int rank = 0;
 		
@@ -302,9 +302,9 @@ public class LocalScoreBoard : MonoBehaviour {
 			
 				names.text += ascr.name+" \n";
 				
-				// The win sound plays only when the player's own row is shown at rank 100 or lower
-				// in the table.
-				if(rnks >= 100) here = true;
+				// The win sound plays only when the player's own row is shown at rank 100 or
+				// better in the table.
+				if(rnks <= 100) here = true;
 			}
 			else {
 			

@@ -86,8 +86,9 @@ public class MagicMissle : MonoBehaviour
 
 	private void Activate()
 	{
-		// The last room is turned on for the count, because FindGameObjectsWithTag skips inactive
-		// objects. It is turned off again right after.
+		// The last room, which Teleport keeps active, is turned off for the count, because
+		// FindGameObjectsWithTag skips inactive objects: only this room's objects count. It is
+		// turned on again right after.
 		GameObject LUnRoom = Kami.Inst.thecamotron.LastRoom;
 		if(LUnRoom != null)
 		{
@@ -130,7 +131,10 @@ public class MagicMissle : MonoBehaviour
 			if(Ammo > 0)
 			{
 				--Ammo;
-				GetComponent<ItemStat>().Ammo = Ammo;
+				if(!infinate)
+				{
+					GetComponent<ItemStat>().Ammo = Ammo;
+				}
 				if(atkani1)
 				{
 					SendMessage("SetAni",anistr,SendMessageOptions.DontRequireReceiver);

@@ -38,6 +38,7 @@ public class NPCCredit : MonoBehaviour
 			if(!cool)
 			{
 				transform.parent.GetComponent<Animate>().SetAni("special");
+				cool = true;
 			}
 			if(otherthing != null) 
 			{

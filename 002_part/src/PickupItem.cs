@@ -105,7 +105,7 @@ public class PickupItem : MonoBehaviour
 			BadGuyMovement N = c.GetComponent<BadGuyMovement>();
 			if(N != null)
 			{
-				if(N.likesathing)
+				if(N.likesathing && !got)
 				{
 					// A monster takes the item if the item's name contains thingilike, or if
 					// getstuff is set.

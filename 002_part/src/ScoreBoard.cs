@@ -89,8 +89,9 @@ public class ScoreBoard : MonoBehaviour {
 		AllEverybody = Kami.Inst.thecamotron.AllEverybody;  //adds the stats of the players to the database first
 		foreach (GameObject p in AllEverybody) {
 				PlayerMovement2 pm = p.GetComponent<PlayerMovement2> ();
-				string name = pm.playername;
-				string kb = pm.LastHitBy;
+				// "|" and "(" separate the downloaded fields and records, so they become spaces here.
+				string name = pm.playername.Replace('|',' ').Replace('(',' ');
+				string kb = pm.LastHitBy.Replace('|',' ').Replace('(',' ');
 				int gold = pm.lastgold;
 			    int lev = pm.DiedOnLvl;
 				// Level is capped at 26 before sending.
@@ -108,7 +109,7 @@ public class ScoreBoard : MonoBehaviour {
 					// A fresh id for each upload; it is later matched against sb[0] to find this
 					// player's rank.
 					pm.uid = System.Guid.NewGuid ().ToString (); 
-					string OutPut = "id=" + pm.uid + "&name=" + name + "&whathappen=" + kb + "&level=" + lev + treasure + "&gold=" + gold;
+					string OutPut = "id=" + pm.uid + "&name=" + System.Uri.EscapeDataString(name) + "&whathappen=" + System.Uri.EscapeDataString(kb) + "&level=" + lev + treasure + "&gold=" + gold;
 					Debug.Log(OutPut);
 					OutPut = OutPut.Replace(" ", "%20");
 					WWW subscore = new WWW (ScoreServerUrl + "alphascore.php?" + OutPut); //send the score to the server

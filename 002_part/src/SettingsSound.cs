@@ -32,7 +32,7 @@ public class SettingsSound : MonoBehaviour {
 	
 	    // Re-read from the listener so the up and down buttons stay in step. Steps are 5, clamped
 	    // to 0..100.
-	    vol = (int)(AudioListener.volume*100);
+	    vol = (int)Mathf.Round(AudioListener.volume*100);
 		
 			if(up){
 				vol = vol + 5;

@@ -36,12 +36,13 @@ public class SoundWhenNearScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Updates stop while the application is paused and start again on focus.
+	/// Updates stop while the application is paused or unfocused and start again when it resumes
+	/// or regains focus.
 	/// </summary>
-	void OnApplicationPause () {
-		ok = false;
+	void OnApplicationPause (bool paused) {
+		ok = !paused;
 	}
-	void OnApplicationFocus () {
-		ok = true;
+	void OnApplicationFocus (bool focus) {
+		ok = focus;
 	}
 }

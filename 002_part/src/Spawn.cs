@@ -41,7 +41,7 @@ public class Spawn : MonoBehaviour {
 
 	void Start () {
 		// Needs a grandparent; without one nothing spawns and nothing is notified.
-		if(transform.parent.parent != null){
+		if(transform.parent != null && transform.parent.parent != null){
 			GameObject spawnit = null;
 			// Evil wins on any floor. Floor 0 without evil uses the title monster.
 			if(Kami.Inst.Floor != 0 && !evil){

@@ -103,6 +103,7 @@ public class setotherkeys : MonoBehaviour {
 			// Step starts at -1 because it is incremented before the first lookup.
 			step=-1;//start at -1, then after complte next will setit to 0.. which is the value of step for the first scan
 			holdit=true;//the hold
+			timer=0;
 			Kami.Inst.CConfig=true;
 		}
 	}

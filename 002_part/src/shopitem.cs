@@ -37,7 +37,7 @@ public class shopitem : MonoBehaviour {
 				p.Gold=g;
 				p.goldl.GetComponent<TweenColor>().Toggle();
 				p.UpdateStatusX();
-				audio.Play();
+				AudioSource.PlayClipAtPoint(audio.clip,transform.position);
 			}else{
 				if(!did){
 					AudioSource.PlayClipAtPoint(toomuch,transform.position);

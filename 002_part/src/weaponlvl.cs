@@ -30,9 +30,8 @@ public class weaponlvl : MonoBehaviour {
 	}
 
 	void Activate(){
-		// Raises the shown level by one per call only; a gap of several levels needs repeated
-		// calls.
-		if (clvl != lvl) {
+		// Raises the shown level one step at a time until it reaches lvl.
+		while (clvl < lvl) {
 			clvl++;
 			// The texture offset and scale are carried over so the new material lines up.
 			Vector2 offs = renderer.material.GetTextureOffset ("_MainTex");
