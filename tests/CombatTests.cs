@@ -39,6 +39,24 @@ public class CombatTests {
 		return held.AddComponent<T>();
 	}
 
+	// The held sword's levels 0..max: level i hits for 1 + 4i with a box i + 1 wide and a light of 0.1i.
+	static void Levels(GameObject sword, int max) {
+		weaponlvl wl = sword.AddComponent<weaponlvl>();
+		wl.hitbox = sword.transform.Find("AttackBox").gameObject;
+		wl.max = max;
+		wl.Mats = new Material[max + 1];
+		wl.offset = new Vector3[max + 1];
+		wl.size = new Vector3[max + 1];
+		wl.bright = new float[max + 1];
+		wl.dmg = new int[max + 1];
+		for (int i = 0; i <= max; i++) {
+			wl.Mats[i] = DungeonScene.Mat();
+			wl.size[i] = new Vector3(i + 1, 1, 1);
+			wl.bright[i] = 0.1f * i;
+			wl.dmg[i] = 1 + 4 * i;
+		}
+	}
+
 	[Fact]
 	public void Job11_SwordChargesSwingsOnReleaseHitsAMonsterWithKnockbackAndLevelsUp() {
 		Kami k = Here.FloorOne();
@@ -47,14 +65,7 @@ public class CombatTests {
 		attackbox ab = sword.transform.Find("AttackBox").GetComponent<attackbox>();
 		ab.callback = ab.spawn = ab.confuse = true;
 		ab.spawnthis = DungeonScene.Prefab(new GameObject("Spark"));
-		weaponlvl wl = sword.AddComponent<weaponlvl>();
-		wl.hitbox = ab.gameObject;
-		wl.max = 1;
-		wl.Mats = new[] { DungeonScene.Mat(), DungeonScene.Mat() };
-		wl.offset = new[] { Vector3.zero, Vector3.zero };
-		wl.size = new[] { Vector3.one, new Vector3(2, 1, 1) };
-		wl.bright = new[] { 0f, 0.1f };
-		wl.dmg = new[] { 1, 5 };
+		Levels(sword, 1);
 		Here.PickUp(k.weapons[0]);
 		Game.Hold("A");
 		BadGuyMovement b = Monster(k, 0.7f);
@@ -170,14 +181,7 @@ public class CombatTests {
 	public void ASwordKeptAtLevelTwoIsHeldAtLevelTwo() {
 		Kami k = Game.Playing();
 		GameObject sword = k.weapons[0].GetComponent<PickupItem>().RealItem;
-		weaponlvl wl = sword.AddComponent<weaponlvl>();
-		wl.hitbox = sword.transform.Find("AttackBox").gameObject;
-		wl.max = 2;
-		wl.Mats = new[] { DungeonScene.Mat(), DungeonScene.Mat(), DungeonScene.Mat() };
-		wl.offset = new Vector3[3];
-		wl.size = new[] { Vector3.one, Vector3.one, new Vector3(3, 1, 1) };
-		wl.bright = new[] { 0f, 0.1f, 0.2f };
-		wl.dmg = new[] { 1, 5, 9 };
+		Levels(sword, 2);
 		k.weapons[0].GetComponent<ItemStat>().Other = 2;
 		Here.PickUp(k.weapons[0]);
 		Game.Hold("A");

@@ -111,7 +111,6 @@ public class ScoreBoard : MonoBehaviour {
 					pm.uid = System.Guid.NewGuid ().ToString (); 
 					string OutPut = "id=" + pm.uid + "&name=" + System.Uri.EscapeDataString(name) + "&whathappen=" + System.Uri.EscapeDataString(kb) + "&level=" + lev + treasure + "&gold=" + gold;
 					Debug.Log(OutPut);
-					OutPut = OutPut.Replace(" ", "%20");
 					WWW subscore = new WWW (ScoreServerUrl + "alphascore.php?" + OutPut); //send the score to the server
 					yield return subscore;          // you have to wait for the callback from the server having received your score
 				}
