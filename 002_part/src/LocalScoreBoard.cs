@@ -140,6 +140,13 @@ public class LocalScoreBoard : MonoBehaviour {
 		}
 	}
 	
+	// "|" and "(" separate the fields and records of a stored or downloaded score, so in a name or
+	// cause they become spaces.
+	public static string Field(string s)
+	{
+		return s.Replace('|',' ').Replace('(',' ');
+	}
+	
 	IEnumerator CollectOnlineScore()
 	{
 
@@ -149,9 +156,8 @@ public class LocalScoreBoard : MonoBehaviour {
 		{
 			PlayerMovement2 pm = p.GetComponent<PlayerMovement2>();
 			
-			// "|" and "(" separate the stored fields and records, so they become spaces here.
-			string name = pm.playername.Replace('|',' ').Replace('(',' ');
-			string kb = pm.LastHitBy.Replace('|',' ').Replace('(',' ');
+			string name = Field(pm.playername);
+			string kb = Field(pm.LastHitBy);
 			int gold = pm.lastgold;
 			int lev = pm.DiedOnLvl;
 			

@@ -89,9 +89,8 @@ public class ScoreBoard : MonoBehaviour {
 		AllEverybody = Kami.Inst.thecamotron.AllEverybody;  //adds the stats of the players to the database first
 		foreach (GameObject p in AllEverybody) {
 				PlayerMovement2 pm = p.GetComponent<PlayerMovement2> ();
-				// "|" and "(" separate the downloaded fields and records, so they become spaces here.
-				string name = pm.playername.Replace('|',' ').Replace('(',' ');
-				string kb = pm.LastHitBy.Replace('|',' ').Replace('(',' ');
+				string name = LocalScoreBoard.Field(pm.playername);
+				string kb = LocalScoreBoard.Field(pm.LastHitBy);
 				int gold = pm.lastgold;
 			    int lev = pm.DiedOnLvl;
 				// Level is capped at 26 before sending.
