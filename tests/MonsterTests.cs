@@ -121,7 +121,7 @@ public class MonsterTests {
 		Assert.Same(bad.gameObject, good.Target);
 		Game.Frames(12);
 		Assert.True(bad == null);
-		Assert.Equal(new[] { 24, 3, 1, 1 }, Drops(room));
+		Assert.Equal(new[] { 25, 3, 1, 1 }, Drops(room));
 		GameObject orb = room.transform.Cast<Transform>().First(t => t.GetComponent<Orb>() != null).gameObject;
 		orb.transform.position = P1.transform.position + new Vector3(0, 1.25f, 0); // on the ghost's capsule, above its controller
 		Game.Frames(1);
@@ -130,7 +130,7 @@ public class MonsterTests {
 		Game.NoExceptions();
 	}
 
-	// The gold left is dropped as gems, coins and small coins worth it all but at most one; orbs only for ghosts.
+	// The gold left is dropped as gems, coins and small coins worth it all; orbs only for ghosts.
 	[Theory]
 	[InlineData(0, true, false, false, 1)]
 	[InlineData(11, true, true, false, 0)]
@@ -150,7 +150,7 @@ public class MonsterTests {
 		Game.Frames(5);
 		Assert.True(b == null);
 		int[] d = Drops(room);
-		Assert.InRange(d[0], gold - 1, gold);
+		Assert.Equal(gold, d[0]);
 		Assert.Equal(orbs, d[2]);
 		Game.NoExceptions();
 	}

@@ -979,9 +979,9 @@ public class BadGuyMovement : MonoBehaviour
 					g.transform.parent = TR.transform;
 				}
 				
-				// Starts at 1 and stops below Gold, so Gold of n drops n-1 small coins; Gold of 0
-				// or 1 drops none.
-				for(int i = 1;i<Gold;i++ ){
+				// One small coin for each gold left, so Gold of n drops n small coins; Gold of 0
+				// drops none.
+				for(int i = 0;i<Gold;i++ ){
 					GameObject g = Instantiate(Kami.Inst.coinsmall,transform.position,transform.rotation) as GameObject;
 					g.transform.parent = TR.transform;
 				}
