@@ -107,7 +107,7 @@ public class CombatTests {
 		gun.Bullet = Shot("Bullet", "Untagged");
 		gun.Bullet.AddComponent<Bullet>();
 		gun.Bullet.AddComponent<BulletHurt>().hurtus = false;
-		MagicMissle wand = Held<MagicMissle>("Wand", 0);
+		MagicMissle wand = Held<MagicMissle>("Wand", 2);
 		DungeonScene.Box(wand.gameObject, Vector3.zero, Vector3.one, true);
 		wand.infinate = wand.push = true;
 		wand.pushforce = 5;
@@ -135,6 +135,7 @@ public class CombatTests {
 		Game.Frames(15);
 		Game.Hold("X");
 		Assert.Equal(1, Here.Count("Wisp(Clone)"));
+		Assert.Equal(2, pm.HeldItem.GetComponent<ItemStat>().Ammo); // an infinite wand writes back no ammo
 		Game.Frames(20);
 		Assert.True(b.Confusion);
 		GameObject door = DungeonScene.Obj("Doorway", room.gameObject, 0, 0, 0);
