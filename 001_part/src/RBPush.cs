@@ -1,11 +1,12 @@
-[global::System.Serializable]
-public partial class RBPush : global::UnityEngine.MonoBehaviour {
+using UnityEngine;
+
+public class RBPush : MonoBehaviour {
 	public float pushPower;
 	
 	public RBPush() => pushPower=2; 
-	public void OnControllerColliderHit(global::UnityEngine.ControllerColliderHit hit) {
-		global::UnityEngine.Rigidbody body = hit.collider.attachedRigidbody; // get the objects rigid body
-		if((global::UnityEngine.Object)body==null || body.isKinematic) { // If the object doesnt have a rigidbody, or is kinematic, dont do anything.
+	public void OnControllerColliderHit(ControllerColliderHit hit) {
+		Rigidbody body = hit.collider.attachedRigidbody; // get the objects rigid body
+		if(body==null || body.isKinematic) { // If the object doesnt have a rigidbody, or is kinematic, dont do anything.
 			return; // Return
 		} // End If
 		
@@ -16,9 +17,7 @@ public partial class RBPush : global::UnityEngine.MonoBehaviour {
 		} // End If
 		
 		// Vertical part dropped so pushes stay horizontal.
-		global::UnityEngine.Vector3 pushDir = new global::UnityEngine.Vector3(hit.moveDirection.x, 0, hit.moveDirection.z); // Generate push direction from move direction 
-		body.AddForceAtPosition(pushDir * this.pushPower, hit.point, global::UnityEngine.ForceMode.Impulse); // Apply the push
+		Vector3 pushDir = new Vector3(hit.moveDirection.x, 0, hit.moveDirection.z); // Generate push direction from move direction 
+		body.AddForceAtPosition(pushDir * this.pushPower, hit.point, ForceMode.Impulse); // Apply the push
 	} // End OnControllerColliderHit
-	
-	public void Main() { }
 }
