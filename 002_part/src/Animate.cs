@@ -108,7 +108,7 @@ public class Animate : MonoBehaviour {
 					// Starting t at speed makes the first LateUpdate advance a frame immediately.
 					t = MyAni.speed;
 					index = 0;
-				}else{Debug.Log(base.name + " couldn't find " + name);}
+				}else{Debug.Log(this.name + " couldn't find " + name);}
 			}
 		}
 	}
@@ -149,7 +149,7 @@ public class Animate : MonoBehaviour {
 				MyAni = a.GetComponent<Ani>();
 				t = MyAni.speed;
 				index = 0;
-			}else{Debug.Log(base.name + " couldn't find " + name);}
+			}else{Debug.Log(this.name + " couldn't find " + name);}
 		// Runs even when the lookup failed, using the previous MyAni; MyAni must not be null here.
 		int u = MyAni.start % uvAnimationTileX;
 		int v = MyAni.start / uvAnimationTileX;

@@ -1,15 +1,15 @@
-using U = UnityEngine;
+using UnityEngine;
 using System.Collections;
 
-public class Crates : U.MonoBehaviour
+public class Crates : MonoBehaviour
 {
     public bool BOUY;
-    public U.GameObject Item;
-    public U.GameObject party;
-    public U.GameObject apples;
-    public U.GameObject beer;
-    public U.GameObject coins;
-    public U.GameObject dmgparty;
+    public GameObject Item;
+    public GameObject party;
+    public GameObject apples;
+    public GameObject beer;
+    public GameObject coins;
+    public GameObject dmgparty;
     public bool NoStuff;
     public int hp = 3;
 
@@ -30,28 +30,28 @@ public class Crates : U.MonoBehaviour
     {
         if (dmgparty != null)
         {
-            U.GameObject p = U.Object.Instantiate(dmgparty, transform.position, transform.rotation) as U.GameObject;
+            GameObject p = Instantiate(dmgparty, transform.position, transform.rotation) as GameObject;
             p.transform.parent = gameObject.transform.parent;
         }
 
-        yield return new U.WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(0.1f);
 
         hp -= amount;
-        U.Debug.Log("Crate hit for: " + amount);
+        Debug.Log("Crate hit for: " + amount);
         if (hp <= 0)
         {
             // Destroy takes effect at the end of the frame, so transform and parent are still
             // usable below.
-            U.Object.Destroy(gameObject);
-            U.GameObject p = U.Object.Instantiate(party, transform.position, transform.rotation) as U.GameObject;
+            Destroy(gameObject);
+            GameObject p = Instantiate(party, transform.position, transform.rotation) as GameObject;
             p.transform.parent = gameObject.transform.parent;
-            U.GameObject g = null;
+            GameObject g = null;
             if (BOUY)
             {
-                U.GameObject[] lits = U.GameObject.FindGameObjectsWithTag("light");
-                foreach (U.GameObject l in lits)
+                GameObject[] lits = GameObject.FindGameObjectsWithTag("light");
+                foreach (GameObject l in lits)
                 {
-                    if (U.Vector3.Distance(l.transform.position,transform.position) < 300)
+                    if (Vector3.Distance(l.transform.position,transform.position) < 300)
                     {
                         l.SendMessage("boop");
                     }
@@ -63,7 +63,7 @@ public class Crates : U.MonoBehaviour
                 // Integer Range excludes the max, so r is 1 to 199: beer for 196 to 199, apples
                 // for 141 to 195, coins for 91 to 140. The other 90 values give a general spawn,
                 // or nothing when NoStuff is set.
-                int r = U.Random.Range(1, 200);         
+                int r = Random.Range(1, 200);         
                 if (r > 195)
                 {
                     g = beer;
@@ -89,25 +89,22 @@ public class Crates : U.MonoBehaviour
 
              if (g != null)
             {
-                U.GameObject s = U.Object.Instantiate(g, transform.position, transform.rotation) as U.GameObject;
+                GameObject s = Instantiate(g, transform.position, transform.rotation) as GameObject;
                 s.name = "Tiny " + s.name;
                 s.transform.parent = gameObject.transform.parent;
-                U.Vector3 ss = s.transform.localScale;
+                Vector3 ss = s.transform.localScale;
                 // Each axis shrinks to 80 percent, so a scale of 1 becomes 0.8.
                 ss.x -= ss.x * 0.2f;
                 ss.y -= ss.y * 0.2f;
                 ss.z -= ss.z * 0.2f;
                 s.transform.localScale = ss;
-                U.CapsuleCollider cc = s.GetComponent<U.CapsuleCollider>();
+                CapsuleCollider cc = s.GetComponent<CapsuleCollider>();
                 if (cc != null)
                 {
                     // This lowers the item by its capsule center at the new scale. A center y of
                     // 0.5 at scale 0.8 moves it down 0.4.
-                    U.Vector3 p1 = s.transform.position;
-                    float y = p1.y;
-                    float center_y = cc.center.y;
-                    U.Vector3 localScale = s.transform.localScale;
-                    p1.y = y - center_y * localScale.y;
+                    Vector3 p1 = s.transform.position;
+                    p1.y -= cc.center.y * s.transform.localScale.y;
                     s.transform.position = p1;
                 }
             }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 
@@ -104,7 +103,7 @@ public class Gun : MonoBehaviour
 				transform.parent.SendMessage("Thrust",thrustamt);
 				if(kick)
 				{
-					transform.parent.GetComponent<PlayerMovement2>().Shove(new Vector3(0,UnityEngine.Random.Range(0,thrustamt),UnityEngine.Random.Range(-thrustamt,thrustamt)));
+					transform.parent.GetComponent<PlayerMovement2>().Shove(new Vector3(0,Random.Range(0,thrustamt),Random.Range(-thrustamt,thrustamt)));
 				}
 				GameObject newbullet = Instantiate(Bullet,transform.position,transform.rotation) as GameObject;
 				// The bullet is parented to the gun first so FireOffset is taken in the gun's

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 
@@ -35,7 +34,7 @@ public class PickupItem : MonoBehaviour
 			glow.shader = Shader.Find("Transparent/Cutout/VertexLit");
 			glow.SetColor("_Emission",new Color(0.2f,0.2f,0.2f,1.0f));
 			// A random start phase, so several pickups do not blink in step.
-			shinet = UnityEngine.Random.Range(-1.0f,4.0f);
+			shinet = Random.Range(-1.0f,4.0f);
 		}
 		else
 		{
@@ -53,9 +52,9 @@ public class PickupItem : MonoBehaviour
 				t += Time.deltaTime;
 				// After about 2.5 s idle, the item blinks for 0.25 s, switching material every
 				// 0.05 s. That is about 5 switches, then it goes back to norm.
-				if((double)t < 0.25)
+				if(t < 0.25)
 				{
-					if((double)shinet > 0.05)
+					if(shinet > 0.05)
 					{
 						shinet = 0.0f;
 						flick = !flick;
@@ -75,7 +74,7 @@ public class PickupItem : MonoBehaviour
 					renderer.material = norm;
 				}
 			}
-			else if((double)shinet > 2.5)
+			else if(shinet > 2.5)
 			{
 				t = 0.0f;
 				shinet = 0.0f;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,7 @@ public class s5kspawner : MonoBehaviour
 		{
 			t = 0;
 			Vector3 newpos = transform.position;
-			newpos += new Vector3(UnityEngine.Random.Range(-randscale,randscale),UnityEngine.Random.Range(-randscale,randscale),UnityEngine.Random.Range(-randscale,randscale));
+			newpos += new Vector3(Random.Range(-randscale,randscale),Random.Range(-randscale,randscale),Random.Range(-randscale,randscale));
 			Instantiate(MM,newpos,transform.rotation);
 			++amt;
 			if(amt > 4)

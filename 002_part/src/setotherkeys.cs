@@ -63,12 +63,12 @@ public class setotherkeys : MonoBehaviour {
 				// Half-second pause between keys, also before the first, with the colour pulsing
 				// meanwhile.
 				if(timer>.5f){
-					MonoBehaviour.print("Plus");
+					print("Plus");
 					step++;
 					string next=GetNext();
 					// Running out of names ends setup and restores the cursor and button text.
 					if(next==string.Empty){
-						MonoBehaviour.print("Setup complete");
+						print("Setup complete");
 						configing=false;
 						tm=GetComponent<TextMesh>();
 						tm.text="Set Other Keys";//set back to default text
