@@ -548,8 +548,7 @@ public class BadGuyMovement : MonoBehaviour
 		if(sapgold){
 			// Takes sapamt gold, or everything when the player has less, and adds it to this
 			// creature's Gold so it is dropped again on death. Then it runs away.
-			int test = p.Gold - sapamt;
-			if(test >= 0){
+			if(p.Gold - sapamt >= 0){
 				p.Gold -= sapamt;
 				Gold += sapamt;
 			}else{
@@ -801,7 +800,7 @@ public class BadGuyMovement : MonoBehaviour
 	public IEnumerator Crit(){
 		if(Kami.Inst.intheroom(gameObject)){
 			yield return new WaitForSeconds(0.1f);
-			GameObject critp = Instantiate(CritParty,transform.position,transform.rotation) as GameObject;
+			Instantiate(CritParty,transform.position,transform.rotation);
 		}
 	}
 	

@@ -384,8 +384,7 @@ public class CamOTron : MonoBehaviour {
 			ThisRoom.SetActive(true);
 		}
 		if(Players.Length>0){
-			Vector3 firstpos = Players[0].transform.position;
-			v = firstpos;
+			v = Players[0].transform.position;
 			
 		}else{v = Target;}
 			v.y+=y;

@@ -44,8 +44,7 @@ public class ForceField : MonoBehaviour {
 				if(c.rigidbody != null)
 				c.rigidbody.velocity = new Vector3(0,0,0);
 				c.gameObject.layer = 15;
-			Vector3 v1 = c.transform.position + v;
-				c.transform.position = v1;
+				c.transform.position += v;
 			}
 
 		

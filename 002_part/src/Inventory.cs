@@ -102,8 +102,7 @@ public class Inventory : MonoBehaviour {
 						CurrentItem.GetComponent<DropWhat>().DropIt();
 						if (!hasstuff)
 						{
-							GameObject TBItem = Stuff[index];
-							Destroy(TBItem);
+							Destroy(Stuff[index]);
 							Stuff.RemoveAt(index);
 							Destroy(CurrentItem);
 						}
@@ -446,8 +445,7 @@ public class Inventory : MonoBehaviour {
 							CurrentItem.GetComponent<DropWhat>().DropNGet();		
 						}
 						IS.Stack = 0;
-						GameObject TBItem = Stuff[index];
-						Destroy(TBItem);
+						Destroy(Stuff[index]);
 						Stuff.RemoveAt(index);
 						Destroy(CurrentItem);
 						hasstuff = true;
@@ -457,8 +455,7 @@ public class Inventory : MonoBehaviour {
 				if (!hasstuff)
 				{
 					CurrentItem.GetComponent<DropWhat>().DropNGet();
-					GameObject TBItem = Stuff[index];
-					Destroy(TBItem);
+					Destroy(Stuff[index]);
 					Stuff.RemoveAt(index);
 					Destroy(CurrentItem);
 				}

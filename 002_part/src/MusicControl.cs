@@ -79,9 +79,7 @@ public class MusicControl : MonoBehaviour {
 		foreach(Object o in LoadedAClips) {
 			
 			// The cast throws if anything other than an AudioClip is stored under Resources/music.
-			AudioClip ob = (AudioClip)o;
-			
-			ac.Add(ob);
+			ac.Add((AudioClip)o);
 		}
 		
 		allmusic = ac.ToArray();

@@ -41,8 +41,7 @@ public class SettingsSound : MonoBehaviour {
 				vol = vol - 5;
 				if(vol < 0) vol = 0;
 			}
-		  float vl = vol / 100f;
-		  AudioListener.volume = vl;
+		  AudioListener.volume = vol / 100f;
 		  readout.text = vol.ToString();
 		  PlayerPrefs.SetInt("sfx",vol);
 		  PlayerPrefs.Save();
