@@ -8,10 +8,6 @@ public class LastLayer : MonoBehaviour {
 	
 	}
 	
-	/// <summary>
-	/// Takes no parameters and is not called by code shown here, so it is presumably reached by
-	/// SendMessage.
-	/// </summary>
 	void setLayer() {
 		gameObject.layer = L;
 	}

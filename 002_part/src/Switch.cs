@@ -8,12 +8,12 @@ public class Switch : MonoBehaviour {
 
 	public GameObject[] Flicked;
 	public bool on = false;
-	float flicked = -1;
+	float lastFlick = -1;
 
 	// A player's colliders enter together: one flip a step.
 	void OnTriggerEnter(Collider c){
-		if(c.CompareTag("Player") && Time.time != flicked){
-			flicked = Time.time;
+		if(c.CompareTag("Player") && Time.time != lastFlick){
+			lastFlick = Time.time;
 			on = !on;
 			foreach(GameObject g in Flicked){
 				g.SendMessage("Flick", on);
