@@ -340,7 +340,7 @@ public class CamOTron : MonoBehaviour {
 			// Floor number comes from the great-grandparent name, e.g. "Floor3" gives 3; if absent
 			// or unparsable NextFloor is 0.
 			s = s.Replace("Floor",string.Empty);
-			bool parsed = int.TryParse(s, out i);
+			int.TryParse(s, out i);
 		}
 		NextFloor = i;
 		

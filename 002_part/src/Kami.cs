@@ -336,7 +336,7 @@ public class Kami : MonoBehaviour {
 			//very brutal way of dealing with this issue, but one that does actually work
 			int lcnt = 0;
 			while(ThisRoom.Doors.Count > 0){
-				Doordata TempDoor1 = ThisRoom.Doors[0];;
+				Doordata TempDoor1 = ThisRoom.Doors[0];
 				ThisRoom.Doors.RemoveAt(0);
 				if(TheseRooms.Count > 0){
 					// Random.Range(1,n)-1 gives 0..n-2, so the last room in the list is never
