@@ -62,6 +62,22 @@ public class MonsterTests {
 	}
 
 	[Fact]
+	public void Job13_XpSapperLeavesAFreshPlayerAtLevelOne() {
+		BadGuyMovement b = DungeonScene.Monster(Room(), "Slime", -4);
+		Widen(b, "Aggro", 5);
+		Widen(b, "AttackBox", 1.5f);
+		b.sapxp = true;
+		b.sapamt = 3;
+		Near(P1, b, 1);
+		PlayerMovement2 p = P1.GetComponent<PlayerMovement2>();
+		for (int i = 0; i < 200 && p.HP == 15; i++) Game.Frames(1);
+		Game.Frames(5);
+		Assert.True(p.HP < 15);
+		Assert.Equal(20, p.XPMax());
+		Game.NoExceptions();
+	}
+
+	[Fact]
 	public void Job13_ParentAgroLuresAClingerThatLetsGoOfAGhost() {
 		GameObject room = Room();
 		BadGuyMovement b = DungeonScene.Monster(room, "Leech", -2);

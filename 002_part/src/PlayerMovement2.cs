@@ -930,7 +930,7 @@ public class PlayerMovement2 : MonoBehaviour {
 		XP-=amt;
 		level--;
 		
-		while(XP < XPMax()){
+		while(level > 0 && XP < XPMax()){
 			
 			level--;
 			MaxHP -=10;
